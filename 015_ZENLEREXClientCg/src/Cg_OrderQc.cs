@@ -1,0 +1,92 @@
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using System;
+using ZENLEREX.Win.Common ;
+using ZENLEREX.Win.UserControl;
+using ZENLEREX.Win.Frm;
+using ZENLEREX.Win.Model;
+
+namespace ZENLEREX.Client.Cg
+{
+	/// <summary>
+	/// OrderQc 的摘要说明。
+	/// </summary>
+	public class Cg_OrderQc : ZENLEREX.Win.Frm.FrmQueryConditionInput
+	{
+		/// <summary> 
+		/// 必需的设计器变量。
+		/// </summary>
+		private System.ComponentModel.Container components = null;
+
+		public Cg_OrderQc()
+		{
+			// 该调用是 Windows 窗体设计器所必需的。
+			InitializeComponent();
+		}
+
+		/// <summary> 
+		/// 清理所有正在使用的资源。
+		/// </summary>
+		protected override void Dispose( bool disposing )
+		{
+			if( disposing )
+			{
+				if (components != null) 
+				{
+					components.Dispose();
+				}
+			}
+			base.Dispose( disposing );
+		}
+
+		#region Windows 窗体设计器生成的代码
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{
+			this.SuspendLayout();
+			// 
+			// OkButton
+			// 
+			this.OkButton.Visible = true;
+			this.OkButton.Click += new System.EventHandler(this.OkButton_Click);
+			// 
+			// DefaultButton
+			// 
+			this.DefaultButton.Visible = true;
+			this.DefaultButton.Click += new System.EventHandler(this.DefaultButton_Click);
+			// 
+			// Cg_OrderQc
+			// 
+			this.AutoScaleBaseSize = new System.Drawing.Size(6, 14);
+			this.ClientSize = new System.Drawing.Size(346, 229);
+			this.Controls.AddRange(new System.Windows.Forms.Control[] {
+																		  this.OkButton,
+																		  this.DefaultButton});
+			this.InputControlsStylesCode = "Cg_OrderQc";
+			this.Name = "Cg_OrderQc";
+			this.ResumeLayout(false);
+		}
+		#endregion
+
+		#region 事件
+		private void DefaultButton_Click(object sender, System.EventArgs e)
+		{
+			InputControlResume();
+		}
+
+		/// <summary>
+		/// Closes only when CreateQueryConditionString returns true. Otherwise the dialog stays
+		/// open so the criteria can be corrected. The input controls come from the "Cg_OrderQc"
+		/// style code.
+		/// </summary>
+		private void OkButton_Click(object sender, System.EventArgs e)
+		{
+			if(CreateQueryConditionString())  Close();
+		}
+		#endregion
+	}
+}
