@@ -1,0 +1,604 @@
+// Stand-in for the ZENLEREX business server (the real one is another program, not rebuilt here).
+// One database's store: a DataSet of entity tables ("<Entity>.<Table>") saved as <dataFolder>/<DataBasesName>.xml,
+// and the generic Execute (Insert / Update / Delete / Check / AbandonCheck / query, bill numbers) described in
+// /work/notes/protocol.md. Callers hold the server's lock.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
+using System.IO;
+
+namespace ZENLEREX.Server
+{
+    /// <summary>
+    /// 一个账套的数据：实体表加计数器表 Counter(Name, Value)，每次修改后写回文件。
+    /// </summary>
+    internal class Store
+    {
+        private const string CounterTable = "Counter";
+        private const string IdCounter = "ID";
+
+        private readonly DataSet data;
+        private readonly string path;
+
+        private Store(DataSet data, string path)
+        {
+            this.data = data;
+            this.path = path;
+        }
+
+        /// <summary>
+        /// 读取账套文件；文件不存在时用种子中的实体表新建并保存。
+        /// </summary>
+        public static Store Open(string path, DataSet seed)
+        {
+            DataSet ds = new DataSet("Store");
+            if (File.Exists(path))
+            {
+                ds.ReadXml(path, XmlReadMode.ReadSchema);
+                return new Store(ds, path);
+            }
+            foreach (DataTable table in seed.Tables)
+            {
+                if (table.TableName.IndexOf('.') > 0)
+                    ds.Tables.Add(table.Copy());
+            }
+            DataTable counter = new DataTable(CounterTable);
+            counter.Columns.Add("Name", typeof(string));
+            counter.Columns.Add("Value", typeof(long));
+            // Generated IDs start after the largest whole-number ID of the base data, so they never collide.
+            counter.Rows.Add(IdCounter, MaxId(ds));
+            ds.Tables.Add(counter);
+            Store store = new Store(ds, path);
+            store.Save();
+            return store;
+        }
+
+        /// <summary>
+        /// 实体表（不存在时为 null）。
+        /// </summary>
+        public DataTable Table(string name)
+        {
+            foreach (DataTable table in data.Tables)
+            {
+                if (table.TableName == name)
+                    return table;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// 执行 ObjectCode 指定的操作（UpdateUserPassWord 由 BusinessServer 处理）。
+        /// </summary>
+        public DataSet Execute(DataSet request, string objectCode, DataTable operationMap)
+        {
+            DataSet reply = new DataSet();
+            DataTable condition = request.Tables["QueryCondition"];
+            if (objectCode == "Gy_BillIdCode_Get")
+            {
+                reply.Tables.Add(BillIdCode(condition));
+                Save();
+                return reply;
+            }
+
+            int last = objectCode.LastIndexOf('_');
+            string operation = last >= 0 ? objectCode.Substring(last + 1) : "";
+            string entity = MappedEntity(objectCode, operationMap) ?? (last >= 0 ? objectCode.Substring(0, last) : objectCode);
+            List<DataTable> tables = new List<DataTable>();
+            foreach (DataTable table in request.Tables)
+            {
+                if (table.TableName != "InOperation" && table.TableName != "QueryCondition")
+                    tables.Add(table);
+            }
+
+            if (Is(operation, "Insert"))
+                reply.Tables.Add(Insert(entity, tables));
+            else if (Is(operation, "Update"))
+                reply.Tables.Add(Update(entity, condition, tables));
+            else if (Is(operation, "Delete"))
+                Delete(entity, condition);
+            else if (Is(operation, "Check"))
+                Check(entity, condition);
+            else if (Is(operation, "AbandonCheck"))
+                AbandonCheck(entity, condition);
+            else
+            {
+                Query(entity, condition, reply);
+                return reply;
+            }
+            Save();
+            return reply;
+        }
+
+        #region 操作
+
+        /// <summary>
+        /// 追加各数据表的行到 E.T；空的 …ID 列取计数器的下一个值。
+        /// </summary>
+        private DataTable Insert(string entity, List<DataTable> tables)
+        {
+            string first = null;
+            foreach (DataTable table in tables)
+            {
+                foreach (DataRow row in table.Rows)
+                {
+                    foreach (DataColumn column in table.Columns)
+                    {
+                        string value = ValueText(row[column]).Trim();
+                        if (!IsIdColumn(column) || (value.Length > 0 && value != "0"))
+                            continue;
+                        string id = NextCounter(IdCounter).ToString(CultureInfo.InvariantCulture);
+                        SetValue(row, column, id);
+                        if (first == null)
+                            first = id;
+                    }
+                }
+                Append(entity, table);
+            }
+            if (first == null)
+            {
+                foreach (DataTable table in tables)
+                {
+                    DataColumn id = FirstIdColumn(table);
+                    if (id != null && table.Rows.Count > 0)
+                    {
+                        first = ValueText(table.Rows[0][id]);
+                        break;
+                    }
+                }
+            }
+            return CurrentId(first);
+        }
+
+        /// <summary>
+        /// 按键删除 E.T 中的旧行再追加新行。键 = 名称是 T 的列且值非空的条件；没有时按每行第一个有值的 …ID 列。
+        /// </summary>
+        private DataTable Update(string entity, DataTable condition, List<DataTable> tables)
+        {
+            string current = null;
+            foreach (DataTable table in tables)
+            {
+                DataTable target = TargetTable(entity, table);
+                List<Condition> key = new List<Condition>();
+                foreach (Condition c in Conditions(condition))
+                {
+                    if (c.Value.Length > 0 && table.Columns.Contains(c.Name))
+                        key.Add(new Condition(c.Name, c.Value));
+                }
+                if (key.Count > 0)
+                {
+                    Remove(target, key);
+                    if (current == null)
+                        current = key[0].Value;
+                }
+                else
+                {
+                    foreach (DataRow row in table.Rows)
+                    {
+                        foreach (DataColumn column in table.Columns)
+                        {
+                            string value = ValueText(row[column]).Trim();
+                            if (!IsIdColumn(column) || value.Length == 0)
+                                continue;
+                            Remove(target, new List<Condition> { new Condition(column.ColumnName, value) });
+                            if (current == null)
+                                current = value;
+                            break;
+                        }
+                    }
+                }
+                Append(entity, table);
+            }
+            return CurrentId(current);
+        }
+
+        /// <summary>
+        /// 从实体中含有全部条件列的每张表删除匹配的行；没有可用条件时不删除。
+        /// </summary>
+        private void Delete(string entity, DataTable condition)
+        {
+            List<DataTable> tables = EntityTables(entity);
+            List<Condition> key = new List<Condition>();
+            foreach (Condition c in Conditions(condition))
+            {
+                if (c.Value.Length > 0 && tables.Exists(t => t.Columns.Contains(c.Name)))
+                    key.Add(new Condition(c.Name, c.Value));
+            }
+            if (key.Count == 0)
+                return;
+            foreach (DataTable table in tables)
+            {
+                if (key.TrueForAll(c => table.Columns.Contains(c.Name)))
+                    Remove(table, key);
+            }
+        }
+
+        /// <summary>
+        /// 审核：键 = 第一个条件；其余条件的 Name/Value 写入匹配的行。
+        /// </summary>
+        private void Check(string entity, DataTable condition)
+        {
+            List<Condition> conditions = Conditions(condition);
+            if (conditions.Count == 0 || conditions[0].Value.Length == 0)
+                return;
+            Condition key = new Condition(conditions[0].Name, conditions[0].Value);
+            foreach (DataTable table in EntityTables(entity))
+            {
+                if (!table.Columns.Contains(key.Name))
+                    continue;
+                for (int i = 1; i < conditions.Count; i++)
+                {
+                    if (conditions[i].Name.Length > 0 && !table.Columns.Contains(conditions[i].Name))
+                        table.Columns.Add(conditions[i].Name, typeof(string));
+                }
+                foreach (DataRow row in Matching(table, new List<Condition> { key }))
+                {
+                    for (int i = 1; i < conditions.Count; i++)
+                    {
+                        if (conditions[i].Name.Length > 0)
+                            SetValue(row, table.Columns[conditions[i].Name], conditions[i].Value);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// 弃审：键 = 第一个条件；匹配行中以 Check 开头的列清空。
+        /// </summary>
+        private void AbandonCheck(string entity, DataTable condition)
+        {
+            List<Condition> conditions = Conditions(condition);
+            if (conditions.Count == 0 || conditions[0].Value.Length == 0)
+                return;
+            Condition key = new Condition(conditions[0].Name, conditions[0].Value);
+            foreach (DataTable table in EntityTables(entity))
+            {
+                if (!table.Columns.Contains(key.Name))
+                    continue;
+                foreach (DataRow row in Matching(table, new List<Condition> { key }))
+                {
+                    foreach (DataColumn column in table.Columns)
+                    {
+                        if (column.ColumnName.StartsWith("Check", StringComparison.Ordinal) && column.Expression.Length == 0)
+                            row[column] = DBNull.Value;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// 查询：实体的每张表按条件过滤后以自己的名称返回，第一张同时作为 ReturnTable 和 BaseSetDataTable。
+        /// </summary>
+        private void Query(string entity, DataTable condition, DataSet reply)
+        {
+            DataTable first = null;
+            foreach (DataTable table in EntityTables(entity))
+            {
+                List<Condition> filter = new List<Condition>();
+                foreach (Condition c in Conditions(condition))
+                {
+                    string field = c.FieldName.Length > 0 && table.Columns.Contains(c.FieldName) ? c.FieldName : c.Name;
+                    if (c.Value.Length > 0 && table.Columns.Contains(field))
+                        filter.Add(new Condition(field, c.Value) { Operator = c.Operator });
+                }
+                DataTable result = table.Clone();
+                result.TableName = table.TableName.Substring(entity.Length + 1);
+                foreach (DataRow row in Matching(table, filter))
+                    result.ImportRow(row);
+                reply.Tables.Add(result);
+                if (first == null)
+                    first = result;
+            }
+            foreach (string name in new[] { "ReturnTable", "BaseSetDataTable" })
+            {
+                if (reply.Tables.Contains(name))
+                    continue;
+                DataTable copy = first != null ? first.Copy() : new DataTable();
+                copy.TableName = name;
+                reply.Tables.Add(copy);
+            }
+        }
+
+        /// <summary>
+        /// 单据号：BillID = ID 计数器的下一个值；BillCode = 规则 + yyyyMM + 按（规则, 年月）的四位流水号。
+        /// </summary>
+        private DataTable BillIdCode(DataTable condition)
+        {
+            string rule = "";
+            string billDate = "";
+            foreach (Condition c in Conditions(condition))
+            {
+                if (c.Name == "BillIdNumberCode")
+                    rule = c.Value;
+                else if (c.Name == "BillDate")
+                    billDate = c.Value;
+            }
+            DateTime date;
+            if (!TryDate(billDate, out date))
+                date = DateTime.Today;
+            string month = date.ToString("yyyyMM", CultureInfo.InvariantCulture);
+            long id = NextCounter(IdCounter);
+            long serial = NextCounter("Bill:" + rule + ":" + month);
+
+            DataTable table = new DataTable("ReturnTable");
+            table.Columns.Add("BillID", typeof(string));
+            table.Columns.Add("BillCode", typeof(string));
+            table.Rows.Add(id.ToString(CultureInfo.InvariantCulture), rule + month + serial.ToString("0000", CultureInfo.InvariantCulture));
+            return table;
+        }
+
+        #endregion
+
+        #region 辅助
+
+        /// <summary>
+        /// 查询条件的一行。
+        /// </summary>
+        private class Condition
+        {
+            public string Name;
+            public string Value;
+            public string FieldName = "";
+            public string Operator = "=";
+
+            public Condition(string name, string value)
+            {
+                Name = name;
+                Value = value;
+            }
+        }
+
+        private static List<Condition> Conditions(DataTable condition)
+        {
+            List<Condition> list = new List<Condition>();
+            if (condition == null)
+                return list;
+            foreach (DataRow row in condition.Rows)
+            {
+                Condition c = new Condition(Text(row, "Name").Trim(), Text(row, "Value"));
+                c.FieldName = Text(row, "FieldName").Trim();
+                string op = Text(row, "QueryConnectionType").Trim();
+                if (op.Length > 0)
+                    c.Operator = op;
+                list.Add(c);
+            }
+            return list;
+        }
+
+        private static string MappedEntity(string objectCode, DataTable operationMap)
+        {
+            if (operationMap == null || !operationMap.Columns.Contains("ObjectCode") || !operationMap.Columns.Contains("Entity"))
+                return null;
+            foreach (DataRow row in operationMap.Rows)
+            {
+                if (Text(row, "ObjectCode").Trim() == objectCode)
+                    return Text(row, "Entity").Trim();
+            }
+            return null;
+        }
+
+        private static bool Is(string operation, string word)
+        {
+            return operation.StartsWith(word, StringComparison.OrdinalIgnoreCase);
+        }
+
+        private static bool IsIdColumn(DataColumn column)
+        {
+            return column.ColumnName.EndsWith("ID", StringComparison.Ordinal) && column.Expression.Length == 0;
+        }
+
+        private static DataColumn FirstIdColumn(DataTable table)
+        {
+            foreach (DataColumn column in table.Columns)
+            {
+                if (IsIdColumn(column))
+                    return column;
+            }
+            return null;
+        }
+
+        private static long MaxId(DataSet ds)
+        {
+            long max = 0;
+            foreach (DataTable table in ds.Tables)
+            {
+                foreach (DataColumn column in table.Columns)
+                {
+                    if (!IsIdColumn(column))
+                        continue;
+                    foreach (DataRow row in table.Rows)
+                    {
+                        long value;
+                        if (long.TryParse(ValueText(row[column]).Trim(), NumberStyles.None, CultureInfo.InvariantCulture, out value) && value > max)
+                            max = value;
+                    }
+                }
+            }
+            return max;
+        }
+
+        private long NextCounter(string name)
+        {
+            DataTable counter = Table(CounterTable);
+            if (counter == null)
+            {
+                counter = new DataTable(CounterTable);
+                counter.Columns.Add("Name", typeof(string));
+                counter.Columns.Add("Value", typeof(long));
+                data.Tables.Add(counter);
+            }
+            foreach (DataRow row in counter.Rows)
+            {
+                if (Text(row, "Name") == name)
+                {
+                    long next = Convert.ToInt64(row["Value"], CultureInfo.InvariantCulture) + 1;
+                    row["Value"] = next;
+                    return next;
+                }
+            }
+            counter.Rows.Add(name, 1L);
+            return 1;
+        }
+
+        private static DataTable CurrentId(string value)
+        {
+            DataTable table = new DataTable("CurrentID");
+            table.Columns.Add("Value", typeof(string));
+            table.Rows.Add(value ?? "");
+            return table;
+        }
+
+        private List<DataTable> EntityTables(string entity)
+        {
+            List<DataTable> list = new List<DataTable>();
+            foreach (DataTable table in data.Tables)
+            {
+                if (table.TableName.StartsWith(entity + ".", StringComparison.Ordinal))
+                    list.Add(table);
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// 存储表 E.T，没有时新建；缺少的列按传入列的类型补上。
+        /// </summary>
+        private DataTable TargetTable(string entity, DataTable incoming)
+        {
+            string name = entity + "." + incoming.TableName;
+            DataTable target = Table(name);
+            if (target == null)
+            {
+                target = new DataTable(name);
+                data.Tables.Add(target);
+            }
+            foreach (DataColumn column in incoming.Columns)
+            {
+                if (!target.Columns.Contains(column.ColumnName))
+                    target.Columns.Add(column.ColumnName, column.DataType);
+            }
+            return target;
+        }
+
+        private void Append(string entity, DataTable incoming)
+        {
+            DataTable target = TargetTable(entity, incoming);
+            foreach (DataRow row in incoming.Rows)
+            {
+                DataRow added = target.NewRow();
+                foreach (DataColumn column in incoming.Columns)
+                {
+                    DataColumn to = target.Columns[column.ColumnName];
+                    if (to.Expression.Length == 0)
+                        SetValue(added, to, row[column]);
+                }
+                target.Rows.Add(added);
+            }
+        }
+
+        private static void Remove(DataTable table, List<Condition> key)
+        {
+            foreach (DataRow row in Matching(table, key))
+                table.Rows.Remove(row);
+        }
+
+        private static List<DataRow> Matching(DataTable table, List<Condition> conditions)
+        {
+            List<DataRow> rows = new List<DataRow>();
+            foreach (DataRow row in table.Rows)
+            {
+                if (conditions.TrueForAll(c => Compare(row[c.Name], c.Operator, c.Value)))
+                    rows.Add(row);
+            }
+            return rows;
+        }
+
+        /// <summary>
+        /// 比较：两边都是数字按数字，都是日期按日期，否则按去空格的字符串；like = 不区分大小写的包含（忽略 %）。
+        /// 客户端的比较方式也写作数字：0等于, 1大于等于, 2小于等于, 3相似于。不认识的比较符按 = 处理。
+        /// </summary>
+        private static bool Compare(object stored, string op, string value)
+        {
+            string left = ValueText(stored).Trim();
+            string right = (value ?? "").Trim();
+            op = op.Trim().ToLowerInvariant();
+            if (op == "1") op = ">=";
+            else if (op == "2") op = "<=";
+            if (op == "like" || op == "3")
+                return left.IndexOf(right.Replace("%", ""), StringComparison.OrdinalIgnoreCase) >= 0;
+
+            int result;
+            decimal leftNumber, rightNumber;
+            DateTime leftDate, rightDate;
+            NumberStyles number = NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint;
+            if (decimal.TryParse(left, number, CultureInfo.InvariantCulture, out leftNumber)
+                && decimal.TryParse(right, number, CultureInfo.InvariantCulture, out rightNumber))
+                result = leftNumber.CompareTo(rightNumber);
+            else if (TryDate(left, out leftDate) && TryDate(right, out rightDate))
+                result = leftDate.CompareTo(rightDate);
+            else
+                result = string.CompareOrdinal(left, right);
+
+            switch (op)
+            {
+                case "<>": return result != 0;
+                case ">": return result > 0;
+                case ">=": return result >= 0;
+                case "<": return result < 0;
+                case "<=": return result <= 0;
+                default: return result == 0;
+            }
+        }
+
+        private static bool TryDate(string text, out DateTime date)
+        {
+            return DateTime.TryParse(text, CultureInfo.InvariantCulture, DateTimeStyles.None, out date)
+                || DateTime.TryParse(text, CultureInfo.CurrentCulture, DateTimeStyles.None, out date);
+        }
+
+        /// <summary>
+        /// 赋值；空字符串写入非字符串列时存 DBNull。
+        /// </summary>
+        private static void SetValue(DataRow row, DataColumn column, object value)
+        {
+            string text = value as string;
+            if (value == null || value is DBNull || (text != null && text.Trim().Length == 0 && column.DataType != typeof(string)))
+                row[column] = DBNull.Value;
+            else
+                row[column] = value;
+        }
+
+        /// <summary>
+        /// 行中某列的文本（列不存在或为空时为 ""）。
+        /// </summary>
+        internal static string Text(DataRow row, string column)
+        {
+            return row.Table.Columns.Contains(column) ? ValueText(row[column]) : "";
+        }
+
+        /// <summary>
+        /// 值的文本（不依赖区域设置；日期为 yyyy-MM-dd HH:mm:ss）。
+        /// </summary>
+        internal static string ValueText(object value)
+        {
+            if (value == null || value is DBNull)
+                return "";
+            if (value is DateTime)
+                return ((DateTime)value).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+            return Convert.ToString(value, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// 写回账套文件（先写临时文件再替换）。
+        /// </summary>
+        private void Save()
+        {
+            string temp = path + ".tmp";
+            data.WriteXml(temp, XmlWriteMode.WriteSchema);
+            if (File.Exists(path))
+                File.Delete(path);
+            File.Move(temp, path);
+        }
+
+        #endregion
+    }
+}
