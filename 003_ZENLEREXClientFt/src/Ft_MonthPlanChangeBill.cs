@@ -309,7 +309,7 @@ namespace ZENLEREX.Client.Ft
             DataSet PageData = null;
             // On success the fetched page is shown. Approval buttons are set only when not
             // copying, because a copied document keeps the edit-state buttons.
-            if (this.QueryOperation(this.ServerQueryOperationObjectCode,ref PageData))
+            if (this.QueryOperation(this.ServerQueryOperationObjectCode,out PageData))
             {
                 this.BillBrowseData(PageData, false);
                 if (!this.Copy) { ToolStateData(); }
@@ -346,13 +346,13 @@ namespace ZENLEREX.Client.Ft
                 // Insert or update is chosen by the current state. Only a successful save returns
                 // the form to Browse, which re-triggers the button state handler.
                 case (int)FrmBill.OperationStateType.Add:
-                    if(this.SaveOperation(this.ServerInsertOperationObjectCode,postData,ref ReturnDataSet))
+                    if(this.SaveOperation(this.ServerInsertOperationObjectCode,postData,out ReturnDataSet))
                         this.OperationState=(int)FrmBill.OperationStateType.Browse;
                     else
                         MessageWindow.Show(ReturnDataSet.Tables[0].Rows[0]["Message"].ToString(),StaticVariable.MessageBoxTitle,MessageBoxButtons.OK,MessageBoxIcon.Error);
                     break;
                 case (int)FrmBill.OperationStateType.Edit:
-                    if(this.SaveOperation(ServerUpdateOperationObjectCode,postData,ref ReturnDataSet))
+                    if(this.SaveOperation(ServerUpdateOperationObjectCode,postData,out ReturnDataSet))
                         this.OperationState=(int)FrmBill.OperationStateType.Browse;
                     else
                         MessageWindow.Show(ReturnDataSet.Tables[0].Rows[0]["Message"].ToString(),StaticVariable.MessageBoxTitle,MessageBoxButtons.OK,MessageBoxIcon.Error);
@@ -385,7 +385,7 @@ namespace ZENLEREX.Client.Ft
                     return;
                 // After a delete the inputs are cleared, and the next document is loaded if a
                 // query condition remains.
-                if(this.DeleteOperation(this.ServerDelOperationObjectCode,ref ReturnDataSet))
+                if(this.DeleteOperation(this.ServerDelOperationObjectCode,out ReturnDataSet))
                 {
                     this.BillInputControlResume();
                     if(this.QueryCondition!=null)
@@ -452,7 +452,7 @@ namespace ZENLEREX.Client.Ft
 
             // On success the checker fields are filled locally instead of reloading the document.
             // The buttons are then switched to allow only withdrawal.
-            if(this.CheckOperation(this.ServerCheckOperationObjectCode,PostDataTable,ref ReturnDataSet))
+            if(this.CheckOperation(this.ServerCheckOperationObjectCode,PostDataTable,out ReturnDataSet))
             {
                 ((MyInputText)this.FindControl(this.CheckObjectCode)).TextBoxText=StaticVariable.OperationUserCode;
                 ((MyInputText)this.FindControl("CheckerName")).TextBoxText=StaticVariable.OperationUserName;
@@ -474,7 +474,7 @@ namespace ZENLEREX.Client.Ft
             DataTable PostDataTable=this.QueryCondition.Copy();
             // Withdrawing approval sends only the query condition. On success the three checker
             // fields are emptied, which makes ToolStateData treat the document as unapproved.
-            if(this.CheckOperation(this.ServerAbandonCheckOperationObjectCode,PostDataTable,ref ReturnDataSet))
+            if(this.CheckOperation(this.ServerAbandonCheckOperationObjectCode,PostDataTable,out ReturnDataSet))
             {
                 ((MyInputText)this.FindControl(this.CheckObjectCode)).TextBoxText="";
                 ((MyInputText)this.FindControl("CheckerName")).TextBoxText="";
@@ -524,7 +524,7 @@ namespace ZENLEREX.Client.Ft
         {
             string IDValue = null;
             string CodeValue = null;
-            if (this.GetBillIdCode(this.BillIdNumberCode, this.FindControl(this.GetKyYearPeriodDateObjectCode).Text,"", false, ref IDValue, ref  CodeValue))
+            if (this.GetBillIdCode(this.BillIdNumberCode, this.FindControl(this.GetKyYearPeriodDateObjectCode).Text,"", false, out IDValue, out  CodeValue))
             {
                 this.FindControl(this.BillCodeObjectCode).Text = CodeValue;
                 this.FindControl(this.BillIDObjectCode).Text = IDValue;

@@ -458,7 +458,7 @@ namespace ZENLEREX.Client.Ar
 		private void BrowseOperation()
 		{
 			System.Data.DataSet EventReturnDataSet = null;
-			if(QueryOperation(ServerQueryOperationObjectCode,ref EventReturnDataSet))
+			if(QueryOperation(ServerQueryOperationObjectCode,out EventReturnDataSet))
 			{
 				BillBrowseData(EventReturnDataSet, false);
 				// For a copied note the approval buttons are not refreshed from the loaded data.
@@ -513,7 +513,7 @@ namespace ZENLEREX.Client.Ar
 				switch(OperationState)
 				{
 					case 0:
-						if(SaveOperation(ServerInsertOperationObjectCode, EventSendDataSet, ref ret))
+						if(SaveOperation(ServerInsertOperationObjectCode, EventSendDataSet, out ret))
 						{
 							OperationState = 2;
 						}
@@ -523,7 +523,7 @@ namespace ZENLEREX.Client.Ar
 						}
 						break;
 					case 1:
-						if(SaveOperation(ServerUpdateOperationObjectCode, EventSendDataSet, ref ret))
+						if(SaveOperation(ServerUpdateOperationObjectCode, EventSendDataSet, out ret))
 						{
 							OperationState = 2;
 						}
@@ -563,7 +563,7 @@ namespace ZENLEREX.Client.Ar
 			}
 			// After a delete the input area is cleared, and the browse runs only if a query
 			// condition is still set. That browse shows whichever note the condition now selects.
-			if (DeleteOperation(ServerDelOperationObjectCode, ref ret))
+			if (DeleteOperation(ServerDelOperationObjectCode, out ret))
 			{
 				this.BillInputControlResume();
 				if(QueryCondition != null)
@@ -635,7 +635,7 @@ namespace ZENLEREX.Client.Ar
 			dr["Name"] = "CheckDate";
 			dr["Value"] = StaticVariable.NewDateTime.ToString();
 			dt.Rows.Add(dr);
-			if (CheckOperation(ServerCheckOperationObjectCode, dt, ref ret))
+			if (CheckOperation(ServerCheckOperationObjectCode, dt, out ret))
 			{
 				// On success the approval fields are filled locally, not reloaded. NewDateTime is
 				// read again here, so the shown time may differ slightly from the one sent.
@@ -665,7 +665,7 @@ namespace ZENLEREX.Client.Ar
 			// Un-approving sends only the key condition. On success the three approval fields are
 			// cleared, so the note counts as unapproved again.
 			DataTable dt = QueryCondition.Copy();
-			if (CheckOperation(ServerAbandonCheckOperationObjectCode, dt, ref ret))
+			if (CheckOperation(ServerAbandonCheckOperationObjectCode, dt, out ret))
 			{
 				FindControl(CheckObjectCode).Text = "";
 				FindControl("CheckerName").Text = "";
@@ -767,7 +767,7 @@ namespace ZENLEREX.Client.Ar
 			string CompanyID = null;
 			string BillNO = null;
 			// The bill date is part of the request, so the code that comes back depends on it.
-			if (GetBillIdCode(cb.SelectedValue.ToString(),BillIdNumberCode,FindControl("BillDate").Text.Trim(),"",false,ref CompanyID,ref BillNO))
+			if (GetBillIdCode(cb.SelectedValue.ToString(),BillIdNumberCode,FindControl("BillDate").Text.Trim(),"",false,out CompanyID,out BillNO))
 			{
 				FindControl(this.BillCodeObjectCode).Text = BillNO;
 				FindControl(this.BillIDObjectCode).Text = CompanyID;
@@ -1144,7 +1144,7 @@ namespace ZENLEREX.Client.Ar
             DataSet EventSendDataSet = base.GetBillData;
             // On success the close type is set locally to "05" (in hand) without reloading, and
             // the buttons are refitted to match.
-            if (SaveOperation("Ar_NoteEndorse_Back", EventSendDataSet, ref EventReturnDataSet))
+            if (SaveOperation("Ar_NoteEndorse_Back", EventSendDataSet, out EventReturnDataSet))
             {
                 ((MyInputText)FindControl("NoteCloseTypeCode")).TextBoxText = "05";
                 MessageWindow.Show("该单据已退回！", StaticVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Information);

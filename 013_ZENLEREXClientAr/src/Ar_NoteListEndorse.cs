@@ -210,7 +210,7 @@ namespace ZENLEREX.Client.Ar
 			DataSet dsTemp=null;
             // On failure the server's message is read from an "Exception" table; when dsTemp stays
             // null the failure passes silently.
-            if (QueryOperation(ServerQueryOperationObjectCode, ref dsTemp))
+            if (QueryOperation(ServerQueryOperationObjectCode, out dsTemp))
             {   
                 BillBrowseData(dsTemp, false);
                 // A copied bill reopens AccRate for editing after the browsed data has been loaded
@@ -243,7 +243,7 @@ namespace ZENLEREX.Client.Ar
             // Saving always uses the insert operation, never ServerUpdateOperationObjectCode;
             // success switches the form to browse state, which reruns ToolState through
             // OperationStateChange.
-            if (SaveOperation(ServerInsertOperationObjectCode, dsData, ref dsReturn))
+            if (SaveOperation(ServerInsertOperationObjectCode, dsData, out dsReturn))
            {
                 OperationState = 2;
 
@@ -278,7 +278,7 @@ namespace ZENLEREX.Client.Ar
             // so those controls must hold values before state 0 is entered.
             string sBillID=null,sBillCode=null;
             //除对账单审核生成外的所有单据LN生成规则
-            if(GetBillIdCode(((InputComboBox)this.FindControl("CompanyID")).SelectedValue.ToString(),BillIdNumberCode,this.FindControl("BillDate").Text,"",false,ref sBillID,ref sBillCode))
+            if(GetBillIdCode(((InputComboBox)this.FindControl("CompanyID")).SelectedValue.ToString(),BillIdNumberCode,this.FindControl("BillDate").Text,"",false,out sBillID,out sBillCode))
             {
                 // The controls change only when generation succeeds; on failure they keep their
                 // previous ID and code.

@@ -498,7 +498,7 @@ namespace ZENLEREX.Client.Cg
             DataSet dsReturn = null;
 
             //调用查询操作
-            if(this.QueryOperation(ServerQueryOperationObjectCode,ref dsReturn))
+            if(this.QueryOperation(ServerQueryOperationObjectCode,out dsReturn))
             {
                 //数据绑定
                 this.BillBrowseData(dsReturn,false);
@@ -554,7 +554,7 @@ namespace ZENLEREX.Client.Cg
                 // originals stay in use for the rest of the session.
                 dsSave.Tables.Add(this.dtSubID.Copy());
                 dsSave.Tables.Add(this.dtMaxSubID.Copy());
-                if(SaveOperation("Cg_Order_Change",dsSave,ref dsReturn))
+                if(SaveOperation("Cg_Order_Change",dsSave,out dsReturn))
                 {
                     OperationState = 2;
                     this.BillInputControlResume();
@@ -600,7 +600,7 @@ namespace ZENLEREX.Client.Cg
             switch(this.OperationState) 
             {
                 case 0:
-                    if(this.SaveOperation(this.ServerInsertOperationObjectCode,dsSaveMonth,ref dsReturn))
+                    if(this.SaveOperation(this.ServerInsertOperationObjectCode,dsSaveMonth,out dsReturn))
                     {
                         OperationState = 2;
                         BrowseOperation();
@@ -611,7 +611,7 @@ namespace ZENLEREX.Client.Cg
                     }
                     break;
                 case 1:
-                    if(this.SaveOperation(this.ServerUpdateOperationObjectCode,dsSaveMonth,ref dsReturn))
+                    if(this.SaveOperation(this.ServerUpdateOperationObjectCode,dsSaveMonth,out dsReturn))
                     {
                         OperationState = 2;
                         BrowseOperation();
@@ -659,7 +659,7 @@ namespace ZENLEREX.Client.Cg
                 return;
 
             // After a delete, the form reloads whatever QueryCondition now points to, if anything.
-            if(this.DeleteOperation(this.ServerDelOperationObjectCode,ref dsReturn))
+            if(this.DeleteOperation(this.ServerDelOperationObjectCode,out dsReturn))
             {
                 this.BillInputControlResume();
                 if(QueryCondition!=null)
@@ -760,7 +760,7 @@ namespace ZENLEREX.Client.Cg
             row_["Value"] = this.FindControl("OrderCode").Text.Trim();
             QueryConditionTable.Rows.Add(row_);
             this.PublicServerOperation("Cg_OrderHistoryPriceBill_Query"
-                ,QueryConditionTable,ref dsReturn);
+                ,QueryConditionTable,out dsReturn);
             // If the server returns history price rows, the user must confirm the
             // Cg_OrderHistoryPriceList dialog with OK. Any other result cancels the check.
             if(dsReturn !=null && dsReturn.Tables["ReturnDataTableName"] != null 
@@ -779,7 +779,7 @@ namespace ZENLEREX.Client.Cg
 
             #region 审核操作
             if(this.CheckOperation(this.ServerCheckOperationObjectCode
-                ,QueryConditionTable,ref dsReturn)) 
+                ,QueryConditionTable,out dsReturn)) 
             {
                 // On success, the checker fields are filled on the client so the toolbar can
                 // update without a reload.
@@ -810,7 +810,7 @@ namespace ZENLEREX.Client.Cg
             }
             DataTable dt=this.QueryCondition.Copy();
             if(this.CheckOperation(this.ServerAbandonCheckOperationObjectCode
-                ,dt,ref dsReturn)) 
+                ,dt,out dsReturn)) 
             {
                 FindControl(CheckObjectCode).Text = "";
                 FindControl("CheckerName").Text = "";
@@ -942,7 +942,7 @@ namespace ZENLEREX.Client.Cg
             QueryConditionTable.Rows.Add(row3);
 
             #region 特批操作
-            if(this.PublicServerOperation("Cg_Order_Pass",QueryConditionTable,ref dsReturn)) 
+            if(this.PublicServerOperation("Cg_Order_Pass",QueryConditionTable,out dsReturn)) 
             {
                 FindControl("Passer").Text = StaticVariable.OperationUserCode;
                 FindControl("PasserName").Text = StaticVariable.OperationUserName;
@@ -1342,7 +1342,7 @@ namespace ZENLEREX.Client.Cg
                 DTCondition.Columns.Add("MaterialCode");
                 DTCondition.Rows.Add(new object[]{sSupplierCode,sMaterialCode});
                 if(this.PublicServerOperation("Cg_Order_GetSuppMaterial"
-                    ,DTCondition,ref dsQueryReturn)
+                    ,DTCondition,out dsQueryReturn)
                     && dsQueryReturn.Tables["QuoteSuppMaterial"] != null
                     && dsQueryReturn.Tables["QuoteSuppMaterial"].Rows.Count>0)
                 {
@@ -1481,7 +1481,7 @@ namespace ZENLEREX.Client.Cg
             if(_InputComboBox.SelectedValue==null)
                 return;
             string ID=null,Code=null;
-            if(this.GetBillIdCode(_InputComboBox.SelectedValue.ToString(),BillIdNumberCode,FindControl(this.GetKyYearPeriodDateObjectCode).Text,"",false,ref ID,ref Code))
+            if(this.GetBillIdCode(_InputComboBox.SelectedValue.ToString(),BillIdNumberCode,FindControl(this.GetKyYearPeriodDateObjectCode).Text,"",false,out ID,out Code))
             {
                 FindControl(this.BillCodeObjectCode).Text=Code;
                 FindControl(this.BillIDObjectCode).Text=ID;
@@ -2619,7 +2619,7 @@ namespace ZENLEREX.Client.Cg
 
             // A failed limit query shows the server message and returns false, so a save or check
             // that depends on it also stops.
-            if(PublicServerOperation("Cg_Order_SupplierLimit" ,tempFindDataTable_Predelivery, ref dsReturn)) 
+            if(PublicServerOperation("Cg_Order_SupplierLimit" ,tempFindDataTable_Predelivery, out dsReturn)) 
             {
                 DataTable dt = dsReturn.Tables["ReturnTable"].Copy();
                 for (int i = 0; i < dt.Rows.Count; i++)

@@ -390,7 +390,7 @@ namespace ZENLEREX.Client.Cg
         private void BrowseOperation()
         {
             System.Data.DataSet BillData = null;
-            if(QueryOperation(ServerQueryOperationObjectCode,ref BillData))
+            if(QueryOperation(ServerQueryOperationObjectCode,out BillData))
             {                
                 BillBrowseData(BillData,false);
                 if( Copy==false )
@@ -423,7 +423,7 @@ namespace ZENLEREX.Client.Cg
             switch(OperationState)
             {
                 case 0:
-                    if(SaveOperation(this.ServerInsertOperationObjectCode,RetBillData,ref SaveBillData))
+                    if(SaveOperation(this.ServerInsertOperationObjectCode,RetBillData,out SaveBillData))
                     {
                         OperationState=2;						
                         DetailCode();
@@ -440,7 +440,7 @@ namespace ZENLEREX.Client.Cg
                             this.BrowseOperation();
                             OperationState = 2;	
                         }
-                        else if(SaveOperation("Cg_Plan_MrpUpdate",RetBillData,ref SaveBillData))
+                        else if(SaveOperation("Cg_Plan_MrpUpdate",RetBillData,out SaveBillData))
                         {
                             OperationState=2;	
                             DetailCode();
@@ -450,7 +450,7 @@ namespace ZENLEREX.Client.Cg
                     }
                     else
                     {
-                        if(SaveOperation(this.ServerUpdateOperationObjectCode,RetBillData,ref SaveBillData))
+                        if(SaveOperation(this.ServerUpdateOperationObjectCode,RetBillData,out SaveBillData))
                         {
                             OperationState=2;
                             DetailCode();
@@ -494,7 +494,7 @@ namespace ZENLEREX.Client.Cg
                 if(ZENLEREX.Win.Common.MessageWindow.Show("是否删除当前单据？",ZENLEREX.Win.Common.StaticVariable.MessageBoxTitle,System.Windows.Forms.MessageBoxButtons.YesNo,System.Windows.Forms.MessageBoxIcon.Question)==System.Windows.Forms.DialogResult.No)
                     return;
                 
-                if(DeleteOperation(this.ServerDelOperationObjectCode,ref IDataSet))
+                if(DeleteOperation(this.ServerDelOperationObjectCode,out IDataSet))
                 {
                     //删除成功后,将单据控件回复到初始状态
                     BillInputControlResume();	
@@ -596,7 +596,7 @@ namespace ZENLEREX.Client.Cg
             drConditionTable["Value"]=ZENLEREX.Win.Common.StaticVariable.NewDateTime.ToString();
             Itable.Rows.Add(drConditionTable);	
 
-            if(PublicServerOperation("Cg_Plan_Close",Itable,ref IDataSet))
+            if(PublicServerOperation("Cg_Plan_Close",Itable,out IDataSet))
             {
                 FindControl("ClosedownFlag").Text="2";
                 ToolStateData();
@@ -627,7 +627,7 @@ namespace ZENLEREX.Client.Cg
             Itable = QueryCondition.Copy();
 			
 
-            if(PublicServerOperation("Cg_Plan_Open",Itable,ref IDataSet))
+            if(PublicServerOperation("Cg_Plan_Open",Itable,out IDataSet))
             {
                 FindControl("ClosedownFlag").Text="0";
                 ToolStateData();
@@ -666,7 +666,7 @@ namespace ZENLEREX.Client.Cg
                 ITable.Rows.Add(drConditionTable);	
                 System.Data.DataSet IDataSet = null;
 
-                if(CheckOperation(ServerCheckOperationObjectCode,ITable,ref IDataSet))
+                if(CheckOperation(ServerCheckOperationObjectCode,ITable,out IDataSet))
                 {
                     FindControl(CheckObjectCode).Text = ZENLEREX.Win.Common.StaticVariable.OperationUserCode;
                     FindControl("CheckerName").Text = ZENLEREX.Win.Common.StaticVariable.OperationUserName;
@@ -692,7 +692,7 @@ namespace ZENLEREX.Client.Cg
                 System.Data.DataTable ITable = QueryCondition.Copy();
                 System.Data.DataSet IDataSet = null;
 
-                if(CheckOperation(ServerAbandonCheckOperationObjectCode,ITable,ref IDataSet))
+                if(CheckOperation(ServerAbandonCheckOperationObjectCode,ITable,out IDataSet))
                 {
                     FindControl(CheckObjectCode).Text = "";
                     FindControl("CheckerName").Text = "";	
@@ -761,7 +761,7 @@ namespace ZENLEREX.Client.Cg
             System.String strBillCode = null;
             
             
-            if(GetBillIdCode(FindComCode.SelectedValue.ToString(),BillIdNumberCode,FindControl(GetKyYearPeriodDateObjectCode).Text.ToString(),"",false,ref strBillID,ref strBillCode))
+            if(GetBillIdCode(FindComCode.SelectedValue.ToString(),BillIdNumberCode,FindControl(GetKyYearPeriodDateObjectCode).Text.ToString(),"",false,out strBillID,out strBillCode))
             {
                 FindControl(BillCodeObjectCode).Text=strBillCode;
                 FindControl(BillIDObjectCode).Text=strBillID;

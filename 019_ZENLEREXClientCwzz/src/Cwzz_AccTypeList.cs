@@ -5,8 +5,6 @@ using System.Windows.Forms;
 using ZENLEREX.Win.Frm;
 using ZENLEREX.Win.Common;
 using C1.Win.C1FlexGrid;
-using ZENLEREX.Win.UserControl.GridInput;
-using ZENLEREX.Win.UserControl.GridQuery;
 
 namespace ZENLEREX.Client.Cwzz
 {

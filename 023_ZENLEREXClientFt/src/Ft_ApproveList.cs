@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using ZENLEREX.Win.Common;
 using ZENLEREX.Win.Frm;
-using ZENLEREX.Win.UserControl.GridQuery;
 
 namespace ZENLEREX.Client.Ft
 {

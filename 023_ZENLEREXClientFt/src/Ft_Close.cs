@@ -6,7 +6,6 @@ using System.Data;
 
 using ZENLEREX.Win.Common;
 using ZENLEREX.Win.Frm;
-using ZENLEREX.Win.UserControl.GridQuery;
 
 namespace ZENLEREX.Client.Ft
 {

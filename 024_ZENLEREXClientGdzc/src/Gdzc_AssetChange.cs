@@ -152,7 +152,7 @@ namespace ZENLEREX.Client.Gdzc
 			InPutParam=BillData;
 			// The bill from GetBillData is sent as the server input; after a successful save the
 			// form goes back to the state where an asset code is entered.
-			if(SaveOperation(ServerInsertOperationObjectCode,InPutParam,ref OutPutParam))
+			if(SaveOperation(ServerInsertOperationObjectCode,InPutParam,out OutPutParam))
 			{
 				MessageWindow.Show("保存完毕！",StaticVariable.MessageBoxTitle,MessageBoxButtons.OK,MessageBoxIcon.Information);
 				QuitButtonOperation();

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Data.OleDb;
 using ZENLEREX.Win.Frm;
 using ZENLEREX.Win.Common;
-using ZENLEREX.Win.UserControl.XPButton;
 using ZENLEREX.Win.UserControl.InputBox;
 using ZENLEREX.Win.UserControl.InputText;
 using C1.Win.C1FlexGrid;

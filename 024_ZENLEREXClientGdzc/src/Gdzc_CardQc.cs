@@ -3,7 +3,6 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using ZENLEREX.Win.Frm;
-using ZENLEREX.Win.UserControl.XPButton;
 using ZENLEREX.Win.UserControl.InputBox;
 using ZENLEREX.Win.UserControl.InputText;
 using ZENLEREX.Win.Common;

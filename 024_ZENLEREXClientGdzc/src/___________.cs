@@ -7,8 +7,6 @@ using ZENLEREX.Win.Frm ;
 using ZENLEREX.Win.Common ;
 using ZENLEREX.Win.UserControl.InputBox;
 using ZENLEREX.Win.UserControl.InputText;
-using ZENLEREX.Win.UserControl.XPButton;
-using ZENLEREX.Win.UserControl.GridQuery;
 
 
 namespace ZENLEREX.Client.Gdzc

@@ -8,8 +8,6 @@ using ZENLEREX.Win.UserControl;
 using MagicLibrary;
 using ZENLEREX.Win.Common;
 using ZENLEREX.Win.Frm;
-using ZENLEREX.Win.UserControl.GridQuery;
-using ZENLEREX.Win.UserControl.GridInput;
 
 namespace ZENLEREX.Client.Kf
 {

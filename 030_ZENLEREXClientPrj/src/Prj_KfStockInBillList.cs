@@ -7,7 +7,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using ZENLEREX.Win.Frm;
 using ZENLEREX.Win.Common;
-using ZENLEREX.Win.UserControl.GridQuery;
 using C1.Win.C1FlexGrid;
 #endregion
 

@@ -9,11 +9,7 @@ using ZENLEREX.Win.Frm ;
 using ZENLEREX.Win.Common ;
 using ZENLEREX.Win.UserControl.InputText;
 using ZENLEREX.Win.UserControl.InputBox;
-using ZENLEREX.Win.UserControl.InputCheckBox;
-using ZENLEREX.Win.UserControl.XPButton;
 using C1.Win.C1FlexGrid;
-using ZENLEREX.Win.UserControl.GridQuery ;
-using ZENLEREX.Win.UserControl.GridInput ;
 using ZENLEREX.Client.Gy.MultiCheck;
 namespace ZENLEREX.Client.Xs
 {

@@ -5,9 +5,7 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.Data;
 using ZENLEREX.Win.Common;
-using ZENLEREX.Win.UserControl.GridInput;
 using ZENLEREX.Win.UserControl;
-using ZENLEREX.Win.UserControl.XPButton;
 using ZENLEREX.Win.Frm;
 
 namespace ZENLEREX.Client.Xs
@@ -727,13 +725,13 @@ namespace ZENLEREX.Client.Xs
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void Xs_ConsignDispBill_InputGridCellEditChange(object sender, RowChangeEventArgs e)
+        private void Xs_ConsignDispBill_InputGridCellEditChange(object sender, GridInput.RowChangeEventArgs e)
         {
 
             // Runs whenever a grid cell is edited. The main quantity and the secondary quantity
             // are kept in step through ConverRate, and then the row's amounts are recalculated.
             // decimal.Parse throws on cell text that is not numeric.
-            ZENLEREX.Win.UserControl.GridInput.GridInput GridInput = (GridInput)sender;
+            ZENLEREX.Win.UserControl.GridInput GridInput = (GridInput)sender;
             // Main quantity edited. The secondary quantity becomes RecQuantity / ConverRate, so 24
             // / 12 = 2. A zero quantity clears the secondary value. A missing or zero rate leaves
             // the secondary value as it was.

@@ -4,8 +4,6 @@ using System.ComponentModel;
 using System.Data;
 using System.Windows.Forms;
 using ZENLEREX.Win.Common;
-using ZENLEREX.Win.UserControl.GridInput;
-using ZENLEREX.Win.UserControl.GridQuery;
 using C1.Win.C1FlexGrid;
 
 namespace ZENLEREX.Client.Xs

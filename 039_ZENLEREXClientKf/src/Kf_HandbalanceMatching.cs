@@ -6,7 +6,6 @@ using C1.Win.C1FlexGrid;
 using System.Data;
 using System.Data.OleDb;
 using ZENLEREX.Win.Common;
-using ZENLEREX.Win.UserControl.XPButton;
 
 
 

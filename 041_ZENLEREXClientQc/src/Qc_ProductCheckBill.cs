@@ -408,7 +408,7 @@ namespace ZENLEREX.Client.Qc
 		private void BrowseOperation()
 		{
 			DataSet SelectData = null;
-			if(this.QueryOperation(this.ServerQueryOperationObjectCode,ref SelectData))
+			if(this.QueryOperation(this.ServerQueryOperationObjectCode,out SelectData))
 			{
 				this.BillBrowseData(SelectData,false);
 
@@ -478,7 +478,7 @@ namespace ZENLEREX.Client.Qc
 			switch(this.OperationState)
 			{
 				case 0:
-					if(this.SaveOperation(this.ServerInsertOperationObjectCode,ResultDataSet,ref BillData))
+					if(this.SaveOperation(this.ServerInsertOperationObjectCode,ResultDataSet,out BillData))
 					{
 						// The state moves to 2 before the grades are shown. The state change
 						// refreshes the toolbar, and the server's grade results then overwrite the
@@ -494,7 +494,7 @@ namespace ZENLEREX.Client.Qc
 							MessageBoxIcon.Hand);
 					break;
 				case 1:
-					if(this.SaveOperation(this.ServerUpdateOperationObjectCode,ResultDataSet,ref BillData))
+					if(this.SaveOperation(this.ServerUpdateOperationObjectCode,ResultDataSet,out BillData))
 					{
 						this.OperationState = 2;
 						//在这里刷新返回的判定结果
@@ -557,7 +557,7 @@ namespace ZENLEREX.Client.Qc
 				if(MessageWindow.Show("是否删除当前单据？",StaticVariable.MessageBoxTitle,System.Windows.Forms.MessageBoxButtons.YesNo,System.Windows.Forms.MessageBoxIcon.Question)==System.Windows.Forms.DialogResult.No)
 					return;
 
-				if(this.DeleteOperation(this.ServerDelOperationObjectCode,ref  ResultDataSet))
+				if(this.DeleteOperation(this.ServerDelOperationObjectCode,out  ResultDataSet))
 				{
 					this.BillInputControlResume();
 					// After a delete, browse to whatever record the query condition now points at,
@@ -620,7 +620,7 @@ namespace ZENLEREX.Client.Qc
 				Dr["Value"] = StaticVariable.OperationUserCode; 
 				QueryCondition.Rows.Add(Dr);
 				DataSet SelectData = null;
-				if(this.PublicServerOperation("Qc_ProductCheck_Verifier",QueryCondition,ref SelectData))
+				if(this.PublicServerOperation("Qc_ProductCheck_Verifier",QueryCondition,out SelectData))
 				{
 					((MyInputText)this.FindControl("Verifier")).TextBoxText = StaticVariable.OperationUserCode;
 					((MyInputText)this.FindControl("VerifierName")).TextBoxText = StaticVariable.OperationUserName;
@@ -644,7 +644,7 @@ namespace ZENLEREX.Client.Qc
 			{
 				DataTable QueryCondition=this.QueryCondition.Copy();
 				DataSet SelectData = null;
-				if(this.PublicServerOperation("Qc_ProductCheck_AbandonVerifier",QueryCondition,ref SelectData))
+				if(this.PublicServerOperation("Qc_ProductCheck_AbandonVerifier",QueryCondition,out SelectData))
 				{
 					((MyInputText)this.FindControl("Verifier")).TextBoxText = "";
 					((MyInputText)this.FindControl("VerifierName")).TextBoxText = "";
@@ -729,7 +729,7 @@ namespace ZENLEREX.Client.Qc
 				Dr["Value"] = StaticVariable.NewDateTime.ToString(); 
 				QueryCondition.Rows.Add(Dr);
 				DataSet SelectData = null;
-				if(this.CheckOperation(this.ServerCheckOperationObjectCode,QueryCondition,ref SelectData))
+				if(this.CheckOperation(this.ServerCheckOperationObjectCode,QueryCondition,out SelectData))
 				{
 					((MyInputText)this.FindControl(this.CheckObjectCode)).TextBoxText = StaticVariable.OperationUserCode;
 					((MyInputText)this.FindControl("CheckerName")).TextBoxText = StaticVariable.OperationUserName;
@@ -752,7 +752,7 @@ namespace ZENLEREX.Client.Qc
 			{
 				DataTable QueryCondition=this.QueryCondition.Copy();
 				DataSet SelectData = null;
-				if(this.CheckOperation(this.ServerAbandonCheckOperationObjectCode,QueryCondition,ref SelectData))
+				if(this.CheckOperation(this.ServerAbandonCheckOperationObjectCode,QueryCondition,out SelectData))
 				{
 					((MyInputText)this.FindControl(this.CheckObjectCode)).TextBoxText = "";
 					((MyInputText)this.FindControl("CheckerName")).TextBoxText = "";
@@ -812,7 +812,7 @@ namespace ZENLEREX.Client.Qc
             if (objcompanyID.SelectedValue == null)
                 return;
 
-            if (this.GetBillIdCode(objcompanyID.SelectedValue.ToString().Trim(), this.BillIdNumberCode, this.FindControl(this.GetKyYearPeriodDateObjectCode).Text, "", false, ref iID, ref BillCode))
+            if (this.GetBillIdCode(objcompanyID.SelectedValue.ToString().Trim(), this.BillIdNumberCode, this.FindControl(this.GetKyYearPeriodDateObjectCode).Text, "", false, out iID, out BillCode))
             {
                 this.FindControl(this.BillCodeObjectCode).Text = BillCode;
                 this.FindControl(this.BillIDObjectCode).Text = iID;
@@ -1119,7 +1119,7 @@ namespace ZENLEREX.Client.Qc
                 QueryCondition.Rows.Add(Dr);
 
 				DataSet SelectData=null;
-				if(this.PublicServerOperation("Qc_ProductCheck_GradeQuery",QueryCondition,ref SelectData))
+				if(this.PublicServerOperation("Qc_ProductCheck_GradeQuery",QueryCondition,out SelectData))
 				{
 					if(SelectData.Tables["MaterialGrade"]!=null && SelectData.Tables["MaterialGrade"].Rows.Count>0)
 					{
@@ -1197,7 +1197,7 @@ namespace ZENLEREX.Client.Qc
 			QueryCondition.Rows.Add(Dr);
 			DataSet SelectData=null;
 			
-			if(this.PublicServerOperation("Qc_ProductCheck_RefreshGrid",QueryCondition,ref SelectData))
+			if(this.PublicServerOperation("Qc_ProductCheck_RefreshGrid",QueryCondition,out SelectData))
 			{
                 if (SelectData.Tables["BillGridList"] != null && SelectData.Tables["BillGridList"].Rows.Count > 0)
                 {

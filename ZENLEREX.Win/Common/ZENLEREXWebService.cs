@@ -130,8 +130,15 @@ namespace ZENLEREX.Win.Common
         }
     }
 
+}
+
+namespace ZENLEREX
+{
+    using System.Data;
+    using ZENLEREX.Win.Common;
+
     /// <summary>
-    /// 以out方式调用Execute的写法
+    /// 以out方式调用Execute的写法;放在根命名空间,各模块不必引用ZENLEREX.Win.Common
     /// </summary>
     public static class ZENLEREXWebServiceOut
     {

@@ -1,0 +1,96 @@
+using System;
+using System.Data;
+using System.Drawing;
+using System.Windows.Forms;
+using C1.Win.C1FlexGrid;
+
+namespace ZENLEREX.Win.UserControl
+{
+    /// <summary>
+    /// 查询表格:只读,按列定义表StylesDataColmns显示列,DataInitialize装入查询结果;
+    /// 结果中没有定义的列也装入,但隐藏
+    /// </summary>
+    public class GridQuery : C1FlexGrid
+    {
+        private GridInputColumnCollection colmns = new GridInputColumnCollection();
+
+        public GridQuery()
+        {
+            AllowEditing = false;
+            AllowSorting = AllowSortingEnum.None;
+            SelectionMode = SelectionModeEnum.Row;
+        }
+
+        #region 属性
+        public GridInputColumnCollection Colmns
+        {
+            get { return colmns; }
+            set { if (value != null) colmns = value; }
+        }
+        /// <summary>
+        /// 列定义表
+        /// </summary>
+        public DataTable StylesDataColmns = null;
+        public DataTable StylesData = null;
+        public string InputControlsStylesCode = string.Empty;
+        public string DataTableName = string.Empty;
+        public short DataRowHeigth = 20;
+        public short FixedRowHeigth = 20;
+        public string GroupSortString = string.Empty;
+        public bool IFColsChanged = false;
+        public string ShowSheetObjName = string.Empty;
+        public bool ShowSubtotalRow = false;
+        public string SortString = string.Empty;
+        public string SumLabel = string.Empty;
+        public bool ZeroClear = true;
+        #endregion
+
+        /// <summary>
+        /// 装入查询结果
+        /// </summary>
+        public void DataInitialize(DataTable dtData)
+        {
+            Redraw = false;
+            Rows.Count = Rows.Fixed;
+            Cols.Count = Cols.Fixed;
+            colmns.Clear();
+            if (StylesDataColmns != null)
+            {
+                foreach (DataRow dr in StylesDataColmns.Rows)
+                {
+                    GridInputColumnAttribute a = GridInputColumnCollection.FromRow(dr);
+                    if (Cols[a.Name] != null) continue;
+                    colmns.Add(a, a.Name);
+                    Column c = Cols.Add();
+                    c.Name = a.Name;
+                    c.Caption = a.Caption;
+                    c.DataType = a.ColumnType;
+                    c.Width = int.Parse(GridInputColumnCollection.Text(dr, "Width", "80"));
+                    c.Visible = bool.Parse(GridInputColumnCollection.Text(dr, "Visible", "True"));
+                    if (a.DataType == ResultDataType.IntegerDataType || a.DataType == ResultDataType.DecimalDataType) c.TextAlign = TextAlignEnum.RightCenter;
+                }
+            }
+            if (dtData != null)
+            {
+                foreach (DataColumn dc in dtData.Columns)
+                {
+                    if (Cols[dc.ColumnName] != null) continue;
+                    GridInputColumnAttribute a = new GridInputColumnAttribute();
+                    colmns.Add(a, dc.ColumnName);
+                    Column c = Cols.Add();
+                    c.Name = dc.ColumnName;
+                    c.Caption = dc.ColumnName;
+                    c.DataType = dc.DataType;
+                    c.Visible = StylesDataColmns == null;
+                }
+                Rows.Count = Rows.Fixed + dtData.Rows.Count;
+                for (int i = 0; i < dtData.Rows.Count; i++)
+                {
+                    foreach (DataColumn dc in dtData.Columns)
+                        this[Rows.Fixed + i, dc.ColumnName] = dtData.Rows[i][dc] == DBNull.Value ? null : dtData.Rows[i][dc];
+                }
+            }
+            Redraw = true;
+        }
+    }
+}
