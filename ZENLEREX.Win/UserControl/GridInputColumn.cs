@@ -125,7 +125,7 @@ namespace ZENLEREX.Win.UserControl
         }
 
         /// <summary>
-        /// 由列定义表(Name,Caption,DataType,Width,Visible,Edit,NotAllowEmpty,Sum,DecimalLength,ConsultCode)生成
+        /// 由列定义表(Name,Caption,DataType,Width,Visible,Edit,NotAllowEmpty,CopyData,Sum,DecimalLength,ConsultCode)生成
         /// </summary>
         public static GridInputColumnAttribute FromRow(DataRow dr)
         {
@@ -136,6 +136,7 @@ namespace ZENLEREX.Win.UserControl
             a.DataType = int.Parse(Text(dr, "DataType", "0"));
             a.Edit = bool.Parse(Text(dr, "Edit", "True"));
             a.NotAllowEmpty = bool.Parse(Text(dr, "NotAllowEmpty", "False"));
+            a.CopyData = bool.Parse(Text(dr, "CopyData", "True"));
             a.Sum = bool.Parse(Text(dr, "Sum", "False"));
             a.DecimalLength = int.Parse(Text(dr, "DecimalLength", "2"));
             a.ConsultCode = Text(dr, "ConsultCode", string.Empty);
