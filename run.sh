@@ -9,4 +9,5 @@ SERVER=$!
 trap 'kill $SERVER' EXIT
 sleep 1
 cd ZENLEREX.Win.LoginDesktop/bin/Debug/net48
+export LANG=zh_CN.UTF-8
 MONO_IOMAP=all mono ZENLEREX.Win.LoginDesktop.exe

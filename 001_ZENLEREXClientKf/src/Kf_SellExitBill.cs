@@ -837,6 +837,7 @@ namespace ZENLEREX.Client.Kf
 			if(this.GetBillIdCode(CompanyID.SelectedValue.ToString(),this.BillIdNumberCode,FindControl(GetKyYearPeriodDateObjectCode).Text,"",false,out BillID,out BillCode ))
 			{
 				FindControl(BillIDObjectCode).Text = BillID;
+				FindControl(BillCodeObjectCode).Text = BillCode;
 			}
 		}
 		#region 菜单及右键操作

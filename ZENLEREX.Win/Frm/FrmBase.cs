@@ -219,6 +219,8 @@ namespace ZENLEREX.Win.Frm
                     it.CopyData = bool.Parse(StylesValue(dr, "CopyData", "True"));
                     it.ReturnData = bool.Parse(StylesValue(dr, "ReturnData", "True"));
                     it.Multiline = bool.Parse(StylesValue(dr, "Multiline", "False"));
+                    it.ConsultCode = StylesValue(dr, "ConsultCode", string.Empty);
+                    it.ReferenceFieldName = StylesValue(dr, "ReferenceFieldName", string.Empty);
                     it.TextChangedLeave += new EventHandler(Generated_TextChangedLeave);
                     c = it;
                     break;
@@ -230,7 +232,7 @@ namespace ZENLEREX.Win.Frm
         }
 
         /// <summary>
-        /// 定位:有X、Y时按给定位置,Dock为Fill/Top/Bottom时停靠,否则依次排列(每行列数由容器宽度决定)
+        /// 定位:有X、Y时按给定位置,Dock为Fill/Top/Bottom时停靠,否则可见的控件依次排列(每行列数由容器宽度决定)
         /// </summary>
         private static void PlaceControl(Control c, DataRow dr, Control parent, ref int iAuto)
         {
@@ -245,7 +247,7 @@ namespace ZENLEREX.Win.Frm
             }
             else if (StylesValue(dr, "X", string.Empty) != string.Empty)
                 c.SetBounds(int.Parse(StylesValue(dr, "X", "0")), int.Parse(StylesValue(dr, "Y", "0")), iWidth, iHeight);
-            else
+            else if (c.Visible)
             {
                 int iColumns = Math.Max(1, (parent.ClientSize.Width - 8) / 240);
                 c.SetBounds(8 + (iAuto % iColumns) * 240, 8 + (iAuto / iColumns) * 26, iWidth, iHeight);
@@ -396,7 +398,39 @@ namespace ZENLEREX.Win.Frm
         #region 转发生成控件的事件
         private void Generated_TextChangedLeave(object sender, EventArgs e)
         {
+            MyInputText it = (MyInputText)sender;
+            if (it.ConsultCode != string.Empty && it.TextBoxText.Trim() != string.Empty) Consult(it);
             if (InputTextTextChangedLeave != null) InputTextTextChangedLeave(sender, e);
+        }
+
+        /// <summary>
+        /// 参照:按输入的编码查询ConsultCode,把结果第一行的ReferenceFieldName各列(目标=来源;...)填入同名控件;
+        /// 查不到时提示,ValidityValue不为空
+        /// </summary>
+        private void Consult(MyInputText it)
+        {
+            DataTable dt = FrmList.NewQueryConditionTable();
+            dt.Rows.Add(new object[] { FieldOf(it), it.TextBoxText.Trim() });
+            DataSet dsReturn;
+            if (!FrmList.Execute(it.ConsultCode, new DataTable[] { dt }, out dsReturn))
+            {
+                FrmList.ShowException(dsReturn);
+                return;
+            }
+            DataTable dtReturn = dsReturn.Tables["ReturnTable"];
+            if (dtReturn.Rows.Count == 0)
+            {
+                it.ValidityValue = "不存在！";
+                MessageWindow.Show(it.LabelText + it.TextBoxText.Trim() + "不存在！", StaticVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
+            foreach (string sPair in it.ReferenceFieldName.Split(';'))
+            {
+                string[] s = sPair.Split('=');
+                Control c = FindControl(s[0].Trim());
+                string sSource = s[s.Length - 1].Trim();
+                if (c != null && dtReturn.Columns.Contains(sSource)) SetValueOf(c, dtReturn.Rows[0][sSource]);
+            }
         }
         private void Generated_SelectedIndexChanged(object sender, EventArgs e)
         {

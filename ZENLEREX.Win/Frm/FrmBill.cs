@@ -164,10 +164,10 @@ namespace ZENLEREX.Win.Frm
             set
             {
                 iOperationState = value;
-                if (value == 0 && !bCopy) BillInputControlResume();
-                SetInputControlsState(value);
                 GridInput grid = FindControl(GridInputName) as GridInput;
                 if (grid != null) grid.AllowEditing = value != 2;
+                if (value == 0 && !bCopy) BillInputControlResume();
+                SetInputControlsState(value);
                 if (OperationStateChange != null) OperationStateChange(this, EventArgs.Empty);
             }
         }

@@ -10,7 +10,8 @@ namespace ZENLEREX.Win.UserControl
 {
     /// <summary>
     /// 录入表格:列由列定义表StylesDataColmns生成,数据通过GridDataSource交换。
-    /// 空行不算数据,最后一行录入后自动增加空行(ShowFixedRowInput时不增加);
+    /// 空行不算数据,最后一行录入后自动增加空行(ShowFixedRowInput时不增加);有选择列时只返回选中的行;
+    /// 录入有参照(ConsultCode)的列后按编码查询,填入同名的各列;
     /// Ctrl+Insert插入行(ShowInsert),Ctrl+Delete删除行(ShowDelete)
     /// </summary>
     public class GridInput : C1FlexGrid
@@ -139,7 +140,7 @@ namespace ZENLEREX.Win.UserControl
         public bool ShowSumGrid
         {
             get { return bShowSumGrid; }
-            set { bShowSumGrid = value; if (sumGrid != null) sumGrid.Visible = value; }
+            set { bShowSumGrid = value; if (value || sumGrid != null) Sum_FlexGrid.Visible = value; }
         }
         /// <summary>
         /// 合计行
@@ -187,7 +188,7 @@ namespace ZENLEREX.Win.UserControl
                 DataTable dt = CreateDataTable();
                 for (int r = Rows.Fixed; r < Rows.Count; r++)
                 {
-                    if (!IsEmptyRow(r)) AddDataRow(dt, r);
+                    if (!IsEmptyRow(r) && IsSelectedRow(r)) AddDataRow(dt, r);
                 }
                 return dt;
             }
@@ -271,6 +272,7 @@ namespace ZENLEREX.Win.UserControl
                 c.Visible = bool.Parse(GridInputColumnCollection.Text(dr, "Visible", "True"));
                 c.ComboList = GridInputColumnCollection.Text(dr, "ComboList", null);
                 if (a.DataType == ResultDataType.IntegerDataType || a.DataType == ResultDataType.DecimalDataType) c.TextAlign = TextAlignEnum.RightCenter;
+                if (a.DataType == ResultDataType.DateDataType) c.Format = "yyyy-MM-dd";
             }
             if (Rows.Count <= Rows.Fixed && AllowEditing && !ShowFixedRowInput) Rows.Count = Rows.Fixed + 1;
             bLoading = false;
@@ -351,7 +353,7 @@ namespace ZENLEREX.Win.UserControl
             FinishEditing();
             for (int r = Rows.Fixed; r < Rows.Count; r++)
             {
-                if (IsEmptyRow(r)) continue;
+                if (IsEmptyRow(r) || !IsSelectedRow(r)) continue;
                 foreach (GridInputColumnAttribute a in colmns)
                 {
                     Column c = Cols[a.Name];
@@ -390,6 +392,16 @@ namespace ZENLEREX.Win.UserControl
                 if (o != null && o.ToString().Trim() != string.Empty) return false;
             }
             return true;
+        }
+
+        /// <summary>
+        /// 没有选择列,或该行已选中
+        /// </summary>
+        private bool IsSelectedRow(int iRow)
+        {
+            if (!ShowSelectColumn || SelectColumnName == string.Empty || Cols[SelectColumnName] == null) return true;
+            object o = this[iRow, SelectColumnName];
+            return o != null && o.ToString() == "True";
         }
 
         private DataTable CreateDataTable()
@@ -455,11 +467,40 @@ namespace ZENLEREX.Win.UserControl
             if (Cols.Fixed > 0) sumGrid[0, 0] = SumLabel == string.Empty ? "合计" : SumLabel;
         }
 
+        /// <summary>
+        /// 参照:录入了有ConsultCode的列后,按该编码查询,把结果第一行填入表格中同名的各列;查不到时提示
+        /// </summary>
+        private void Consult(int iRow, int iCol)
+        {
+            GridInputColumnAttribute a = colmns[ColumnName(iCol)];
+            object o = this[iRow, iCol];
+            if (a == null || a.ConsultCode == string.Empty || o == null || o.ToString().Trim() == string.Empty || StaticVariable.sZENLEREXWebService == null) return;
+            DataSet dsIn = new AccessDataSet().CreatInDataSet(a.ConsultCode);
+            DataTable dt = dsIn.Tables.Add("QueryCondition");
+            dt.Columns.Add("Name");
+            dt.Columns.Add("Value");
+            dt.Rows.Add(new object[] { a.Name, o.ToString().Trim() });
+            DataSet dsReturn = null;
+            if (!StaticVariable.sZENLEREXWebService.Execute(dsIn, ref dsReturn)) return;
+            DataTable dtReturn = dsReturn.Tables["ReturnTable"];
+            if (dtReturn.Rows.Count == 0)
+            {
+                MessageWindow.Show(a.Caption + o.ToString().Trim() + "不存在！", StaticVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
+            foreach (DataColumn dc in dtReturn.Columns)
+            {
+                if (dc.ColumnName != a.Name && Cols[dc.ColumnName] != null)
+                    this[iRow, dc.ColumnName] = dtReturn.Rows[0][dc] == DBNull.Value ? null : dtReturn.Rows[0][dc];
+            }
+        }
+
         protected override void OnAfterEdit(RowColEventArgs e)
         {
             base.OnAfterEdit(e);
             if (bLoading) return;
             bRowEdited = true;
+            Consult(e.Row, e.Col);
             if (e.Row == Rows.Count - 1 && AllowEditing && !ShowFixedRowInput && !IsEmptyRow(e.Row)) Rows.Count = Rows.Count + 1;
             if (!ReferenceDataOperation && CellEditChange != null) CellEditChange(this, new RowChangeEventArgs(e.Row, e.Col, ColumnName(e.Col)));
             SumOperation();

@@ -68,6 +68,7 @@ namespace ZENLEREX.Win.UserControl
                     c.Width = int.Parse(GridInputColumnCollection.Text(dr, "Width", "80"));
                     c.Visible = bool.Parse(GridInputColumnCollection.Text(dr, "Visible", "True"));
                     if (a.DataType == ResultDataType.IntegerDataType || a.DataType == ResultDataType.DecimalDataType) c.TextAlign = TextAlignEnum.RightCenter;
+                    if (a.DataType == ResultDataType.DateDataType) c.Format = "yyyy-MM-dd";
                 }
             }
             if (dtData != null)

@@ -346,7 +346,7 @@ namespace ZENLEREX.Server
                 if (string.Equals(Path.GetFileName(file), "System.xml", StringComparison.OrdinalIgnoreCase))
                     continue;
                 DataSet part = new DataSet();
-                part.ReadXml(file, XmlReadMode.ReadSchema);
+                part.ReadXml(file, XmlReadMode.Auto);
                 seed.Merge(part, false, MissingSchemaAction.Add);
             }
             stores.Clear();
