@@ -355,6 +355,13 @@ namespace ZENLEREX.Server
                 return list;
             foreach (DataRow row in condition.Rows)
             {
+                // 没有 Name 列的条件表（如 QueryCondition(AssetCode)）：每列是一个条件，列名 = 单元格的值。
+                if (!condition.Columns.Contains("Name"))
+                {
+                    foreach (DataColumn column in condition.Columns)
+                        list.Add(new Condition(column.ColumnName, ValueText(row[column])));
+                    continue;
+                }
                 Condition c = new Condition(Text(row, "Name").Trim(), Text(row, "Value"));
                 c.FieldName = Text(row, "FieldName").Trim();
                 string op = Text(row, "QueryConnectionType").Trim();
