@@ -695,14 +695,14 @@ namespace ZENLEREX.Client.Gdzc
 
 		private void ReadOnlySet()
 		{
-			for (int i=0;i<Controls.Count;i++)
+			for (int i=0;i<panelHead.Controls.Count;i++)
 			{
 				// Every MyInputText except EnterAccCountDate is locked; the change type handlers
 				// unlock fields one at a time.
-				if(Controls[i].Name=="EnterAccCountDate")
+				if(panelHead.Controls[i].Name=="EnterAccCountDate")
 					continue;
-				if(Controls[i] is MyInputText)
-					((MyInputText)FindControl(Controls[i].Name)).ReadOnly=true;
+				if(panelHead.Controls[i] is MyInputText)
+					((MyInputText)FindControl(panelHead.Controls[i].Name)).ReadOnly=true;
 			}
 			// The window title is set here as well, replacing the designer's placeholder text.
 			Text="资产变动";//FrmBill标头

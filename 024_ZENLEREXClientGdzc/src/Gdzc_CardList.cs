@@ -724,11 +724,9 @@ namespace ZENLEREX.Client.Gdzc
         //卡片按钮
         private void BrowseRowOperation(int OperationState, bool Copy)
         {
-            // Header rows and the last grid row are never opened, since the grid is expected to
-            // end with a blank row. With a single data row plus that blank row, only the data row
-            // passes.
+            // Header rows and rows past the grid's end are never opened.
             if (this.gridQuery1.Row < this.gridQuery1.Rows.Fixed ||
-                this.gridQuery1.Row >= this.gridQuery1.Rows.Count - 1) return;
+                this.gridQuery1.Row >= this.gridQuery1.Rows.Count) return;
 
             this.UpdateBrowseRowQueryCondition();
 
