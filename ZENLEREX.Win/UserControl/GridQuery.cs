@@ -13,6 +13,7 @@ namespace ZENLEREX.Win.UserControl
     public class GridQuery : C1FlexGrid
     {
         private GridInputColumnCollection colmns = new GridInputColumnCollection();
+        private DataTable dtBuiltColmns = null;
 
         public GridQuery()
         {
@@ -52,10 +53,16 @@ namespace ZENLEREX.Win.UserControl
         {
             Redraw = false;
             Rows.Count = Rows.Fixed;
-            Cols.Count = Cols.Fixed;
-            colmns.Clear();
-            if (StylesDataColmns != null)
+            // 列定义未变时保留已生成的列,窗体对列的设置(如只读)在各次查询之间不丢失
+            if (StylesDataColmns == null || StylesDataColmns != dtBuiltColmns)
             {
+                Cols.Count = Cols.Fixed;
+                colmns.Clear();
+                dtBuiltColmns = null;
+            }
+            if (StylesDataColmns != null && dtBuiltColmns == null)
+            {
+                dtBuiltColmns = StylesDataColmns;
                 foreach (DataRow dr in StylesDataColmns.Rows)
                 {
                     GridInputColumnAttribute a = GridInputColumnCollection.FromRow(dr);
