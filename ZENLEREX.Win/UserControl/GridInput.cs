@@ -197,6 +197,8 @@ namespace ZENLEREX.Win.UserControl
                 bLoading = true;
                 try
                 {
+                    // 先清除原有的行,新数据比原来少时不留下旧值
+                    Rows.Count = Rows.Fixed;
                     if (value == null)
                     {
                         Rows.Count = Rows.Fixed + (AllowEditing && !ShowFixedRowInput ? 1 : 0);
