@@ -113,6 +113,10 @@ namespace ZENLEREX.Win.Frm
 
         protected override void OnLoad(EventArgs e)
         {
+            // 窗体放得下外观生成的各控件和下方的按钮
+            Size szFit = ClientSize;
+            foreach (Control c in alInputControl) szFit = new Size(Math.Max(szFit.Width, c.Right + 8), Math.Max(szFit.Height, c.Bottom + 40));
+            ClientSize = szFit;
             if (SaveButton.Location == Point.Empty) SaveButton.Location = new Point(ClientSize.Width - 170, ClientSize.Height - 32);
             if (CancelOperationButton.Location == Point.Empty) CancelOperationButton.Location = new Point(ClientSize.Width - 88, ClientSize.Height - 32);
             base.OnLoad(e);
