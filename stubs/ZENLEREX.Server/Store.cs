@@ -82,8 +82,8 @@ namespace ZENLEREX.Server
             }
 
             int last = objectCode.LastIndexOf('_');
-            string operation = last >= 0 ? objectCode.Substring(last + 1) : "";
-            string entity = MappedEntity(objectCode, operationMap) ?? (last >= 0 ? objectCode.Substring(0, last) : objectCode);
+            string operation = Mapped(objectCode, operationMap, "Operation") ?? (last >= 0 ? objectCode.Substring(last + 1) : "");
+            string entity = Mapped(objectCode, operationMap, "Entity") ?? (last >= 0 ? objectCode.Substring(0, last) : objectCode);
             List<DataTable> tables = new List<DataTable>();
             foreach (DataTable table in request.Tables)
             {
@@ -103,7 +103,7 @@ namespace ZENLEREX.Server
                 AbandonCheck(entity, condition);
             else
             {
-                Query(entity, condition, reply);
+                Query(entity, WithTableConditions(condition, tables), reply);
                 return reply;
             }
             Save();
@@ -365,16 +365,49 @@ namespace ZENLEREX.Server
             return list;
         }
 
-        private static string MappedEntity(string objectCode, DataTable operationMap)
+        /// <summary>
+        /// OperationMap 中该操作编码的 Entity 或 Operation（没有或为空时为 null）。
+        /// </summary>
+        private static string Mapped(string objectCode, DataTable operationMap, string column)
         {
-            if (operationMap == null || !operationMap.Columns.Contains("ObjectCode") || !operationMap.Columns.Contains("Entity"))
+            if (operationMap == null || !operationMap.Columns.Contains("ObjectCode") || !operationMap.Columns.Contains(column))
                 return null;
             foreach (DataRow row in operationMap.Rows)
             {
-                if (Text(row, "ObjectCode").Trim() == objectCode)
-                    return Text(row, "Entity").Trim();
+                if (Text(row, "ObjectCode").Trim() == objectCode && Text(row, column).Trim().Length > 0)
+                    return Text(row, column).Trim();
             }
             return null;
+        }
+
+        /// <summary>
+        /// 查询条件加上请求中其他单行表给出的条件：有 Name、Value 列的表为“Name = Value”，其他表的每列为“列名 = 值”。
+        /// </summary>
+        private static DataTable WithTableConditions(DataTable condition, List<DataTable> tables)
+        {
+            DataTable all = condition != null ? condition.Copy() : new DataTable("QueryCondition");
+            foreach (string name in new[] { "Name", "Value" })
+            {
+                if (!all.Columns.Contains(name))
+                    all.Columns.Add(name, typeof(string));
+            }
+            foreach (DataTable table in tables)
+            {
+                if (table.Rows.Count != 1)
+                    continue;
+                DataRow row = table.Rows[0];
+                bool nameValue = table.Columns.Contains("Name") && table.Columns.Contains("Value");
+                foreach (DataColumn column in table.Columns)
+                {
+                    DataRow added = all.NewRow();
+                    added["Name"] = nameValue ? Text(row, "Name") : column.ColumnName;
+                    added["Value"] = nameValue ? Text(row, "Value") : ValueText(row[column]);
+                    all.Rows.Add(added);
+                    if (nameValue)
+                        break;
+                }
+            }
+            return all;
         }
 
         private static bool Is(string operation, string word)
