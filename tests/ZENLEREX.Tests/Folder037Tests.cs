@@ -44,8 +44,11 @@ namespace ZENLEREX.Tests
                 GridInput grid = Ui.Field<GridInput>(frm, "gridInputAddRow");
                 Assert.Equal(12, grid.AvailabilityDataRows);
                 Assert.Equal(2026, Convert.ToInt32(grid[1, "KjYear"]));
-                for (int r = 1; r <= 12; r++)
+                for (int r = 1; r < 12; r++)
                     grid[r, "BudPeriod"] = (r + 2) / 3;
+                // the last period is still in the cell editor when save is pressed
+                Assert.True(grid.StartEditing(12, grid.Cols["BudPeriod"].Index));
+                grid.Editor.Text = "4";
                 Ui.Call(frm, "SaveButtonOperation");
                 Ui.Call(frm, "SaveButtonOperation");
                 Assert.Equal(new[] { "保存完毕！", "保存完毕！" }, messages.Texts.ToArray());
