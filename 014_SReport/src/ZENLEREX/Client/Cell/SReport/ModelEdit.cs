@@ -267,7 +267,7 @@ namespace ZENLEREX.Client.Cell.SReport
 			dtCondition.Columns.Add("Value");
 			DataRow dr=dtCondition.NewRow();
 			dr["Name"]="CompanyID";
-			dr["Value"]=StaticVariable.sCompanyID;
+			dr["Value"]=StaticVariable.OperationCompanyID;
 			dtCondition.Rows.Add(dr);
 			dsQuery.Tables.Add(dtCondition);
 
@@ -591,7 +591,7 @@ namespace ZENLEREX.Client.Cell.SReport
             {
                 foreach (string sF in sFile)
                 {
-                    string sr = "\\";
+                    string sr = "\\/";
                     string[] sTemp = sF.Split(sr.ToCharArray());
 
                     string s = sTemp[sTemp.Length - 1];

@@ -3318,7 +3318,7 @@ namespace ZENLEREX.Client.Cell.SReport
 			// Ctrl+V is taken here on both key-down kinds and returns true. Neither the control
 			// nor the menu shortcut handles it again, so one keystroke pastes once through
 			// menuItemPaste_Click.
-			if( msg.Msg == ( int ) Msg.WM_KEYDOWN || msg.Msg == ( int ) Msg.WM_SYSKEYDOWN )
+			if( msg.Msg == 0x0100 /* WM_KEYDOWN */ || msg.Msg == 0x0104 /* WM_SYSKEYDOWN */ )
 			{
 				switch( keyData )
 				{
