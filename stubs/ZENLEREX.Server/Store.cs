@@ -392,12 +392,15 @@ namespace ZENLEREX.Server
         /// </summary>
         private static DataTable WithTableConditions(DataTable condition, List<DataTable> tables)
         {
-            DataTable all = condition != null ? condition.Copy() : new DataTable("QueryCondition");
+            DataTable all = condition != null && condition.Columns.Contains("Name") ? condition.Copy() : new DataTable("QueryCondition");
             foreach (string name in new[] { "Name", "Value" })
             {
                 if (!all.Columns.Contains(name))
                     all.Columns.Add(name, typeof(string));
             }
+            // 没有 Name 列的条件表：每列是一个条件（同 Conditions）。
+            if (condition != null && !condition.Columns.Contains("Name"))
+                tables = new List<DataTable>(tables) { condition };
             foreach (DataTable table in tables)
             {
                 if (table.Rows.Count != 1)

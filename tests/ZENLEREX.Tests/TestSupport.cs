@@ -52,6 +52,12 @@ namespace ZENLEREX.Tests
         public readonly List<string> Texts = new List<string>();
         public DialogResult Answer = DialogResult.OK;
 
+        static Messages()
+        {
+            // An exception in an event handler fails the test instead of opening the error dialog.
+            Application.SetUnhandledExceptionMode(UnhandledExceptionMode.ThrowException);
+        }
+
         public Messages()
         {
             timer.Interval = 30;
@@ -99,6 +105,56 @@ namespace ZENLEREX.Tests
                 if (m != null) return m.Invoke(o, args);
             }
             throw new ArgumentException(name);
+        }
+
+        /// <summary>
+        /// Runs the action once on the first open form of type T, e.g. a modal dialog the code under test shows.
+        /// </summary>
+        public static Timer When<T>(Action<T> action) where T : Form
+        {
+            Timer timer = new Timer();
+            timer.Interval = 30;
+            timer.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms)
+                {
+                    if (!(f is T) || !f.Visible) continue;
+                    timer.Stop();
+                    try
+                    {
+                        action((T)f);
+                    }
+                    finally
+                    {
+                        // A failed action must not leave the modal dialog open, or the test would hang.
+                        if (f.Visible) f.Close();
+                    }
+                    return;
+                }
+            };
+            timer.Start();
+            return timer;
+        }
+
+        /// <summary>
+        /// Clicks the toolbar button held in the form's field of that name.
+        /// </summary>
+        public static void Toolbar(Form form, string buttonField)
+        {
+            ToolBarButton button = Field<ToolBarButton>(form, buttonField);
+            typeof(ToolBar).GetMethod("OnButtonClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(button.Parent, new object[] { new ToolBarButtonClickEventArgs(button) });
+        }
+
+        /// <summary>
+        /// An MDI desktop like the program's, shown, for lists that open their bills as MDI children.
+        /// </summary>
+        public static Form Desktop()
+        {
+            Form desktop = new Form();
+            desktop.IsMdiContainer = true;
+            desktop.Show();
+            return desktop;
         }
 
         /// <summary>
