@@ -90,6 +90,14 @@ namespace ZENLEREX.Server
                 if (table.TableName != "InOperation" && table.TableName != "QueryCondition")
                     tables.Add(table);
             }
+            // OperationMap.Key：识别记录的条件名（逗号分隔），其余条件是值；OperationMap.Record：条件的 Name/Value
+            // 行本身是要保存的一条记录（存入该表）；OperationMap.Rename：值的条件名到列名（如 UserCode=Checker）。
+            string[] keyNames = (Mapped(objectCode, operationMap, "Key") ?? "").Split(',');
+            string record = Mapped(objectCode, operationMap, "Record");
+            if (record != null && condition != null)
+                tables.Add(RecordTable(record, condition));
+            if (keyNames[0].Length > 0 && condition != null)
+                condition = KeyFirst(condition, keyNames, Mapped(objectCode, operationMap, "Rename"), record != null);
 
             if (Is(operation, "Insert"))
                 reply.Tables.Add(Insert(entity, tables));
@@ -214,26 +222,84 @@ namespace ZENLEREX.Server
         }
 
         /// <summary>
-        /// 审核：键 = 第一个条件；其余条件的 Name/Value 写入匹配的行。
+        /// 条件的 Name/Value 行作为一行记录的表。
+        /// </summary>
+        private static DataTable RecordTable(string name, DataTable condition)
+        {
+            DataTable record = new DataTable(name);
+            DataRow row = record.NewRow();
+            foreach (Condition c in Conditions(condition))
+            {
+                if (c.Name.Length == 0 || record.Columns.Contains(c.Name))
+                    continue;
+                record.Columns.Add(c.Name, typeof(string));
+                row[c.Name] = c.Value;
+            }
+            record.Rows.Add(row);
+            return record;
+        }
+
+        /// <summary>
+        /// 键条件在前、值条件在后（按 Rename 改名）的条件表；onlyKey 时只留键条件。
+        /// </summary>
+        private static DataTable KeyFirst(DataTable condition, string[] keyNames, string rename, bool onlyKey)
+        {
+            DataTable result = new DataTable("QueryCondition");
+            result.Columns.Add("Name", typeof(string));
+            result.Columns.Add("Value", typeof(string));
+            List<Condition> conditions = Conditions(condition);
+            foreach (Condition c in conditions)
+            {
+                if (Array.IndexOf(keyNames, c.Name) >= 0)
+                    result.Rows.Add(new object[] { c.Name, c.Value });
+            }
+            result.ExtendedProperties["KeyCount"] = result.Rows.Count;
+            foreach (Condition c in conditions)
+            {
+                if (onlyKey || Array.IndexOf(keyNames, c.Name) >= 0)
+                    continue;
+                string name = c.Name;
+                foreach (string pair in (rename ?? "").Split(';'))
+                {
+                    string[] names = pair.Split('=');
+                    if (names.Length == 2 && names[0].Trim() == name)
+                        name = names[1].Trim();
+                }
+                result.Rows.Add(new object[] { name, c.Value });
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// 键条件：条件表标明了键的个数时为前几个，否则为第一个。
+        /// </summary>
+        private static List<Condition> KeyOf(DataTable condition, List<Condition> conditions)
+        {
+            int count = condition.ExtendedProperties.Contains("KeyCount") ? (int)condition.ExtendedProperties["KeyCount"] : 1;
+            return conditions.GetRange(0, Math.Min(count, conditions.Count));
+        }
+
+        /// <summary>
+        /// 审核：键 = 第一个条件（或 OperationMap.Key 列出的条件）；其余条件的 Name/Value 写入匹配的行。
         /// </summary>
         private void Check(string entity, DataTable condition)
         {
             List<Condition> conditions = Conditions(condition);
             if (conditions.Count == 0 || conditions[0].Value.Length == 0)
                 return;
-            Condition key = new Condition(conditions[0].Name, conditions[0].Value);
+            List<Condition> key = KeyOf(condition, conditions);
             foreach (DataTable table in EntityTables(entity))
             {
-                if (!table.Columns.Contains(key.Name))
+                if (!key.TrueForAll(k => table.Columns.Contains(k.Name)))
                     continue;
-                for (int i = 1; i < conditions.Count; i++)
+                for (int i = key.Count; i < conditions.Count; i++)
                 {
                     if (conditions[i].Name.Length > 0 && !table.Columns.Contains(conditions[i].Name))
                         table.Columns.Add(conditions[i].Name, typeof(string));
                 }
-                foreach (DataRow row in Matching(table, new List<Condition> { key }))
+                foreach (DataRow row in Matching(table, key))
                 {
-                    for (int i = 1; i < conditions.Count; i++)
+                    for (int i = key.Count; i < conditions.Count; i++)
                     {
                         if (conditions[i].Name.Length > 0)
                             SetValue(row, table.Columns[conditions[i].Name], conditions[i].Value);
@@ -243,19 +309,19 @@ namespace ZENLEREX.Server
         }
 
         /// <summary>
-        /// 弃审：键 = 第一个条件；匹配行中以 Check 开头的列清空。
+        /// 弃审：键 = 第一个条件（或 OperationMap.Key 列出的条件）；匹配行中以 Check 开头的列清空。
         /// </summary>
         private void AbandonCheck(string entity, DataTable condition)
         {
             List<Condition> conditions = Conditions(condition);
             if (conditions.Count == 0 || conditions[0].Value.Length == 0)
                 return;
-            Condition key = new Condition(conditions[0].Name, conditions[0].Value);
+            List<Condition> key = KeyOf(condition, conditions);
             foreach (DataTable table in EntityTables(entity))
             {
-                if (!table.Columns.Contains(key.Name))
+                if (!key.TrueForAll(k => table.Columns.Contains(k.Name)))
                     continue;
-                foreach (DataRow row in Matching(table, new List<Condition> { key }))
+                foreach (DataRow row in Matching(table, key))
                 {
                     foreach (DataColumn column in table.Columns)
                     {

@@ -4,6 +4,7 @@ using System.IO;
 using System.Windows.Forms;
 using AxCELL50Lib;
 using Xunit;
+using ZENLEREX.Win.UserControl;
 using ZENLEREX.Client.Cell.SReport;
 
 namespace ZENLEREX.Tests
@@ -101,6 +102,18 @@ namespace ZENLEREX.Tests
                 Assert.True(Ui.Field<ToolBarButton>(report, "UnCheckButton").Enabled);
                 Assert.Equal(new[] { "保存成功！" }, messages.Texts.ToArray());
                 report.Close();
+
+                CellReport again = OpenReport("1401");
+                Ui.When<CellReportQC>(qc =>
+                {
+                    ((InputComboBox)qc.FindControl("ReportTime")).SelectedValue = "资产负债表_2026-12";
+                    Ui.Call(qc, "OkButton_Click", null, EventArgs.Empty);
+                });
+                Ui.Call(again, "SelectButtonOperation", false);
+                Assert.Equal("资产负债表_2026-12", Ui.Field<string>(again, "ReportTime"));
+                Assert.Equal("1500", Ui.Field<AxCell>(again, "axCell1").GetCellString(3, 3, 0));
+                Assert.Equal("001", Ui.Field<string>(again, "sCheck"));
+                again.Close();
             }
         }
 
