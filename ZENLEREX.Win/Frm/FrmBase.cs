@@ -126,6 +126,19 @@ namespace ZENLEREX.Win.Frm
         }
 
         /// <summary>
+        /// 在窗体上方的表头面板中生成控件,面板高度随控件,表格放在窗体中
+        /// </summary>
+        protected void BuildHeadStyles(string sStylesCode, Panel panelHead)
+        {
+            panelHead.Width = ClientSize.Width;
+            BuildStyles(sStylesCode, panelHead);
+            int iHeight = 8;
+            foreach (Control c in panelHead.Controls) iHeight = Math.Max(iHeight, c.Bottom + 6);
+            panelHead.Height = iHeight;
+            panelHead.SendToBack();
+        }
+
+        /// <summary>
         /// 生成一个控件:MyInputText、InputComboBox、InputCheckBox、GroupRadioButton、HNumericUpDown、HLabel、XPButton、GridInput、GridQuery、TabControl、TabPage、Panel
         /// </summary>
         private Control CreateControl(DataRow dr)

@@ -75,12 +75,7 @@ namespace ZENLEREX.Win.Frm
             set
             {
                 sInputTextStylesCode = value;
-                panelHead.Width = ClientSize.Width;
-                BuildStyles(value, panelHead);
-                int iHeight = 8;
-                foreach (Control c in panelHead.Controls) iHeight = Math.Max(iHeight, c.Bottom + 6);
-                panelHead.Height = iHeight;
-                panelHead.SendToBack();
+                BuildHeadStyles(value, panelHead);
                 ResumeInputControls();
             }
         }
