@@ -26,13 +26,23 @@ namespace ZENLEREX.Win.Frm
     public class FrmBaseInput : FrmBase
     {
         /// <summary>
-        /// 按外观编码生成控件;iOperationState为2时只读
+        /// 按外观编码生成控件;iOperationState为2时只读。生成的输入控件是各表格的表头,其值随行数据返回
         /// </summary>
         public void CommonlyInputInitialize(string sStylesCode, int iOperationState)
         {
             BuildStyles(sStylesCode, this);
             ResumeInputControls();
             SetInputControlsState(iOperationState);
+            SetHeadControls(this);
+        }
+
+        private void SetHeadControls(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                if (c is GridInput) ((GridInput)c).HeadControls = alInputControl;
+                else SetHeadControls(c);
+            }
         }
 
         /// <summary>

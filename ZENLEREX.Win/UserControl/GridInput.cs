@@ -133,6 +133,10 @@ namespace ZENLEREX.Win.UserControl
         /// </summary>
         public bool ShowSelectColumn = false;
         public string SelectColumnName = string.Empty;
+        /// <summary>
+        /// 表头的输入控件:其值随每行数据(GetGridRowData)返回,表格中没有的列增加,空单元格取表头的值
+        /// </summary>
+        public ArrayList HeadControls = null;
         private bool bShowSumGrid = false;
         /// <summary>
         /// 显示合计行
@@ -304,6 +308,16 @@ namespace ZENLEREX.Win.UserControl
         {
             DataTable dt = CreateDataTable();
             AddDataRow(dt, iRow);
+            if (HeadControls == null) return dt;
+            foreach (Control c in HeadControls)
+            {
+                MyInputText it = c as MyInputText;
+                if (it == null || !it.ReturnData || it.Text.Trim() == string.Empty) continue;
+                string sName = it.FieldName != string.Empty ? it.FieldName : it.Name;
+                if (!dt.Columns.Contains(sName)) dt.Columns.Add(sName, typeof(string));
+                object o = Convert(it.Text.Trim(), dt.Columns[sName].DataType);
+                if (dt.Rows[0][sName] == DBNull.Value && o != null) dt.Rows[0][sName] = o;
+            }
             return dt;
         }
         /// <summary>
