@@ -53,7 +53,7 @@ namespace ZENLEREX.Win.Frm
             {
                 string sParent = dtSort.Columns.Contains(TreeParentFieldCode) ? dr[TreeParentFieldCode].ToString().Trim() : string.Empty;
                 string sCode = dr[TreeCodeFieldCode].ToString().Trim();
-                if (sParent != sParentCode || sCode == sParentCode) continue;
+                if (sParent != sParentCode || sCode == sParentCode || sCode == string.Empty) continue;
                 TreeNode node = parent.Nodes.Add(dr[TreeNameFieldCode].ToString().Trim() + "(" + sCode + ")");
                 node.Tag = sCode;
                 AddNodes(node, dtSort, sCode);
@@ -62,20 +62,36 @@ namespace ZENLEREX.Win.Frm
     }
 
     /// <summary>
-    /// 树形列表:QueryOperation按给定的条件表查询(null为全部)
+    /// 树形列表:QueryOperation按给定的条件表查询(null为全部),结果显示在表格并生成树;
+    /// 选中树的节点时表格定位到TreeGridConnectCode列等于该节点编码的行
     /// </summary>
     public class FrmTreeList : FrmTreeBase
     {
+        public FrmTreeList()
+        {
+            treeView1.AfterSelect += new TreeViewEventHandler(treeView1_AfterSelect);
+        }
+
         /// <summary>
-        /// 按条件查询,结果显示在表格
+        /// 按条件查询,结果显示在表格和树
         /// </summary>
         public void QueryOperation(DataTable dtQueryCondition)
         {
             DataSet dsReturn;
             if (Execute(ServerQueryOperationObjectCode, new DataTable[] { dtQueryCondition }, out dsReturn))
+            {
                 ShowQueryReturn(dsReturn);
+                FillTree(QueryReturnTable);
+            }
             else
                 ShowException(dsReturn);
+        }
+
+        private void treeView1_AfterSelect(object sender, TreeViewEventArgs e)
+        {
+            if (e.Node.Tag == null || gridQuery1.Cols[TreeGridConnectCode] == null) return;
+            int iRow = gridQuery1.FindRow(e.Node.Tag.ToString(), gridQuery1.Rows.Fixed, gridQuery1.Cols[TreeGridConnectCode].Index, false);
+            if (iRow >= 0) gridQuery1.Select(iRow, gridQuery1.Col < gridQuery1.Cols.Fixed ? gridQuery1.Cols.Fixed : gridQuery1.Col);
         }
     }
 
