@@ -274,6 +274,9 @@ namespace ZENLEREX.Win.Frm
                 if (cLevel != null) cLevel.Text = iLevel.ToString();
                 Control cParent = FindControl(ParentCodeObjectCode);
                 if (cParent != null) cParent.Text = sCode.Substring(0, iParentLength);
+                // 记录的键即其编码:键控件(QueryConditionObjectCode)另有时随编码,保存后才能按键重新查到这条记录
+                Control cKey = FindControl(QueryConditionObjectCode);
+                if (cKey != null && cKey != cCode) cKey.Text = sCode;
             }
             DataSet dsIn = new AccessDataSet().CreatInDataSet(OperationState == 0 ? ServerInsertOperationObjectCode : ServerUpdateOperationObjectCode);
             CommonlyInputGetData(dsIn);
