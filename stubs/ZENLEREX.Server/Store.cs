@@ -73,7 +73,7 @@ namespace ZENLEREX.Server
         public DataSet Execute(DataSet request, string objectCode, DataTable operationMap)
         {
             DataSet reply = new DataSet();
-            DataTable condition = request.Tables["QueryCondition"];
+            DataTable condition = ConditionTable(request);
             if (objectCode == "Gy_BillIdCode_Get")
             {
                 reply.Tables.Add(BillIdCode(condition));
@@ -87,7 +87,7 @@ namespace ZENLEREX.Server
             List<DataTable> tables = new List<DataTable>();
             foreach (DataTable table in request.Tables)
             {
-                if (table.TableName != "InOperation" && table.TableName != "QueryCondition")
+                if (table.TableName != "InOperation" && !IsConditionTable(table))
                     tables.Add(table);
             }
             // OperationMap.Key：识别记录的条件名（逗号分隔），其余条件是值；OperationMap.Record：条件的 Name/Value
@@ -428,7 +428,9 @@ namespace ZENLEREX.Server
                         list.Add(new Condition(column.ColumnName, ValueText(row[column])));
                     continue;
                 }
-                Condition c = new Condition(Text(row, "Name").Trim(), Text(row, "Value"));
+                string name = Text(row, "Name").Trim();
+                // 没有 Value 列时，值在以 Name 为名的列中（如 Name=ItemAccCodeID 的行的 ItemAccCodeID 列）
+                Condition c = new Condition(name, condition.Columns.Contains("Value") ? Text(row, "Value") : Text(row, name));
                 c.FieldName = Text(row, "FieldName").Trim();
                 string op = Text(row, "QueryConnectionType").Trim();
                 if (op.Length > 0)
@@ -436,6 +438,29 @@ namespace ZENLEREX.Server
                 list.Add(c);
             }
             return list;
+        }
+
+        /// <summary>
+        /// 条件表：QueryCondition，以及名称以 QueryCondition 结尾、有 Name 列的表（GridQueryCondition、AddQueryCondition 等），按请求中的顺序合成一张。
+        /// </summary>
+        private static bool IsConditionTable(DataTable table)
+        {
+            return table.TableName == "QueryCondition"
+                || table.TableName.EndsWith("QueryCondition", StringComparison.Ordinal) && table.Columns.Contains("Name");
+        }
+
+        private static DataTable ConditionTable(DataSet request)
+        {
+            DataTable condition = null;
+            foreach (DataTable table in request.Tables)
+            {
+                if (!IsConditionTable(table))
+                    continue;
+                if (condition == null)
+                    condition = table.Clone();
+                condition.Merge(table, false, MissingSchemaAction.Add);
+            }
+            return condition;
         }
 
         /// <summary>
