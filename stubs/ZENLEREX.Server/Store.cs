@@ -167,6 +167,7 @@ namespace ZENLEREX.Server
             foreach (DataTable table in tables)
             {
                 DataTable target = TargetTable(entity, table);
+                int position = -1;
                 List<Condition> key = new List<Condition>();
                 foreach (Condition c in Conditions(condition))
                 {
@@ -175,7 +176,7 @@ namespace ZENLEREX.Server
                 }
                 if (key.Count > 0)
                 {
-                    Remove(target, key);
+                    position = Remove(target, key);
                     if (current == null)
                         current = key[0].Value;
                 }
@@ -188,14 +189,17 @@ namespace ZENLEREX.Server
                             string value = ValueText(row[column]).Trim();
                             if (!IsIdColumn(column) || value.Length == 0)
                                 continue;
-                            Remove(target, new List<Condition> { new Condition(column.ColumnName, value) });
+                            int removed = Remove(target, new List<Condition> { new Condition(column.ColumnName, value) });
+                            if (position < 0)
+                                position = removed;
                             if (current == null)
                                 current = value;
                             break;
                         }
                     }
                 }
-                Append(entity, table);
+                // 修改后的行留在原来的位置
+                Append(entity, table, position);
             }
             return CurrentId(current);
         }
@@ -615,6 +619,14 @@ namespace ZENLEREX.Server
 
         private void Append(string entity, DataTable incoming)
         {
+            Append(entity, incoming, -1);
+        }
+
+        /// <summary>
+        /// 追加行；position 不小于 0 时从该位置插入。
+        /// </summary>
+        private void Append(string entity, DataTable incoming, int position)
+        {
             DataTable target = TargetTable(entity, incoming);
             foreach (DataRow row in incoming.Rows)
             {
@@ -625,14 +637,23 @@ namespace ZENLEREX.Server
                     if (to.Expression.Length == 0)
                         SetValue(added, to, row[column]);
                 }
-                target.Rows.Add(added);
+                if (position >= 0 && position <= target.Rows.Count)
+                    target.Rows.InsertAt(added, position++);
+                else
+                    target.Rows.Add(added);
             }
         }
 
-        private static void Remove(DataTable table, List<Condition> key)
+        /// <summary>
+        /// 删除匹配的行，返回第一行原来的位置（没有时为 -1）。
+        /// </summary>
+        private static int Remove(DataTable table, List<Condition> key)
         {
-            foreach (DataRow row in Matching(table, key))
+            List<DataRow> rows = Matching(table, key);
+            int position = rows.Count > 0 ? table.Rows.IndexOf(rows[0]) : -1;
+            foreach (DataRow row in rows)
                 table.Rows.Remove(row);
+            return position;
         }
 
         private static List<DataRow> Matching(DataTable table, List<Condition> conditions)
