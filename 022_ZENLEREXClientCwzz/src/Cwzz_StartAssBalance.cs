@@ -773,9 +773,9 @@ namespace ZENLEREX.Client.Cwzz
 				DataSet OutDataSet = new DataSet();
 				if(StaticVariable.sZENLEREXWebService.Execute(InDataSet,ref OutDataSet))
 				{
-					// Expects the server to return table "ID" with at least one row whose Value is
+					// Expects the server to return table "CurrentID" with at least one row whose Value is
 					// the new key.
-					gridInputAddRow[CurrentRow,OperationColumnID]=OutDataSet.Tables["ID"].Rows[0]["Value"].ToString();
+					gridInputAddRow[CurrentRow,OperationColumnID]=OutDataSet.Tables["CurrentID"].Rows[0]["Value"].ToString();
 					return true;
 				}
 				else
