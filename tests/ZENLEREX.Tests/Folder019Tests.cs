@@ -1,0 +1,133 @@
+using System.Data;
+using System.Windows.Forms;
+using Xunit;
+using ZENLEREX.Client.Cwzz;
+using ZENLEREX.Win.UserControl;
+
+namespace ZENLEREX.Tests
+{
+    public class Folder019Tests
+    {
+        [Fact]
+        public void AccountTypeIsAddedRenamedAndDeleted()
+        {
+            using (TestServer server = new TestServer())
+            using (Messages messages = new Messages())
+            {
+                Assert.True(Ui.Login(server.Url, "001", "001").LoginOK);
+                Cwzz_AccTypeList list = new Cwzz_AccTypeList();
+                list.Show();
+                Cwzz_AccTypeEdit edit = new Cwzz_AccTypeEdit();
+                edit.QueryData = list.QueryReturnTable;
+                edit.OperationState = 0;
+                edit.Show();
+                edit.FindControl("AccTypeCode").Text = "04";
+                edit.FindControl("AccTypeName").Text = "费用科目";
+                Ui.Call(edit, "SaveButton_Click", null, System.EventArgs.Empty);
+                edit.Close();
+                Assert.Equal("04", list.gridQuery1[4, "AccTypeCode"]);
+
+                list.gridQuery1.Row = 4;
+                list.UpdateBrowseRowQueryCondition();
+                edit = new Cwzz_AccTypeEdit();
+                edit.QueryCondition = list.BrowseRowQueryCondition;
+                edit.OperationState = 1;
+                edit.QueryData = list.QueryReturnTable;
+                edit.Show();
+                edit.FindControl("AccTypeName").Text = "期间费用";
+                Ui.Call(edit, "SaveButton_Click", null, System.EventArgs.Empty);
+                Assert.False(edit.Visible);
+                Assert.Equal("期间费用", list.gridQuery1[4, "AccTypeName"]);
+                Assert.Equal("False", Gl.Query("Cwzz_AccType_QueryOne", "BaseSetDataTable", "AccTypeCode", "04").Rows[0]["FixedFlag"]);
+
+                messages.Answer = DialogResult.Yes;
+                Ui.Call(list, "DeleteButtonOperation");
+                Assert.Equal(0, Gl.Query("Cwzz_AccType_QueryOne", "BaseSetDataTable", "AccTypeCode", "04").Rows.Count);
+                list.gridQuery1.Row = 1;
+                Ui.Call(list, "DeleteButtonOperation");
+                Assert.Equal("系统预设固定项目不能删除！", messages.Texts[messages.Texts.Count - 1]);
+                Assert.Equal(1, Gl.Query("Cwzz_AccType_QueryOne", "BaseSetDataTable", "AccTypeCode", "01").Rows.Count);
+                list.Close();
+            }
+        }
+
+        [Fact]
+        public void ItemAddedToATypeShowsItsColumnsAmongTheTypesAccounts()
+        {
+            using (TestServer server = new TestServer())
+            using (new Messages())
+            {
+                Assert.True(Ui.Login(server.Url, "001", "001").LoginOK);
+                Cwzz_AccTypeItem items = new Cwzz_AccTypeItem();
+                items.QueryConditionCodeText = "03";
+                items.QueryConditionNameText = "往来科目";
+                items.Show();
+                GridInput grid = Ui.Field<GridInput>(items, "gridInputAddRow");
+                Assert.Equal("客户", grid[1, "CombinItemName"]);
+                Gl.Type(grid, 2, "CombinItemCode", "01");
+                Assert.Equal("部门", grid[2, "CombinItemName"]);
+                Gl.LeaveRow(items, "gridInputAddRow_RowEditChange", grid, 2);
+                Assert.NotNull(grid[2, "AccTypeItemID"]);
+                items.Close();
+
+                Cwzz_AccTypeItemAccList accounts = new Cwzz_AccTypeItemAccList();
+                accounts.QueryConditionCodeText = "03";
+                accounts.QueryConditionNameText = "往来科目";
+                accounts.Show();
+                GridInput lines = Ui.Field<GridInput>(accounts, "gridInputAddRow");
+                Assert.True(lines.Cols["DeptCode"].Visible);
+                Assert.True(lines.Cols["CusName"].Visible);
+                Assert.False(lines.Cols["SupplierCode"].Visible);
+                Assert.Equal(2, lines.AvailabilityDataRows);
+                accounts.Close();
+            }
+        }
+
+        [Fact]
+        public void ChangedItemAccountLineIsUpdatedNotAddedAgain()
+        {
+            using (TestServer server = new TestServer())
+            using (new Messages())
+            {
+                Assert.True(Ui.Login(server.Url, "001", "001").LoginOK);
+                Cwzz_AccTypeItemAccList accounts = new Cwzz_AccTypeItemAccList();
+                accounts.QueryConditionCodeText = "03";
+                accounts.Show();
+                GridInput lines = Ui.Field<GridInput>(accounts, "gridInputAddRow");
+                Gl.Type(lines, 1, "AccCode", "1002");
+                Gl.LeaveRow(accounts, "gridInputAddRow_RowEditChange", lines, 1);
+                DataTable stored = Gl.Query("Cwzz_AccTypeItemAccList_QueryAll", "BaseSetDataTable", "AccTypeCode", "03");
+                Assert.Equal(2, stored.Rows.Count);
+                Assert.Equal("1002", stored.Rows[0]["AccCode"]);
+                Assert.Equal("C001", stored.Rows[0]["CusCode"]);
+                accounts.Close();
+            }
+        }
+
+        [Fact]
+        public void ItemAccountDialogRefusesAMissingAccountAndADescendingRange()
+        {
+            using (TestServer server = new TestServer())
+            using (Messages messages = new Messages())
+            {
+                Assert.True(Ui.Login(server.Url, "001", "001").LoginOK);
+                Cwzz_AccTypeItemAccQc qc = new Cwzz_AccTypeItemAccQc();
+                qc.state = "1";
+                qc.sCusCode = "1";
+                qc.Show();
+                Assert.False(((MyInputText)qc.FindControl("CusCodeStart")).ReadOnly);
+                Assert.True(((MyInputText)qc.FindControl("DeptCodeStart")).ReadOnly);
+                Ui.Call(qc, "OkButton_Click", null, System.EventArgs.Empty);
+                qc.FindControl("AccCode").Text = "1122";
+                qc.FindControl("CusCodeStart").Text = "C002";
+                qc.FindControl("CusCodeEnd").Text = "C001";
+                Ui.Call(qc, "OkButton_Click", null, System.EventArgs.Empty);
+                Assert.Null(qc.QueryCondition);
+                qc.FindControl("CusCodeEnd").Text = "C009";
+                Ui.Call(qc, "OkButton_Click", null, System.EventArgs.Empty);
+                Assert.Equal(new[] { "会计科目不能为空！", "客户编码应从小到大！" }, messages.Texts.ToArray());
+                Assert.Equal("1", qc.QueryCondition.Tables["QueryCondition"].Select("Name='state'")[0]["Value"]);
+            }
+        }
+    }
+}
