@@ -89,6 +89,25 @@ namespace ZENLEREX.Tests
         }
 
         [Fact]
+        public void ReconciliationWithoutDifferencesMarksEveryCheck()
+        {
+            using (TestServer server = new TestServer())
+            using (new Messages())
+            {
+                Assert.True(Ui.Login(server.Url, "001", "001").LoginOK);
+                Cwzz_StartBalanceCheckList check = new Cwzz_StartBalanceCheckList();
+                check.KjYear = "2026";
+                check.Period = "1";
+                check.Show();
+                Ui.Call(check, "QueryButtonOperation");
+                Assert.True(check.IsRight);
+                Assert.True(check.FindControl("lblCheck1").Visible);
+                Assert.True(check.FindControl("lblCheck7").Visible);
+                check.Close();
+            }
+        }
+
+        [Fact]
         public void TrialBalanceAddsTheClassesAndSetupIsNotClosedWithoutIt()
         {
             using (TestServer server = new TestServer())
