@@ -52,10 +52,10 @@ namespace ZENLEREX.Tests
         }
 
         [Fact]
-        public void ItemAddedToATypeShowsItsColumnsAmongTheTypesAccounts()
+        public void ItemAddedToATypeShowsItsColumnsAmongTheTypesAccountsAndIsDeleted()
         {
             using (TestServer server = new TestServer())
-            using (new Messages())
+            using (Messages messages = new Messages())
             {
                 Assert.True(Ui.Login(server.Url, "001", "001").LoginOK);
                 Cwzz_AccTypeItem items = new Cwzz_AccTypeItem();
@@ -80,6 +80,18 @@ namespace ZENLEREX.Tests
                 Assert.False(lines.Cols["SupplierCode"].Visible);
                 Assert.Equal(2, lines.AvailabilityDataRows);
                 accounts.Close();
+
+                items = new Cwzz_AccTypeItem();
+                items.QueryConditionCodeText = "03";
+                items.Show();
+                grid = Ui.Field<GridInput>(items, "gridInputAddRow");
+                grid.Row = 2;
+                messages.Answer = DialogResult.Yes;
+                Ui.Call(items, "DeleteRowOperation");
+                DataTable left = Gl.Query("Cwzz_AccTypeItem_QueryAll", "GridColHiddenDataTable", "AccTypeCode", "03");
+                Assert.Equal(1, left.Rows.Count);
+                Assert.Equal("04", left.Rows[0]["CombinItemCode"]);
+                items.Close();
             }
         }
 
