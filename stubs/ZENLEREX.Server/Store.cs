@@ -73,7 +73,7 @@ namespace ZENLEREX.Server
         public DataSet Execute(DataSet request, string objectCode, DataTable operationMap)
         {
             DataSet reply = new DataSet();
-            DataTable condition = request.Tables["QueryCondition"];
+            DataTable condition = ConditionTable(request);
             if (objectCode == "Gy_BillIdCode_Get")
             {
                 reply.Tables.Add(BillIdCode(condition));
@@ -87,7 +87,7 @@ namespace ZENLEREX.Server
             List<DataTable> tables = new List<DataTable>();
             foreach (DataTable table in request.Tables)
             {
-                if (table.TableName != "InOperation" && table.TableName != "QueryCondition")
+                if (table.TableName != "InOperation" && !IsConditionTable(table))
                     tables.Add(table);
             }
             // OperationMap.Key：识别记录的条件名（逗号分隔），其余条件是值；OperationMap.Record：条件的 Name/Value
@@ -167,6 +167,7 @@ namespace ZENLEREX.Server
             foreach (DataTable table in tables)
             {
                 DataTable target = TargetTable(entity, table);
+                int position = -1;
                 List<Condition> key = new List<Condition>();
                 foreach (Condition c in Conditions(condition))
                 {
@@ -175,7 +176,7 @@ namespace ZENLEREX.Server
                 }
                 if (key.Count > 0)
                 {
-                    Remove(target, key);
+                    position = Remove(target, key);
                     if (current == null)
                         current = key[0].Value;
                 }
@@ -188,14 +189,17 @@ namespace ZENLEREX.Server
                             string value = ValueText(row[column]).Trim();
                             if (!IsIdColumn(column) || value.Length == 0)
                                 continue;
-                            Remove(target, new List<Condition> { new Condition(column.ColumnName, value) });
+                            int removed = Remove(target, new List<Condition> { new Condition(column.ColumnName, value) });
+                            if (position < 0)
+                                position = removed;
                             if (current == null)
                                 current = value;
                             break;
                         }
                     }
                 }
-                Append(entity, table);
+                // 修改后的行留在原来的位置
+                Append(entity, table, position);
             }
             return CurrentId(current);
         }
@@ -428,7 +432,9 @@ namespace ZENLEREX.Server
                         list.Add(new Condition(column.ColumnName, ValueText(row[column])));
                     continue;
                 }
-                Condition c = new Condition(Text(row, "Name").Trim(), Text(row, "Value"));
+                string name = Text(row, "Name").Trim();
+                // 没有 Value 列时，值在以 Name 为名的列中（如 Name=ItemAccCodeID 的行的 ItemAccCodeID 列）
+                Condition c = new Condition(name, condition.Columns.Contains("Value") ? Text(row, "Value") : Text(row, name));
                 c.FieldName = Text(row, "FieldName").Trim();
                 string op = Text(row, "QueryConnectionType").Trim();
                 if (op.Length > 0)
@@ -436,6 +442,29 @@ namespace ZENLEREX.Server
                 list.Add(c);
             }
             return list;
+        }
+
+        /// <summary>
+        /// 条件表：QueryCondition，以及名称以 QueryCondition 结尾、有 Name 列的表（GridQueryCondition、AddQueryCondition 等），按请求中的顺序合成一张。
+        /// </summary>
+        private static bool IsConditionTable(DataTable table)
+        {
+            return table.TableName == "QueryCondition"
+                || table.TableName.EndsWith("QueryCondition", StringComparison.Ordinal) && table.Columns.Contains("Name");
+        }
+
+        private static DataTable ConditionTable(DataSet request)
+        {
+            DataTable condition = null;
+            foreach (DataTable table in request.Tables)
+            {
+                if (!IsConditionTable(table))
+                    continue;
+                if (condition == null)
+                    condition = table.Clone();
+                condition.Merge(table, false, MissingSchemaAction.Add);
+            }
+            return condition;
         }
 
         /// <summary>
@@ -590,6 +619,14 @@ namespace ZENLEREX.Server
 
         private void Append(string entity, DataTable incoming)
         {
+            Append(entity, incoming, -1);
+        }
+
+        /// <summary>
+        /// 追加行；position 不小于 0 时从该位置插入。
+        /// </summary>
+        private void Append(string entity, DataTable incoming, int position)
+        {
             DataTable target = TargetTable(entity, incoming);
             foreach (DataRow row in incoming.Rows)
             {
@@ -600,14 +637,23 @@ namespace ZENLEREX.Server
                     if (to.Expression.Length == 0)
                         SetValue(added, to, row[column]);
                 }
-                target.Rows.Add(added);
+                if (position >= 0 && position <= target.Rows.Count)
+                    target.Rows.InsertAt(added, position++);
+                else
+                    target.Rows.Add(added);
             }
         }
 
-        private static void Remove(DataTable table, List<Condition> key)
+        /// <summary>
+        /// 删除匹配的行，返回第一行原来的位置（没有时为 -1）。
+        /// </summary>
+        private static int Remove(DataTable table, List<Condition> key)
         {
-            foreach (DataRow row in Matching(table, key))
+            List<DataRow> rows = Matching(table, key);
+            int position = rows.Count > 0 ? table.Rows.IndexOf(rows[0]) : -1;
+            foreach (DataRow row in rows)
                 table.Rows.Remove(row);
+            return position;
         }
 
         private static List<DataRow> Matching(DataTable table, List<Condition> conditions)
