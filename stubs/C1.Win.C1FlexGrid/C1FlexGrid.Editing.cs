@@ -682,7 +682,7 @@ namespace C1.Win.C1FlexGrid
 
         // ------------------------------------------------------------------ mouse
 
-        /// <summary>Selects the clicked cell (raising the events), toggles check boxes, presses cell buttons.</summary>
+        /// <summary>Selects the clicked cell (raising the events), presses cell buttons.</summary>
         protected override void OnMouseDown(MouseEventArgs e)
         {
             lastMouseDown = e.Location;
@@ -720,10 +720,6 @@ namespace C1.Win.C1FlexGrid
                     }
                     else if (MoveTo(r, c))
                     {
-                        if (cols[c].IsBool)
-                        {
-                            ToggleCheck(r, c);
-                        }
                         dragging = AllowsRange;
                     }
                 }
@@ -767,11 +763,21 @@ namespace C1.Win.C1FlexGrid
             base.OnMouseMove(e);
         }
 
-        /// <inheritdoc />
+        /// <summary>Ends a drag; a check box toggles when the button is released over the cell it was pressed on,
+        /// after the MouseUp handlers have run.</summary>
         protected override void OnMouseUp(MouseEventArgs e)
         {
             dragging = false;
             base.OnMouseUp(e);
+            int r;
+            int c;
+            int dr;
+            int dc;
+            if (e.Button == MouseButtons.Left && editor == null && HitCell(e.Location, out r, out c) && HitCell(lastMouseDown, out dr, out dc)
+                && r == dr && c == dc && r == row && c == col && r >= rows.Fixed && c >= cols.Fixed && cols[c].IsBool)
+            {
+                ToggleCheck(r, c);
+            }
         }
 
         /// <inheritdoc />
