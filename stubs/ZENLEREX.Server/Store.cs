@@ -111,7 +111,7 @@ namespace ZENLEREX.Server
                 AbandonCheck(entity, condition);
             else
             {
-                Query(entity, WithTableConditions(condition, tables), reply);
+                Query(entity, WithTableConditions(condition, tables), Is(operation, "QueryOne"), reply);
                 return reply;
             }
             Save();
@@ -334,10 +334,12 @@ namespace ZENLEREX.Server
 
         /// <summary>
         /// 查询：实体的每张表按条件过滤后以自己的名称返回，第一张同时作为 ReturnTable 和 BaseSetDataTable。
+        /// 按键取一张单据（QueryOne）而条件中没有任何值时，不返回行。
         /// </summary>
-        private void Query(string entity, DataTable condition, DataSet reply)
+        private void Query(string entity, DataTable condition, bool one, DataSet reply)
         {
             DataTable first = null;
+            bool noKey = one && !Conditions(condition).Exists(c => c.Value.Trim().Length > 0);
             foreach (DataTable table in EntityTables(entity))
             {
                 List<Condition> filter = new List<Condition>();
@@ -349,7 +351,7 @@ namespace ZENLEREX.Server
                 }
                 DataTable result = table.Clone();
                 result.TableName = table.TableName.Substring(entity.Length + 1);
-                foreach (DataRow row in Matching(table, filter))
+                foreach (DataRow row in noKey ? new List<DataRow>() : Matching(table, filter))
                     result.ImportRow(row);
                 reply.Tables.Add(result);
                 if (first == null)
