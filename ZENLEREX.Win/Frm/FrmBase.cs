@@ -98,6 +98,7 @@ namespace ZENLEREX.Win.Frm
                         if (c is GridInput || c is GridQuery) c.BringToFront();
                     }
                     if (c is GridInput) ((GridInput)c).ShowFixedRowInput = bool.Parse(StylesValue(dr, "FixedRowInput", "False"));
+                    if (c is GridInput && StylesValue(dr, "DataTableName", string.Empty) != string.Empty) ((GridInput)c).DataTableName = StylesValue(dr, "DataTableName", string.Empty);
                 }
             }
             DataTable dtColumn = ds.Tables["Column"];
