@@ -357,7 +357,7 @@ namespace ZENLEREX.Client.Ar
                 int RowSel = this.gridQuery1.RowSel;
                 // Rows whose unnamed key column holds 0 are skipped; the double-click then neither
                 // toggles the tick nor changes the running total.
-                if (System.Object.Equals(gridQuery1[RowSel, ""], 0)) return;
+                if (System.Object.Equals(gridQuery1[RowSel, 0], 0)) return;
                 if (System.Object.Equals(gridQuery1[RowSel, "Select"], true))
                 {
                     Note_ID = gridQuery1[RowSel, "NoteID"].ToString();
