@@ -245,7 +245,7 @@ namespace ZENLEREX.Client.Chhs
             // means nothing came back.
             if (childInputFormSinglePrice.SelectData!=null)
             {	
-                DataTable dtSelectGrid=childInputFormSinglePrice.SelectData.Tables["Table1"];
+                DataTable dtSelectGrid=childInputFormSinglePrice.SelectData.Tables[0];
                 DataRow drSelectGrid;
 						
                 // Money is summed from FactOutMoney of every returned row.
