@@ -408,9 +408,8 @@ namespace ZENLEREX.Client.Kf
             //物料差异率按分类计算,差异分类为空
             if (((InputCheckBox)FindControl("DiffFlag")).Checked == true)
             {
-                // The empty case is detected as the literal text "null", matching how the input
-                // control reports an unset value; an empty string does not trigger this message.
-                if (((MyInputText)FindControl("DiffSortCode")).TextBoxText.ToString().Trim() == "null")
+                // An unset code reads as an empty text.
+                if (((MyInputText)FindControl("DiffSortCode")).TextBoxText.ToString().Trim() == "")
                 {
                     MessageWindow.Show("物料差异率按分类计算时,差异分类不能为空！", StaticVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Stop);
                     TabControl SSTab = (TabControl)FindControl("SSTab");
