@@ -300,7 +300,7 @@ namespace ZENLEREX.Win.UserControl
         private void ArrangeControls()
         {
             if (myTextBox1 == null) return;
-            int iLeft = labelText.Visible ? iLabelWidth : 0;
+            int iLeft = sLabelText != string.Empty ? iLabelWidth : 0;
             int iButton = bHelpButton && iDataType == 3 ? Height : 0;
             labelText.SetBounds(0, 0, iLeft, Height);
             myTextBox1.SetBounds(iLeft, 0, Math.Max(Width - iLeft - iButton, 10), Height);
