@@ -117,6 +117,13 @@ namespace ZENLEREX.Win.Frm
                 {
                     ((GridInput)grid).StylesDataColmns = (DataTable)de.Value;
                     ((GridInput)grid).GridInitialize();
+                    // 设计器中的表格也转发事件(先去掉,生成的表格不会重复)
+                    ((GridInput)grid).CellEditChange -= new GridInput.RowChangeEventHandler(Generated_CellEditChange);
+                    ((GridInput)grid).CellEditChange += new GridInput.RowChangeEventHandler(Generated_CellEditChange);
+                    ((GridInput)grid).AfterRowColChange -= new RangeEventHandler(Generated_AfterRowColChange);
+                    ((GridInput)grid).AfterRowColChange += new RangeEventHandler(Generated_AfterRowColChange);
+                    ((GridInput)grid).BeforeDeleteRow -= new GridInput.RowEventHandler(Generated_BeforeDeleteRow);
+                    ((GridInput)grid).BeforeDeleteRow += new GridInput.RowEventHandler(Generated_BeforeDeleteRow);
                 }
                 else if (grid is GridQuery)
                 {
