@@ -400,13 +400,13 @@ namespace ZENLEREX.Win.Frm
         }
 
         /// <summary>
-        /// 按状态设置输入控件:浏览状态(2)只读;新增、修改时按外观定义
+        /// 按状态设置输入控件:新增(0)、修改(1)时按外观定义,其他状态(浏览2,单据自定的状态)只读
         /// </summary>
         protected void SetInputControlsState(int iOperationState)
         {
             foreach (Control c in alInputControl)
             {
-                bool bReadOnly = iOperationState == 2 || bool.Parse(StylesValue((DataRow)c.Tag, "ReadOnly", "False"));
+                bool bReadOnly = iOperationState > 1 || bool.Parse(StylesValue((DataRow)c.Tag, "ReadOnly", "False"));
                 if (c is MyInputText) ((MyInputText)c).ReadOnly = bReadOnly;
                 else if (c is InputComboBox) ((InputComboBox)c).ReadOnly = bReadOnly;
                 else if (c is XPButton)
