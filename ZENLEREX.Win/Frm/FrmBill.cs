@@ -224,6 +224,9 @@ namespace ZENLEREX.Win.Frm
             DataTable dtMain = dsBill.Tables[MainTableName];
             if (dtQueryData != null && dtMain != null && dtMain.Rows.Count > 0)
             {
+                // 列表还没有查到数据时结果表可能没有列,先补上表头的列
+                foreach (DataColumn dc in dtMain.Columns)
+                    if (!dtQueryData.Columns.Contains(dc.ColumnName)) dtQueryData.Columns.Add(dc.ColumnName, dc.DataType);
                 int i = CurrentIndex();
                 DataRow dr = i < 0 ? dtQueryData.NewRow() : dtQueryData.Rows[i];
                 foreach (DataColumn dc in dtMain.Columns)
