@@ -55,6 +55,15 @@ namespace ZENLEREX.Win.Frm
             ShowInTaskbar = false;
         }
 
+        /// <summary>
+        /// 派生窗体的设计器把按钮加到窗体上时,放回按钮栏
+        /// </summary>
+        protected override void OnLoad(EventArgs e)
+        {
+            panelButton.Controls.AddRange(new Control[] { AllSelectButton, AllClearButton, QueryButton, OkButton, CancelOperationButton });
+            base.OnLoad(e);
+        }
+
         private XPButton NewButton(string sName, string sText, int x)
         {
             XPButton b = new XPButton();
