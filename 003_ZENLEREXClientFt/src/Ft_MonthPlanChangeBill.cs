@@ -228,6 +228,7 @@ namespace ZENLEREX.Client.Ft
             this.InputGridCellEditChange += new ZENLEREX.Win.UserControl.GridInput.RowChangeEventHandler(this.Ft_MonthPlanChangeBill_InputGridCellEditChange);
             this.OperationStateChange += new System.EventHandler(this.Ft_MonthPlanChangeBill_OperationStateChange);
             this.Load += new System.EventHandler(this.Ft_MonthPlanChangeBill_Load);
+            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.Ft_MonthPlanChangeBill_KeyDown);
 
         }
         #endregion
