@@ -157,7 +157,9 @@ namespace ZENLEREX.Win.Frm
             set
             {
                 dtQueryReturnTable = value;
-                if (value != null) value.RowChanged += new DataRowChangeEventHandler(QueryReturnTable_RowChanged);
+                if (value == null) return;
+                value.RowChanged += new DataRowChangeEventHandler(QueryReturnTable_RowChanged);
+                value.RowDeleting += new DataRowChangeEventHandler(QueryReturnTable_RowDeleting);
             }
         }
         /// <summary>
@@ -199,6 +201,8 @@ namespace ZENLEREX.Win.Frm
             DataSet dsReturn;
             if (Execute(ServerDelOperationObjectCode, new DataTable[] { BrowseRowQueryCondition }, out dsReturn))
             {
+                // 从结果中删去该行,表格随之删去(见QueryReturnTable_RowDeleting);结果中没有时直接删去表格行
+                int iRows = gridQuery1.Rows.Count;
                 string sKey = BrowseRowQueryCondition.Rows.Count > 0 ? BrowseRowQueryCondition.Rows[0]["Value"].ToString() : null;
                 if (dtQueryReturnTable != null && sKey != null && dtQueryReturnTable.Columns.Contains(BrowseQueryConditionColmnsCode))
                 {
@@ -207,7 +211,7 @@ namespace ZENLEREX.Win.Frm
                         if (dr[BrowseQueryConditionColmnsCode].ToString() == sKey) dtQueryReturnTable.Rows.Remove(dr);
                     }
                 }
-                gridQuery1.Rows.Remove(gridQuery1.Row);
+                if (gridQuery1.Rows.Count == iRows) gridQuery1.Rows.Remove(gridQuery1.Row);
                 ShowRowCount();
             }
             else
@@ -221,8 +225,18 @@ namespace ZENLEREX.Win.Frm
         }
 
         /// <summary>
-        /// 明细窗体修改或增加了结果中的行:更新或增加表格行
+        /// 明细窗体修改、增加或删除了结果中的行:更新、增加或删除表格行
         /// </summary>
+        private void QueryReturnTable_RowDeleting(object sender, DataRowChangeEventArgs e)
+        {
+            string sKey = BrowseQueryConditionColmnsCode;
+            if (sKey == string.Empty || !e.Row.Table.Columns.Contains(sKey) || gridQuery1.Cols[sKey] == null) return;
+            int iRow = gridQuery1.FindRow(e.Row[sKey].ToString(), gridQuery1.Rows.Fixed, gridQuery1.Cols[sKey].Index, false);
+            if (iRow < 0) return;
+            gridQuery1.Rows.Remove(iRow);
+            ShowRowCount();
+        }
+
         private void QueryReturnTable_RowChanged(object sender, DataRowChangeEventArgs e)
         {
             if (e.Action == DataRowAction.Change)

@@ -100,6 +100,11 @@ namespace ZENLEREX.Tests
                 Ui.Toolbar(browsed, "HeadRowButton");
                 Assert.Equal(3m, ((GridInput)browsed.FindControl("Grid"))[1, "FactOutQuantity"]);
                 Assert.Empty(messages.Texts);
+
+                messages.Answer = DialogResult.Yes;
+                Ui.Toolbar(browsed, "DelButton");
+                Assert.Equal(2, list.gridQuery1.Rows.Count - list.gridQuery1.Rows.Fixed);
+                Assert.Equal("C002", browsed.FindControl("CusCode").Text);
             }
         }
 
