@@ -670,13 +670,18 @@ namespace ZENLEREX.Server
         }
 
         /// <summary>
-        /// 比较：两边都是数字按数字，都是日期按日期，否则按去空格的字符串；like = 不区分大小写的包含（忽略 %）。
+        /// 比较：值为 IS NOT NULL / IS NULL 时看存储的值是否非空 / 为空；
+        /// 两边都是数字按数字，都是日期按日期，否则按去空格的字符串；like = 不区分大小写的包含（忽略 %）。
         /// 客户端的比较方式也写作数字：0等于, 1大于等于, 2小于等于, 3相似于。不认识的比较符按 = 处理。
         /// </summary>
         private static bool Compare(object stored, string op, string value)
         {
             string left = ValueText(stored).Trim();
             string right = (value ?? "").Trim();
+            if (string.Equals(right, "IS NOT NULL", StringComparison.OrdinalIgnoreCase))
+                return left.Length > 0;
+            if (string.Equals(right, "IS NULL", StringComparison.OrdinalIgnoreCase))
+                return left.Length == 0;
             op = op.Trim().ToLowerInvariant();
             if (op == "1") op = ">=";
             else if (op == "2") op = "<=";
