@@ -716,7 +716,7 @@ namespace ZENLEREX.Client.Xs
             if (!BillDataValidity())
                 return;
             //价格最低限定判定
-            IfLimitPrice();
+            if (IfLimitPrice()) return;
             GridInput _GridInput = (GridInput)FindControl(this.GridInputName);
             if (!this.ThisBillDataValidity(_GridInput))
                 return;
@@ -1516,7 +1516,7 @@ namespace ZENLEREX.Client.Xs
             // approval buttons.
             if (OperationState == 0)
                 GetBillIdCodeOperation();
-            if (OperationState == 2)
+            if (OperationState == 2 && FindControl(this.BillIDObjectCode).Text != "")
                 ToolStateData();
         }
 
