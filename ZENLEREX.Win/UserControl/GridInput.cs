@@ -124,10 +124,19 @@ namespace ZENLEREX.Win.UserControl
         /// 可以删除行
         /// </summary>
         public bool ShowDelete = true;
+        private bool bShowFixedRowInput = false;
         /// <summary>
-        /// 只能录入已有的行,不自动增加空行
+        /// 只能录入已有的行,不自动增加空行;取消时空的录入表格得到一个空行
         /// </summary>
-        public bool ShowFixedRowInput = false;
+        public bool ShowFixedRowInput
+        {
+            get { return bShowFixedRowInput; }
+            set
+            {
+                bShowFixedRowInput = value;
+                if (!value && AllowEditing && Rows.Count == Rows.Fixed) Rows.Count = Rows.Fixed + 1;
+            }
+        }
         /// <summary>
         /// 显示选择列SelectColumnName
         /// </summary>
