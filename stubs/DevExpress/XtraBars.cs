@@ -2,7 +2,7 @@
 // commercial DevExpress library, which is not available here. This is a small stand-in
 // written from this project's calls (the designer code of FrmCallBoard.cs in folder 009):
 // once the manager has a Form and EndInit has run, each bar is shown as a ToolStrip docked on
-// that form, and its buttons raise the items' ItemClick.
+// that form (a Control, as FrmCallBoard hands its UserControl), and its buttons raise the items' ItemClick.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -197,7 +197,7 @@ namespace DevExpress.XtraBars
         private readonly BarDockControlCollection _dockControls = new BarDockControlCollection();
         private readonly BarItemCollection _items = new BarItemCollection();
         private readonly List<ToolStrip> _strips = new List<ToolStrip>();
-        private Form _form;
+        private Control _form;
         private bool _initializing;
 
         public bool AllowCustomization { get; set; }
@@ -244,7 +244,7 @@ namespace DevExpress.XtraBars
             }
         }
 
-        public Form Form
+        public Control Form
         {
             get
             {
