@@ -102,7 +102,7 @@ namespace ZENLEREX.Server
             if (Is(operation, "Insert"))
                 reply.Tables.Add(Insert(entity, tables));
             else if (Is(operation, "Update"))
-                reply.Tables.Add(Update(entity, condition, tables));
+                reply.Tables.Add(Update(entity, condition, tables, keyNames));
             else if (Is(operation, "Delete"))
                 Delete(entity, condition);
             else if (Is(operation, "Check"))
@@ -160,8 +160,10 @@ namespace ZENLEREX.Server
 
         /// <summary>
         /// 按键删除 E.T 中的旧行再追加新行。键 = 名称是 T 的列且值非空的条件；没有时按每行第一个有值的 …ID 列。
+        /// OperationMap.Key 列出的键不在条件中而是 T 的列时（表格录入的一行，如 UserCode），逐行按条件的键加该行的键替换，
+        /// 行中空着的条件键列取条件的值。
         /// </summary>
-        private DataTable Update(string entity, DataTable condition, List<DataTable> tables)
+        private DataTable Update(string entity, DataTable condition, List<DataTable> tables, string[] keyNames)
         {
             string current = null;
             foreach (DataTable table in tables)
@@ -173,6 +175,32 @@ namespace ZENLEREX.Server
                 {
                     if (c.Value.Length > 0 && table.Columns.Contains(c.Name))
                         key.Add(new Condition(c.Name, c.Value));
+                }
+                List<string> rowKeys = new List<string>();
+                foreach (string name in keyNames)
+                {
+                    if (table.Columns.Contains(name) && !key.Exists(k => k.Name == name))
+                        rowKeys.Add(name);
+                }
+                if (rowKeys.Count > 0)
+                {
+                    foreach (DataRow row in table.Rows)
+                    {
+                        List<Condition> rowKey = new List<Condition>(key);
+                        foreach (Condition k in key)
+                        {
+                            if (ValueText(row[k.Name]).Trim().Length == 0)
+                                SetValue(row, table.Columns[k.Name], k.Value);
+                        }
+                        foreach (string name in rowKeys)
+                            rowKey.Add(new Condition(name, ValueText(row[name]).Trim()));
+                        DataTable one = table.Clone();
+                        one.ImportRow(row);
+                        Append(entity, one, Remove(target, rowKey));
+                    }
+                    if (current == null && key.Count > 0)
+                        current = key[0].Value;
+                    continue;
                 }
                 if (key.Count > 0)
                 {
