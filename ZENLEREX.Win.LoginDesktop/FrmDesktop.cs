@@ -8,7 +8,7 @@ using ZENLEREX.Win.Common;
 namespace ZENLEREX.Win.LoginDesktop
 {
     /// <summary>
-    /// 桌面:左边是Menu.xml生成的功能菜单,双击菜单项打开窗体;
+    /// 桌面:左边是Menu.xml生成的功能菜单,双击菜单项打开窗体;右边是公告栏,下方是我的报表;
     /// 不能最大化的对话框(如修改密码)以模式窗口打开,其他窗体作为子窗体
     /// </summary>
     public class FrmDesktop : System.Windows.Forms.Form
@@ -31,6 +31,9 @@ namespace ZENLEREX.Win.LoginDesktop
             statusBar1.Text = StaticVariable.OperationUserName + "  " + StaticVariable.OperationCompanyName + "  "
                 + StaticVariable.NewDateTime.ToString("yyyy-MM-dd") + "  " + sConnectInfo;
             IsMdiContainer = true;
+            // 子窗体区域的下方是我的报表,右边是公告栏
+            Controls.Add(new MyReport() { Dock = DockStyle.Bottom });
+            Controls.Add(new FrmCallBoard() { Dock = DockStyle.Right });
             Controls.Add(splitter1);
             Controls.Add(treeMenu);
             Controls.Add(statusBar1);

@@ -223,8 +223,8 @@ namespace ZENLEREX.Client.CR
 			// model code.
 			string ReportCode				= aTag.Substring(0,aTag.IndexOf("@"));
 			string ModelCode				= aTag.Substring(aTag.IndexOf("@")+1);
-			// SubItems[0] is the status sub-item, not the report name.
-			string aModelName				= this.listViewReport.SelectedItems[0].SubItems[0].ToString().Trim();
+			// SubItems[1] is the report name, because SubItems[0] holds the status.
+			string aModelName				= this.listViewReport.SelectedItems[0].SubItems[1].Text.Trim();
 
 			CommonReport oCommonReport		= new CommonReport();
 			oCommonReport.EditType			= ReportCommon.ReportEditState.InugurationEdit;;
