@@ -93,6 +93,16 @@ namespace ZENLEREX.Server
             // OperationMap.Key：识别记录的条件名（逗号分隔），其余条件是值；OperationMap.Record：条件的 Name/Value
             // 行本身是要保存的一条记录（存入该表）；OperationMap.Rename：值的条件名到列名（如 UserCode=Checker）。
             string[] keyNames = (Mapped(objectCode, operationMap, "Key") ?? "").Split(',');
+            // OperationMap.Values：请求中一张 Name/Value 表（如单据表头 BillInfo），其值写入其他各数据表的每一行，本身不保存；
+            // OperationMap.Id：名称不以 ID 结尾的行 ID 列（如 ParaId），新增、修改时同 …ID 列。
+            string values = Mapped(objectCode, operationMap, "Values");
+            string rowId = Mapped(objectCode, operationMap, "Id");
+            if (values != null && request.Tables.Contains(values))
+            {
+                tables.Remove(request.Tables[values]);
+                foreach (DataTable table in tables)
+                    WriteValues(table, request.Tables[values]);
+            }
             string record = Mapped(objectCode, operationMap, "Record");
             if (record != null && condition != null)
                 tables.Add(RecordTable(record, condition));
@@ -100,9 +110,9 @@ namespace ZENLEREX.Server
                 condition = KeyFirst(condition, keyNames, Mapped(objectCode, operationMap, "Rename"), record != null);
 
             if (Is(operation, "Insert"))
-                reply.Tables.Add(Insert(entity, tables));
+                reply.Tables.Add(Insert(entity, tables, rowId));
             else if (Is(operation, "Update"))
-                reply.Tables.Add(Update(entity, condition, tables));
+                reply.Tables.Add(Update(entity, condition, tables, rowId));
             else if (Is(operation, "Delete"))
                 Delete(entity, condition);
             else if (Is(operation, "Check"))
@@ -123,7 +133,7 @@ namespace ZENLEREX.Server
         /// <summary>
         /// 追加各数据表的行到 E.T；空的 …ID 列取计数器的下一个值。
         /// </summary>
-        private DataTable Insert(string entity, List<DataTable> tables)
+        private DataTable Insert(string entity, List<DataTable> tables, string rowId)
         {
             string first = null;
             foreach (DataTable table in tables)
@@ -133,7 +143,7 @@ namespace ZENLEREX.Server
                     foreach (DataColumn column in table.Columns)
                     {
                         string value = ValueText(row[column]).Trim();
-                        if (!IsIdColumn(column) || (value.Length > 0 && value != "0"))
+                        if (!IsIdColumn(column, rowId) || (value.Length > 0 && value != "0"))
                             continue;
                         string id = NextCounter(IdCounter).ToString(CultureInfo.InvariantCulture);
                         SetValue(row, column, id);
@@ -161,7 +171,7 @@ namespace ZENLEREX.Server
         /// <summary>
         /// 按键删除 E.T 中的旧行再追加新行。键 = 名称是 T 的列且值非空的条件；没有时按每行第一个有值的 …ID 列。
         /// </summary>
-        private DataTable Update(string entity, DataTable condition, List<DataTable> tables)
+        private DataTable Update(string entity, DataTable condition, List<DataTable> tables, string rowId)
         {
             string current = null;
             foreach (DataTable table in tables)
@@ -187,7 +197,7 @@ namespace ZENLEREX.Server
                         foreach (DataColumn column in table.Columns)
                         {
                             string value = ValueText(row[column]).Trim();
-                            if (!IsIdColumn(column) || value.Length == 0)
+                            if (!IsIdColumn(column, rowId) || value.Length == 0)
                                 continue;
                             int removed = Remove(target, new List<Condition> { new Condition(column.ColumnName, value) });
                             if (position < 0)
@@ -197,6 +207,12 @@ namespace ZENLEREX.Server
                             break;
                         }
                     }
+                }
+                // OperationMap.Id 列为空的行是新增的行，取计数器的下一个值
+                foreach (DataRow row in table.Rows)
+                {
+                    if (rowId != null && table.Columns.Contains(rowId) && ValueText(row[rowId]).Trim().Length == 0)
+                        SetValue(row, table.Columns[rowId], NextCounter(IdCounter).ToString(CultureInfo.InvariantCulture));
                 }
                 // 修改后的行留在原来的位置
                 Append(entity, table, position);
@@ -222,6 +238,22 @@ namespace ZENLEREX.Server
             {
                 if (key.TrueForAll(c => table.Columns.Contains(c.Name)))
                     Remove(table, key);
+            }
+        }
+
+        /// <summary>
+        /// Name/Value 表的各值写入表的每一行（缺少的列按字符串列增加）。
+        /// </summary>
+        private static void WriteValues(DataTable table, DataTable values)
+        {
+            foreach (Condition c in Conditions(values))
+            {
+                if (c.Name.Length == 0)
+                    continue;
+                if (!table.Columns.Contains(c.Name))
+                    table.Columns.Add(c.Name, typeof(string));
+                foreach (DataRow row in table.Rows)
+                    SetValue(row, table.Columns[c.Name], c.Value);
             }
         }
 
@@ -520,6 +552,11 @@ namespace ZENLEREX.Server
         private static bool Is(string operation, string word)
         {
             return operation.StartsWith(word, StringComparison.OrdinalIgnoreCase);
+        }
+
+        private static bool IsIdColumn(DataColumn column, string rowId)
+        {
+            return IsIdColumn(column) || column.ColumnName == rowId;
         }
 
         private static bool IsIdColumn(DataColumn column)
