@@ -175,6 +175,7 @@ namespace ZENLEREX.Client.Pre
 			// 
 			this.AutoScaleBaseSize = new System.Drawing.Size(6, 14);
 			this.ClientSize = new System.Drawing.Size(680, 403);
+			this.GridInputName = "gridInputAddRow";
 			this.InputTextStylesCode = "Pre_ModelParaDsc";
 			this.Name = "Pre_ModelParaDsc";
 			this.ServerDelOperationObjectCode = "Pre_ModelParaDsc_Delete";
@@ -416,6 +417,7 @@ namespace ZENLEREX.Client.Pre
 	
 		private void Pre_ModelParaDsc_Load(object sender, System.EventArgs e)
 		{
+			gridInputAddRow = (GridInput)FindControl("gridInputAddRow");
 			// The query must run first, because it sets OperationState, which the button setup
 			// below depends on.
 			QueryOperation();

@@ -77,6 +77,8 @@ namespace ZENLEREX.Client.Prj
 			this.ServerQueryOperationObjectCode = "Prj_PPMateOutList_Query";
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
 			this.WindowState = System.Windows.Forms.FormWindowState.Maximized; 
+			this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.Prj_PPMateOutList_KeyDown);
+			this.Load += new System.EventHandler(this.Prj_PPMateOutList_Load);
 			((System.ComponentModel.ISupportInitialize)(this.BrowseRowQueryCondition)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.gridQuery1)).EndInit();
 
