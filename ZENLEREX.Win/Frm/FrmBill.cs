@@ -161,6 +161,8 @@ namespace ZENLEREX.Win.Frm
                 iOperationState = value;
                 GridInput grid = FindControl(GridInputName) as GridInput;
                 if (grid != null) grid.AllowEditing = value != 2;
+                // 浏览后修改:可以录入的表格末尾有一个空行,如同可以录入时装入的数据
+                if (grid != null && value != 2 && !grid.ShowFixedRowInput && grid.Rows.Count == grid.Rows.Fixed + grid.AvailabilityDataRows) grid.Rows.Count++;
                 if (value == 0 && !bCopy) BillInputControlResume();
                 SetInputControlsState(value);
                 if (OperationStateChange != null) OperationStateChange(this, EventArgs.Empty);
