@@ -24,6 +24,11 @@ namespace ZENLEREX.Tests
         private readonly string dataFolder;
         public readonly string Url;
 
+        private static IEnumerable<Form> Forms()
+        {
+            foreach (Form f in Application.OpenForms) yield return f;
+        }
+
         public TestServer()
         {
             TcpListener l = new TcpListener(IPAddress.Loopback, 0);
@@ -38,6 +43,8 @@ namespace ZENLEREX.Tests
 
         public void Dispose()
         {
+            // The forms a test opened go with it, so windows don't pile up over the run.
+            foreach (Form f in new List<Form>(Forms())) f.Dispose();
             server.Stop();
             try { Directory.Delete(dataFolder, true); } catch (IOException) { }
         }
