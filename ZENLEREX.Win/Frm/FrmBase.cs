@@ -242,6 +242,8 @@ namespace ZENLEREX.Win.Frm
                     it.Multiline = bool.Parse(StylesValue(dr, "Multiline", "False"));
                     it.ConsultCode = StylesValue(dr, "ConsultCode", string.Empty);
                     it.ReferenceFieldName = StylesValue(dr, "ReferenceFieldName", string.Empty);
+                    it.ValidityCheckCode = StylesValue(dr, "ValidityCheckCode", string.Empty);
+                    it.ValidityCheckSql = StylesValue(dr, "ValidityCheckSql", string.Empty);
                     it.TextChangedLeave += new EventHandler(Generated_TextChangedLeave);
                     c = it;
                     break;
