@@ -105,13 +105,17 @@ namespace ZENLEREX.Server
                 reply.Tables.Add(Update(entity, condition, tables, keyNames));
             else if (Is(operation, "Delete"))
                 Delete(entity, condition);
+            else if (Is(operation, "Check") && condition == null && keyNames[0].Length > 0)
+                CheckRows(entity, tables, keyNames, Mapped(objectCode, operationMap, "Rename"));
             else if (Is(operation, "Check"))
                 Check(entity, condition);
             else if (Is(operation, "AbandonCheck"))
                 AbandonCheck(entity, condition);
             else
             {
-                Query(entity, WithTableConditions(condition, tables), Is(operation, "QueryOne"), reply);
+                string columns = Mapped(objectCode, operationMap, "Columns");
+                Query(entity, WithTableConditions(condition, tables), Is(operation, "QueryOne"), Mapped(objectCode, operationMap, "Join"),
+                    columns == null ? null : columns.Split(','), reply);
                 return reply;
             }
             Save();
@@ -341,6 +345,33 @@ namespace ZENLEREX.Server
         }
 
         /// <summary>
+        /// 没有条件行的审核（写入）：请求中含有全部 Key 列的数据表的每一行是一个键，该行的其余列和其他单行表的列（按 Rename 改名）
+        /// 写入匹配的行，如勾选的计划分录（PlanMainID、PlanSubID）写入分配的供应商。
+        /// </summary>
+        private void CheckRows(string entity, List<DataTable> tables, string[] keyNames, string rename)
+        {
+            DataTable keys = tables.Find(t => Array.TrueForAll(keyNames, k => t.Columns.Contains(k)));
+            if (keys == null)
+                return;
+            foreach (DataRow row in keys.Rows)
+            {
+                DataTable condition = new DataTable("QueryCondition");
+                condition.Columns.Add("Name", typeof(string));
+                condition.Columns.Add("Value", typeof(string));
+                foreach (DataColumn column in keys.Columns)
+                    condition.Rows.Add(column.ColumnName, ValueText(row[column]));
+                foreach (DataTable table in tables)
+                {
+                    if (table == keys || table.Rows.Count != 1)
+                        continue;
+                    foreach (DataColumn column in table.Columns)
+                        condition.Rows.Add(column.ColumnName, ValueText(table.Rows[0][column]));
+                }
+                Check(entity, KeyFirst(condition, keyNames, rename, false));
+            }
+        }
+
+        /// <summary>
         /// 弃审：键 = 第一个条件（或 OperationMap.Key 列出的条件）；匹配行中以 Check 开头的列清空。
         /// </summary>
         private void AbandonCheck(string entity, DataTable condition)
@@ -367,12 +398,22 @@ namespace ZENLEREX.Server
         /// <summary>
         /// 查询：实体的每张表按条件过滤后以自己的名称返回，第一张同时作为 ReturnTable 和 BaseSetDataTable。
         /// 按键取一张单据（QueryOne）而条件中没有任何值时，不返回行。
+        /// OperationMap.Join 指定的表（如单据明细 BillSubDataTable）最先返回，每行先补上实体其他表中同一 …ID 键的行的各列（如表头）；
+        /// OperationMap.Columns 列出时，各表只返回这些列（如引用计划分录只带计划的编号、物料和数量，不带其审核人）。
         /// </summary>
-        private void Query(string entity, DataTable condition, bool one, DataSet reply)
+        private void Query(string entity, DataTable condition, bool one, string join, string[] columns, DataSet reply)
         {
             DataTable first = null;
             bool noKey = one && !Conditions(condition).Exists(c => c.Value.Trim().Length > 0);
-            foreach (DataTable table in EntityTables(entity))
+            List<DataTable> tables = EntityTables(entity);
+            int joined = tables.FindIndex(t => t.TableName == entity + "." + join);
+            if (joined >= 0)
+            {
+                DataTable lines = Joined(tables[joined], tables);
+                tables.RemoveAt(joined);
+                tables.Insert(0, lines);
+            }
+            foreach (DataTable table in tables)
             {
                 List<Condition> filter = new List<Condition>();
                 foreach (Condition c in Conditions(condition))
@@ -385,6 +426,11 @@ namespace ZENLEREX.Server
                 result.TableName = table.TableName.Substring(entity.Length + 1);
                 foreach (DataRow row in noKey ? new List<DataRow>() : Matching(table, filter))
                     result.ImportRow(row);
+                for (int i = result.Columns.Count - 1; columns != null && i >= 0; i--)
+                {
+                    if (Array.IndexOf(columns, result.Columns[i].ColumnName) < 0)
+                        result.Columns.RemoveAt(i);
+                }
                 reply.Tables.Add(result);
                 if (first == null)
                     first = result;
@@ -397,6 +443,42 @@ namespace ZENLEREX.Server
                 copy.TableName = name;
                 reply.Tables.Add(copy);
             }
+        }
+
+        /// <summary>
+        /// 表的副本，每行空着或没有的列取其他表中 …ID 键列相同的第一行的值。
+        /// </summary>
+        private static DataTable Joined(DataTable lines, List<DataTable> tables)
+        {
+            DataTable joined = lines.Copy();
+            foreach (DataTable other in tables)
+            {
+                List<string> keys = new List<string>();
+                foreach (DataColumn column in other.Columns)
+                {
+                    if (other != lines && IsIdColumn(column) && lines.Columns.Contains(column.ColumnName))
+                        keys.Add(column.ColumnName);
+                }
+                if (keys.Count == 0)
+                    continue;
+                foreach (DataColumn column in other.Columns)
+                {
+                    if (!joined.Columns.Contains(column.ColumnName))
+                        joined.Columns.Add(column.ColumnName, column.DataType);
+                }
+                foreach (DataRow row in joined.Rows)
+                {
+                    if (keys.Exists(k => ValueText(row[k]).Length == 0))
+                        continue;
+                    List<DataRow> match = Matching(other, keys.ConvertAll(k => new Condition(k, ValueText(row[k]))));
+                    foreach (DataColumn column in other.Columns)
+                    {
+                        if (match.Count > 0 && ValueText(row[column.ColumnName]).Length == 0)
+                            SetValue(row, joined.Columns[column.ColumnName], match[0][column]);
+                    }
+                }
+            }
+            return joined;
         }
 
         /// <summary>
