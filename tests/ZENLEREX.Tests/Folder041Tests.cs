@@ -1,0 +1,160 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using C1.Win.C1FlexGrid;
+using Xunit;
+using ZENLEREX.Client.Qc;
+using ZENLEREX.Win.UserControl;
+
+namespace ZENLEREX.Tests
+{
+    /// <summary>
+    /// Folder 041: finished-product inspection bills and reject disposals from their lists.
+    /// </summary>
+    public class Folder041Tests
+    {
+        private static T Open<T>(Form desktop) where T : Form, new()
+        {
+            T list = new T();
+            list.MdiParent = desktop;
+            list.Show();
+            return list;
+        }
+
+        private static void Pick<T>(Form bill, string button) where T : ZENLEREX.Win.Frm.FrmBillDataSourceConsult
+        {
+            Ui.When<T>(dsc =>
+            {
+                Ui.Call(dsc, "QueryButton_Click", null, EventArgs.Empty);
+                Ui.Call(dsc, "AllSelectButton_Click", null, EventArgs.Empty);
+                Ui.Call(dsc, "OkButton_Click", null, EventArgs.Empty);
+            });
+            Ui.Toolbar(bill, button);
+        }
+
+        private static object[] Column(GridInput grid, string name)
+        {
+            return Enumerable.Range(grid.Rows.Fixed, grid.AvailabilityDataRows).Select(r => grid[r, name]).ToArray();
+        }
+
+        [Fact]
+        public void InspectionIsFoundBrowsedVerifiedAndCheckedInThatOrder()
+        {
+            using (TestServer server = new TestServer())
+            using (Messages messages = new Messages())
+            {
+                Ui.Login(server.Url, "001", "001");
+                Form desktop = Ui.Desktop();
+                Qc_ProductCheckList list = Open<Qc_ProductCheckList>(desktop);
+                Ui.When<Qc_ProductCheckQc>(qc =>
+                {
+                    qc.FindControl("ProduceDateBegin").Text = "2026-11-01";
+                    qc.FindControl("ProduceDateEnd").Text = "2026-11-30";
+                    Ui.Call(qc, "OkButton_Click", null, EventArgs.Empty);
+                });
+                Ui.Call(list, "QueryButtonOperation", true);
+                Assert.Equal(1, list.gridQuery1.Rows.Count - list.gridQuery1.Rows.Fixed);
+                list.gridQuery1.Row = 1;
+                Ui.Call(list, "gridQuery1_DoubleClick", null, EventArgs.Empty);
+                Qc_ProductCheckBill bill = desktop.MdiChildren.OfType<Qc_ProductCheckBill>().Last();
+                Assert.Equal("P261120", bill.FindControl("ProductNumber").Text);
+                Assert.Equal(new object[] { "3.1", "58", "合格" }, Column((GridInput)bill.FindControl("Grid"), "CheckResult"));
+                Assert.False(Ui.Field<ToolBarButton>(bill, "CheckButton").Enabled);
+
+                Ui.Toolbar(bill, "VerifierButton");
+                Assert.Equal("张三", bill.FindControl("VerifierName").Text);
+                Ui.Toolbar(bill, "CheckButton");
+                Assert.Equal("张三", bill.FindControl("CheckerName").Text);
+                Ui.Toolbar(bill, "UpdateButton");
+                Assert.Equal("当前单据已审核,不能修改！", messages.Texts.Single());
+                bill.Close();
+
+                Ui.Call(list, "gridQuery1_DoubleClick", null, EventArgs.Empty);
+                bill = desktop.MdiChildren.OfType<Qc_ProductCheckBill>().Last();
+                Assert.Equal("001", bill.FindControl("Verifier").Text);
+                Assert.Equal("001", bill.FindControl("Checker").Text);
+                Ui.Toolbar(bill, "AbandonCheckButton");
+                Assert.True(Ui.Field<ToolBarButton>(bill, "UnVerifierButton").Enabled);
+            }
+        }
+
+        /// <summary>
+        /// Saving is left out: the bill then shows the grades the server works out from the results (BillGrade), which
+        /// the stand-in does not give.
+        /// </summary>
+        [Fact]
+        public void NewInspectionQuotesRequestLinesLoadsTheProductsCheckItemsAndTakesOnlyNumbersForNumericItems()
+        {
+            using (TestServer server = new TestServer())
+            using (Messages messages = new Messages())
+            {
+                Ui.Login(server.Url, "001", "001");
+                Form desktop = Ui.Desktop();
+                Qc_ProductCheckList list = Open<Qc_ProductCheckList>(desktop);
+                Ui.Call(list, "AddRowOperation");
+                Qc_ProductCheckBill bill = desktop.MdiChildren.OfType<Qc_ProductCheckBill>().Last();
+                GridInput grid = (GridInput)bill.FindControl("Grid");
+                Assert.Equal("15312026120001", bill.FindControl("ProductCheckCode").Text);
+
+                Pick<Qc_ProductCheckReferApplyIODsc>(bill, "QuoteButton");
+                Assert.Equal("SQ202612001", bill.FindControl("ApplyIOCode").Text);
+                Assert.Equal("200", bill.FindControl("Quantity").Text);
+                Assert.Equal(2, bill.BillConsignDataTable.Rows.Count);
+                Assert.Equal(new object[] { "3.5±0.3mm", "≥65μm", "无漏镀" }, Column(grid, "CheckTarget"));
+
+                Pick<Qc_ProductCheckReferOperateDsc>(bill, "OperateButton");
+                Assert.Equal(new object[] { "3.6", "72", "合格" }, Column(grid, "CheckResult"));
+                Assert.Equal("王五", grid[grid.Rows.Fixed, "CheckPersonName"]);
+
+                int last = grid.Rows.Fixed + 2;
+                grid[grid.Rows.Fixed, "CheckResult"] = "三点六";
+                Ui.Call(grid, "OnAfterEdit", new RowColEventArgs(grid.Rows.Fixed, grid.Cols["CheckResult"].Index));
+                grid[last, "CheckResult"] = "轻微划伤";
+                Ui.Call(grid, "OnAfterEdit", new RowColEventArgs(last, grid.Cols["CheckResult"].Index));
+                Assert.Null(grid[grid.Rows.Fixed, "CheckResult"]);
+                Assert.Equal("轻微划伤", grid[last, "CheckResult"]);
+                Assert.Empty(messages.Texts);
+            }
+        }
+
+        [Fact]
+        public void RejectDisposalIsFoundBrowsedChangedCheckedAndThenLocked()
+        {
+            using (TestServer server = new TestServer())
+            using (Messages messages = new Messages())
+            {
+                Ui.Login(server.Url, "001", "001");
+                Form desktop = Ui.Desktop();
+                Qc_ProductRejectDisposalList list = Open<Qc_ProductRejectDisposalList>(desktop);
+                Ui.When<Qc_ProductRejectDisposalQc>(qc =>
+                {
+                    qc.FindControl("ProductNumber").Text = "P2611";
+                    Ui.Call(qc, "OkButton_Click", null, EventArgs.Empty);
+                });
+                Ui.Call(list, "QueryButtonOperation", true);
+                Assert.Equal(1, list.gridQuery1.Rows.Count - list.gridQuery1.Rows.Fixed);
+                list.gridQuery1.Row = 1;
+                Ui.Call(list, "gridQuery1_DoubleClick", null, EventArgs.Empty);
+                Qc_ProductRejectDisposalBill bill = desktop.MdiChildren.OfType<Qc_ProductRejectDisposalBill>().Last();
+                Assert.Equal("2", ((GroupRadioButton)bill.FindControl("DealWithType")).value);
+                Assert.Equal(3, ((GridInput)bill.FindControl("Grid")).AvailabilityDataRows);
+
+                Ui.Toolbar(bill, "UpdateButton");
+                ((GroupRadioButton)bill.FindControl("DealWithType")).value = "3";
+                Ui.Toolbar(bill, "SaveButton");
+                Ui.Toolbar(bill, "CheckButton");
+                Assert.Equal("张三", bill.FindControl("CheckerName").Text);
+                Ui.Toolbar(bill, "UpdateButton");
+                Ui.Toolbar(bill, "DelButton");
+                Assert.Equal(new[] { "当前单据已审核,不能修改！", "当前单据已审核,不能删除！" }, messages.Texts.ToArray());
+                bill.Close();
+
+                Ui.Call(list, "gridQuery1_DoubleClick", null, EventArgs.Empty);
+                bill = desktop.MdiChildren.OfType<Qc_ProductRejectDisposalBill>().Last();
+                Assert.Equal("3", ((GroupRadioButton)bill.FindControl("DealWithType")).value);
+                Assert.Equal("001", bill.FindControl("Checker").Text);
+                Assert.Equal(3, ((GridInput)bill.FindControl("Grid")).AvailabilityDataRows);
+            }
+        }
+    }
+}
