@@ -128,6 +128,18 @@ namespace ZENLEREX.Server
                     columns == null ? null : columns.Split(','), reply);
                 return reply;
             }
+            // OperationMap.Answer：修改后还答复该实体按条件查到的各表（如检验单保存后的判定等级 BillGrade）
+            string answer = Mapped(objectCode, operationMap, "Answer");
+            if (answer != null)
+            {
+                DataSet answered = new DataSet();
+                Query(answer, condition, false, null, null, answered);
+                foreach (DataTable table in answered.Tables)
+                {
+                    if (!reply.Tables.Contains(table.TableName))
+                        reply.Tables.Add(table.Copy());
+                }
+            }
             Save();
             return reply;
         }

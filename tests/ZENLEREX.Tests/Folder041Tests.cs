@@ -114,6 +114,11 @@ namespace ZENLEREX.Tests
                 Assert.Null(grid[grid.Rows.Fixed, "CheckResult"]);
                 Assert.Equal("轻微划伤", grid[last, "CheckResult"]);
                 Assert.Empty(messages.Texts);
+
+                grid[grid.Rows.Fixed, "CheckResult"] = "3.6";
+                Ui.Toolbar(bill, "SaveButton");
+                Assert.Equal(2, bill.OperationState);
+                Assert.Equal("轻微划伤", grid[last, "CheckResult"]);
             }
         }
 
