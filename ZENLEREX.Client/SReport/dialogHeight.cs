@@ -5,7 +5,7 @@ using System.Windows.Forms;
 namespace ZENLEREX.Client.Cell.SReport
 {
 	/// <summary>
-	/// 设置行高：下拉框的序号是行高的单位(0、1)，切换单位时显示该单位的当前行高。
+	/// 设置行高：下拉框的序号是行高的单位(0、1)，切换单位时显示该单位的当前行高。列宽对话框dialogWidth同此。
 	/// </summary>
 	public class dialogHeight : System.Windows.Forms.Form
 	{
@@ -18,12 +18,21 @@ namespace ZENLEREX.Client.Cell.SReport
 		/// 各单位的当前行高，按单位序号
 		/// </summary>
 		private int[] iValues;
+		/// <summary>
+		/// 设置项的名称：行高或列宽
+		/// </summary>
+		private string sItem;
 
 		/// <summary>
 		/// 单位1和单位0的当前行高
 		/// </summary>
-		public dialogHeight(int iValue1, int iValue0)
+		public dialogHeight(int iValue1, int iValue0) : this(iValue1, iValue0, "行高")
 		{
+		}
+
+		protected dialogHeight(int iValue1, int iValue0, string sItemName)
+		{
+			sItem = sItemName;
 			InitializeComponent();
 			iValues = new int[] {iValue0, iValue1};
 		}
@@ -35,7 +44,7 @@ namespace ZENLEREX.Client.Cell.SReport
 			this.comboBox1 = new System.Windows.Forms.ComboBox();
 			this.btnOK = new ZENLEREX.Win.UserControl.XPButton();
 			this.btnCancel = new ZENLEREX.Win.UserControl.XPButton();
-			this.label1.Text = "行高：";
+			this.label1.Text = sItem + "：";
 			this.label1.SetBounds(8, 12, 50, 18);
 			this.textBox1.SetBounds(60, 10, 70, 21);
 			this.comboBox1.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
@@ -57,7 +66,7 @@ namespace ZENLEREX.Client.Cell.SReport
 			this.MinimizeBox = false;
 			this.ShowInTaskbar = false;
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-			this.Text = "行高";
+			this.Text = sItem;
 		}
 
 		private void comboBox1_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -66,14 +75,14 @@ namespace ZENLEREX.Client.Cell.SReport
 		}
 
 		/// <summary>
-		/// 行高必须是不小于0的整数
+		/// 行高(列宽)必须是不小于0的整数
 		/// </summary>
 		private void btnOK_Click(object sender, System.EventArgs e)
 		{
 			int iValue;
 			if (!int.TryParse(textBox1.Text.Trim(), out iValue) || iValue < 0)
 			{
-				ZENLEREX.Win.Common.MessageWindow.Show("行高必须是不小于0的整数！", ZENLEREX.Win.Common.StaticVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				ZENLEREX.Win.Common.MessageWindow.Show(sItem + "必须是不小于0的整数！", ZENLEREX.Win.Common.StaticVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				return;
 			}
 			this.DialogResult = System.Windows.Forms.DialogResult.OK;
