@@ -94,12 +94,12 @@ namespace ZENLEREX.Client.Gy
 			//======================================================
 			// 录入窗体数据更新有效，可以进行 Server 更新          
 			//======================================================
-			if (OperationState == OperationStateEnum.INSERTINPUT)
+			if (OperationState == (int)OperationStateEnum.INSERTINPUT)
 			{
 				InDataSet = new Win.Common.AccessDataSet().CreatInDataSet(ServerInsertOperationObjectCode);
 				CommonlyInputGetData(InDataSet);
 			}
-			if (OperationState == OperationStateEnum.UPDATEINPUT)
+			if (OperationState == (int)OperationStateEnum.UPDATEINPUT)
 			{
 				InDataSet = new Win.Common.AccessDataSet().CreatInDataSet(ServerUpdateOperationObjectCode);
 				CommonlyInputGetData(InDataSet);
@@ -206,12 +206,12 @@ namespace ZENLEREX.Client.Gy
 		{
 			// Update, browse and copy all start from an existing record. If it cannot be loaded,
 			// further operations on the form are blocked.
-			if (OperationState == OperationStateEnum.UPDATEINPUT || OperationState == OperationStateEnum.BROWSEINPUT  || Copy == true)
+			if (OperationState == (int)OperationStateEnum.UPDATEINPUT || OperationState == (int)OperationStateEnum.BROWSEINPUT  || Copy == true)
 			{
 				if (!this.BrowseOperation())
 					this.IsAllowOperation = false;
 			}
-			if (OperationState == OperationStateEnum.BROWSEINPUT)
+			if (OperationState == (int)OperationStateEnum.BROWSEINPUT)
 			{
 				// CycUnit is disabled separately in browse mode, so its state does not depend on
 				// the radio-button handler.
@@ -226,9 +226,9 @@ namespace ZENLEREX.Client.Gy
 				// After an insert the form stays open for the next entry, while an update closes
 				// it. Setting the state again appears to trigger the state-change handling that
 				// re-arms the form.
-				if (OperationState == OperationStateEnum.INSERTINPUT)
+				if (OperationState == (int)OperationStateEnum.INSERTINPUT)
 				{
-					OperationState = OperationStateEnum.INSERTINPUT;
+					OperationState = (int)OperationStateEnum.INSERTINPUT;
 					//新增窗口启用
 				}
 				else
@@ -293,7 +293,7 @@ namespace ZENLEREX.Client.Gy
 		/// </summary>
 		private void Gy_Presentiment_SendObjectEdit_OperationStateChange(object sender, System.EventArgs e)
 		{
-			if (OperationState == OperationStateEnum.BROWSEINPUT)
+			if (OperationState == (int)OperationStateEnum.BROWSEINPUT)
 				SaveButton.Enabled = false;
 		  
 		}

@@ -200,12 +200,12 @@ namespace ZENLEREX.Client.Gy
 		{
 			Gy_Presentiment_SetEdit FrmsDetail = new Gy_Presentiment_SetEdit();
 			FrmsDetail.QueryData = QueryReturnTable;
-			FrmsDetail.OperationState = ZENLEREX.Win.Frm.OperationStateEnum.INSERTINPUT; 
+			FrmsDetail.OperationState = (int)ZENLEREX.Win.Frm.OperationStateEnum.INSERTINPUT; 
 			FrmsDetail.ShowDialog();
 		
 		}
 		/// <summary>
-		/// OperationState is passed as an int and cast back to OperationStateEnum. Copy opens the
+		/// OperationState is passed on as an int (0 add, 1 edit, 2 browse). Copy opens the
 		/// current row in insert state with its data preloaded.
 		/// </summary>
 		private void BrowseRowOperation(int OperationState,bool Copy)
@@ -220,7 +220,7 @@ namespace ZENLEREX.Client.Gy
 			Gy_Presentiment_SetEdit FrmsDetail = new Gy_Presentiment_SetEdit();
 			FrmsDetail.Copy = Copy;
 			FrmsDetail.QueryCondition = BrowseRowQueryCondition;
-			FrmsDetail.OperationState =(Win.Frm.OperationStateEnum)OperationState;
+			FrmsDetail.OperationState =OperationState;
 			// Passing the list's table lets the edit form refresh the grid after a save.
 			FrmsDetail.QueryData = QueryReturnTable;
 			FrmsDetail.ShowDialog();
