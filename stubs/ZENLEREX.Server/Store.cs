@@ -109,8 +109,21 @@ namespace ZENLEREX.Server
             if (keyNames[0].Length > 0 && condition != null)
                 condition = KeyFirst(condition, keyNames, Mapped(objectCode, operationMap, "Rename"), record != null);
 
+            if (Is(operation, "Insert") || Is(operation, "Update"))
+                tables = WithParameters(tables);
             if (Is(operation, "Insert"))
-                reply.Tables.Add(Insert(entity, tables, rowId));
+            {
+                string idColumn;
+                DataTable current = Insert(entity, tables, rowId, out idColumn);
+                reply.Tables.Add(current);
+                // 新键也以其列名为表名返回（如 Gy_Presentiment_Msg_Level_Insert 从 MsgID 表读新级次的 ID）。
+                if (idColumn != null && idColumn != current.TableName)
+                {
+                    DataTable named = current.Copy();
+                    named.TableName = idColumn;
+                    reply.Tables.Add(named);
+                }
+            }
             else if (Is(operation, "Update"))
                 reply.Tables.Add(Update(entity, condition, tables, keyNames, rowId));
             else if (Is(operation, "Delete"))
@@ -147,11 +160,12 @@ namespace ZENLEREX.Server
         #region 操作
 
         /// <summary>
-        /// 追加各数据表的行到 E.T；空的 …ID 列取计数器的下一个值。
+        /// 追加各数据表的行到 E.T；空的 …ID 列取计数器的下一个值。idColumn：CurrentID 的值所在的列。
         /// </summary>
-        private DataTable Insert(string entity, List<DataTable> tables, string rowId)
+        private DataTable Insert(string entity, List<DataTable> tables, string rowId, out string idColumn)
         {
             string first = null;
+            idColumn = null;
             foreach (DataTable table in tables)
             {
                 foreach (DataRow row in table.Rows)
@@ -164,7 +178,10 @@ namespace ZENLEREX.Server
                         string id = NextCounter(IdCounter).ToString(CultureInfo.InvariantCulture);
                         SetValue(row, column, id);
                         if (first == null)
+                        {
                             first = id;
+                            idColumn = column.ColumnName;
+                        }
                     }
                 }
                 Append(entity, table);
@@ -177,6 +194,7 @@ namespace ZENLEREX.Server
                     if (id != null && table.Rows.Count > 0)
                     {
                         first = ValueText(table.Rows[0][id]);
+                        idColumn = id.ColumnName;
                         break;
                     }
                 }
@@ -364,25 +382,28 @@ namespace ZENLEREX.Server
         /// </summary>
         private void Check(string entity, DataTable condition)
         {
-            List<Condition> conditions = Conditions(condition);
-            if (conditions.Count == 0 || conditions[0].Value.Length == 0)
-                return;
-            List<Condition> key = KeyOf(condition, conditions);
-            foreach (DataTable table in EntityTables(entity))
+            foreach (DataTable group in CheckGroups(condition))
             {
-                if (!key.TrueForAll(k => table.Columns.Contains(k.Name)))
+                List<Condition> conditions = Conditions(group);
+                if (conditions.Count == 0 || conditions[0].Value.Length == 0)
                     continue;
-                for (int i = key.Count; i < conditions.Count; i++)
+                List<Condition> key = KeyOf(group, conditions);
+                foreach (DataTable table in EntityTables(entity))
                 {
-                    if (conditions[i].Name.Length > 0 && !table.Columns.Contains(conditions[i].Name))
-                        table.Columns.Add(conditions[i].Name, typeof(string));
-                }
-                foreach (DataRow row in Matching(table, key))
-                {
+                    if (!key.TrueForAll(k => table.Columns.Contains(k.Name)))
+                        continue;
                     for (int i = key.Count; i < conditions.Count; i++)
                     {
-                        if (conditions[i].Name.Length > 0)
-                            SetValue(row, table.Columns[conditions[i].Name], conditions[i].Value);
+                        if (conditions[i].Name.Length > 0 && !table.Columns.Contains(conditions[i].Name))
+                            table.Columns.Add(conditions[i].Name, typeof(string));
+                    }
+                    foreach (DataRow row in Matching(table, key))
+                    {
+                        for (int i = key.Count; i < conditions.Count; i++)
+                        {
+                            if (conditions[i].Name.Length > 0)
+                                SetValue(row, table.Columns[conditions[i].Name], conditions[i].Value);
+                        }
                     }
                 }
             }
@@ -420,20 +441,23 @@ namespace ZENLEREX.Server
         /// </summary>
         private void AbandonCheck(string entity, DataTable condition)
         {
-            List<Condition> conditions = Conditions(condition);
-            if (conditions.Count == 0 || conditions[0].Value.Length == 0)
-                return;
-            List<Condition> key = KeyOf(condition, conditions);
-            foreach (DataTable table in EntityTables(entity))
+            foreach (DataTable group in CheckGroups(condition))
             {
-                if (!key.TrueForAll(k => table.Columns.Contains(k.Name)))
+                List<Condition> conditions = Conditions(group);
+                if (conditions.Count == 0 || conditions[0].Value.Length == 0)
                     continue;
-                foreach (DataRow row in Matching(table, key))
+                List<Condition> key = KeyOf(group, conditions);
+                foreach (DataTable table in EntityTables(entity))
                 {
-                    foreach (DataColumn column in table.Columns)
+                    if (!key.TrueForAll(k => table.Columns.Contains(k.Name)))
+                        continue;
+                    foreach (DataRow row in Matching(table, key))
                     {
-                        if (column.ColumnName.StartsWith("Check", StringComparison.Ordinal) && column.Expression.Length == 0)
-                            row[column] = DBNull.Value;
+                        foreach (DataColumn column in table.Columns)
+                        {
+                            if (column.ColumnName.StartsWith("Check", StringComparison.Ordinal) && column.Expression.Length == 0)
+                                row[column] = DBNull.Value;
+                        }
                     }
                 }
             }
@@ -621,6 +645,54 @@ namespace ZENLEREX.Server
                 condition.Merge(table, false, MissingSchemaAction.Add);
             }
             return condition;
+        }
+
+        /// <summary>
+        /// 审核、弃审的条件组：有 Name 列的条件表是一组；没有 Name 列的条件表每行一组，
+        /// 如 QueryCondition(AttendanceStatResultID) 的每一行是一条勾选记录的键。
+        /// </summary>
+        private static List<DataTable> CheckGroups(DataTable condition)
+        {
+            List<DataTable> groups = new List<DataTable>();
+            if (condition == null || condition.Columns.Contains("Name"))
+            {
+                groups.Add(condition);
+                return groups;
+            }
+            foreach (DataRow row in condition.Rows)
+            {
+                DataTable one = condition.Clone();
+                one.ImportRow(row);
+                groups.Add(one);
+            }
+            return groups;
+        }
+
+        /// <summary>
+        /// 新增、修改请求中的参数表：只有一行、一列且列名与表名相同的表（如 MsgCode(MsgCode)、MsgLevel(MsgLevel)）不作为数据保存，
+        /// 其值写入其他数据表各行中为空的该列（没有时增加），新行由此带上所属记录的键。没有其他数据表时照常保存。
+        /// </summary>
+        private static List<DataTable> WithParameters(List<DataTable> tables)
+        {
+            List<DataTable> parameters = tables.FindAll(t => t.Rows.Count == 1 && t.Columns.Count == 1 && t.Columns[0].ColumnName == t.TableName);
+            List<DataTable> data = tables.FindAll(t => !parameters.Contains(t));
+            if (parameters.Count == 0 || data.Count == 0)
+                return tables;
+            foreach (DataTable table in data)
+            {
+                foreach (DataTable parameter in parameters)
+                {
+                    string name = parameter.TableName;
+                    if (!table.Columns.Contains(name))
+                        table.Columns.Add(name, parameter.Columns[0].DataType);
+                    foreach (DataRow row in table.Rows)
+                    {
+                        if (ValueText(row[name]).Trim().Length == 0)
+                            SetValue(row, table.Columns[name], parameter.Rows[0][0]);
+                    }
+                }
+            }
+            return data;
         }
 
         /// <summary>
