@@ -8,7 +8,7 @@ namespace ZENLEREX.Win.UserControl
 {
     /// <summary>
     /// 查询表格:只读,按列定义表StylesDataColmns显示列,DataInitialize装入查询结果;
-    /// 结果中没有定义的列也装入,但隐藏
+    /// 结果中没有定义的列也装入,但隐藏。列定义中Edit为true的列(如勾选列)可以录入,此时其余的列只读
     /// </summary>
     public class GridQuery : C1FlexGrid
     {
@@ -63,6 +63,9 @@ namespace ZENLEREX.Win.UserControl
             if (StylesDataColmns != null && dtBuiltColmns == null)
             {
                 dtBuiltColmns = StylesDataColmns;
+                bool bEditColumn = false;
+                foreach (DataRow dr in StylesDataColmns.Rows) bEditColumn |= bool.Parse(GridInputColumnCollection.Text(dr, "Edit", "False"));
+                if (bEditColumn) AllowEditing = true;
                 foreach (DataRow dr in StylesDataColmns.Rows)
                 {
                     GridInputColumnAttribute a = GridInputColumnCollection.FromRow(dr);
@@ -74,6 +77,7 @@ namespace ZENLEREX.Win.UserControl
                     c.DataType = a.ColumnType;
                     c.Width = int.Parse(GridInputColumnCollection.Text(dr, "Width", "80"));
                     c.Visible = bool.Parse(GridInputColumnCollection.Text(dr, "Visible", "True"));
+                    if (bEditColumn) c.AllowEditing = bool.Parse(GridInputColumnCollection.Text(dr, "Edit", "False"));
                     if (a.DataType == ResultDataType.IntegerDataType || a.DataType == ResultDataType.DecimalDataType) c.TextAlign = TextAlignEnum.RightCenter;
                     if (a.DataType == ResultDataType.DateDataType) c.Format = "yyyy-MM-dd";
                 }
