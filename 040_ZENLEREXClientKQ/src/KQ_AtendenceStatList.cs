@@ -164,14 +164,12 @@ namespace ZENLEREX.Client.KQ
 			this.CheckButton.ImageIndex = 13;
 			this.CheckButton.Tag = "CheckButton";
 			this.CheckButton.Text = "审核";
-			this.CheckButton.Visible = false;
 			// 
 			// AbandonCheckButton
 			// 
 			this.AbandonCheckButton.ImageIndex = 14;
 			this.AbandonCheckButton.Tag = "AbandonCheckButton";
 			this.AbandonCheckButton.Text = "弃审";
-			this.AbandonCheckButton.Visible = false;
 			// 
 			// toolBarButton2
 			// 
