@@ -283,7 +283,7 @@ namespace ZENLEREX.Server
         }
 
         /// <summary>
-        /// 从实体中含有全部条件列的每张表删除匹配的行；没有可用条件时不删除。
+        /// 从实体中含有全部条件列的每张表删除匹配的行；同名的几个条件各删一条；没有可用条件时不删除。
         /// </summary>
         private void Delete(string entity, DataTable condition)
         {
@@ -296,10 +296,20 @@ namespace ZENLEREX.Server
             }
             if (key.Count == 0)
                 return;
+            // 同名的几个条件各是一条记录的键（如 PM_SortEmp_Delete 为选中的每一行发一个 SortEmpID），逐条删除。
+            List<Condition> single = key.FindAll(c => key.FindAll(k => k.Name == c.Name).Count == 1);
+            List<List<Condition>> keys = new List<List<Condition>>();
+            foreach (Condition c in key)
+            {
+                if (!single.Contains(c))
+                    keys.Add(new List<Condition>(single) { c });
+            }
+            if (keys.Count == 0)
+                keys.Add(key);
             foreach (DataTable table in tables)
             {
                 if (key.TrueForAll(c => table.Columns.Contains(c.Name)))
-                    Remove(table, key);
+                    keys.ForEach(k => Remove(table, k));
             }
         }
 
