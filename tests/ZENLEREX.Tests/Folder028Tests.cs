@@ -185,6 +185,27 @@ namespace ZENLEREX.Tests
         }
 
         [Fact]
+        public void TheSelectedEmployeesAreDeletedFromTheCategory()
+        {
+            using (TestServer server = new TestServer())
+            using (Messages messages = new Messages())
+            {
+                Assert.True(Ui.Login(server.Url, "001", "001").LoginOK);
+                OpenEmployees(emp =>
+                {
+                    GridInput grid = Ui.Field<GridInput>(emp, "gridInputAddRow");
+                    grid.Select(FindRow(grid, "PersonCode", "P003"), 1);
+                    Ui.Toolbar(emp, "DelButton");
+                    grid.Select(FindRow(grid, "PersonCode", "P001"), 1, FindRow(grid, "PersonCode", "P002"), 1);
+                    Ui.Toolbar(emp, "DelButton");
+                    Assert.Equal(0, grid.AvailabilityDataRows);
+                });
+                Assert.Equal(0, StoredEmployees().Rows.Count);
+                Assert.Empty(messages.Texts);
+            }
+        }
+
+        [Fact]
         public void EmployeesAreFoundByTheConditionsTypedInTheConditionGrid()
         {
             using (TestServer server = new TestServer())
