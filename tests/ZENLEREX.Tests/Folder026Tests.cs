@@ -247,9 +247,15 @@ namespace ZENLEREX.Tests
                 key.Rows.Add(new object[] { "MsgCode", "01" });
                 DataSet dsReturn;
                 Assert.True(FrmList.Execute("Gy_Presentiment_Set_Delete", new DataTable[] { key }, out dsReturn));
-                using (Ui.When<Gy_Presentiment_SetEdit>(edit => Assert.False(edit.IsAllowOperation)))
-                    Ui.Toolbar(list, "UpdateButton");
+                // the card as the list's 修改 opens it, shown without a modal loop so that its load has ended when checked
+                Gy_Presentiment_SetEdit gone = new Gy_Presentiment_SetEdit();
+                gone.QueryCondition = key;
+                gone.OperationState = 1;
+                gone.Show();
+                Assert.False(gone.IsAllowOperation);
+                Assert.False(gone.SaveButton.Enabled);
                 Assert.Equal(new[] { "当前记录已被删除！" }, messages.Texts.ToArray());
+                gone.Close();
                 list.Close();
             }
         }
