@@ -36,7 +36,6 @@ namespace ZENLEREX.Win.Frm
         public FrmBase()
         {
             KeyPreview = true;
-            Font = new Font(Font.FontFamily, 9F);
         }
 
         /// <summary>
