@@ -41,6 +41,19 @@ namespace ZENLEREX.Win.Frm
             Controls.Add(toolBarBase);
         }
 
+        private bool bShown = false;
+
+        /// <summary>
+        /// 显示时即激活一次(如Windows,窗体在Show之中激活):打开者在Show之后立即读取激活时的结果
+        /// </summary>
+        protected override void SetVisibleCore(bool value)
+        {
+            base.SetVisibleCore(value);
+            if (!value || bShown || Modal) return;
+            bShown = true;
+            OnActivated(EventArgs.Empty);
+        }
+
         #region 公共部分
         /// <summary>
         /// 工具栏

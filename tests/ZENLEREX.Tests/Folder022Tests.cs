@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Data;
 using C1.Win.C1FlexGrid;
 using Xunit;
@@ -128,6 +129,15 @@ namespace ZENLEREX.Tests
                 start.Show();
                 Ui.Call(start, "FinishButtonOperation");
                 Assert.Equal(new[] { "试算不平衡,不能进行完成操作！" }, messages.Texts.ToArray());
+
+                // Balanced and reconciled in this session, the setup closes.
+                Ui.When<Cwzz_StartBalanceBalance>(b => b.Close());
+                Ui.Call(start, "BalanceButtonOperation");
+                Ui.Call(start, "CheckButtonOperation");
+                messages.Answer = System.Windows.Forms.DialogResult.Yes;
+                Ui.Call(start, "FinishButtonOperation");
+                Assert.Equal("确实要完成期初录入吗？", messages.Texts.Last());
+                Assert.True(Ui.Field<bool>(start, "IsFinished"));
                 start.Close();
             }
         }
