@@ -350,6 +350,45 @@ namespace ZENLEREX.Win.Frm
         }
 
         /// <summary>
+        /// 各输入控件(返回数据的)的值组成的一行表,列为控件的字段名;空值的列按控件的数据类型
+        /// </summary>
+        protected DataTable InputControlsData(string sTableName)
+        {
+            DataTable dt = new DataTable(sTableName);
+            DataRow dr = dt.NewRow();
+            foreach (Control c in alInputControl)
+            {
+                if (c is HLabel || c is XPButton || c is MyInputText && !((MyInputText)c).ReturnData) continue;
+                string sField = FieldOf(c);
+                if (dt.Columns.Contains(sField)) continue;
+                object o = ValueOf(c);
+                dt.Columns.Add(sField, o == null ? ColumnType(c) : o.GetType());
+                dr[sField] = o == null ? DBNull.Value : o;
+            }
+            dt.Rows.Add(dr);
+            return dt;
+        }
+
+        /// <summary>
+        /// 控件值的类型
+        /// </summary>
+        private static Type ColumnType(Control c)
+        {
+            if (c is InputCheckBox) return typeof(bool);
+            if (c is HNumericUpDown) return typeof(decimal);
+            if (c is MyInputText)
+            {
+                switch (((MyInputText)c).DataType)
+                {
+                    case MyInputText.MyDataType.Integer: return typeof(int);
+                    case MyInputText.MyDataType.Decimal: return typeof(decimal);
+                    case MyInputText.MyDataType.Date: return typeof(DateTime);
+                }
+            }
+            return typeof(string);
+        }
+
+        /// <summary>
         /// 设置控件的值
         /// </summary>
         protected static void SetValueOf(Control c, object o)

@@ -317,18 +317,9 @@ namespace ZENLEREX.Win.Frm
             get
             {
                 DataSet ds = new DataSet();
-                DataTable dtMain = ds.Tables.Add(MainTableName);
-                DataRow drMain = dtMain.NewRow();
-                foreach (Control c in alInputControl)
-                {
-                    if (c is HLabel || c is XPButton || c is MyInputText && !((MyInputText)c).ReturnData) continue;
-                    object o = ValueOf(c);
-                    string sField = FieldOf(c);
-                    if (dtMain.Columns.Contains(sField)) continue;
-                    dtMain.Columns.Add(sField, o == null ? ColumnType(c) : o.GetType());
-                    drMain[sField] = o == null ? DBNull.Value : o;
-                }
-                dtMain.Rows.Add(drMain);
+                DataTable dtMain = InputControlsData(MainTableName);
+                DataRow drMain = dtMain.Rows[0];
+                ds.Tables.Add(dtMain);
                 GridInput grid = FindControl(GridInputName) as GridInput;
                 if (grid != null)
                 {
@@ -350,22 +341,6 @@ namespace ZENLEREX.Win.Frm
                 }
                 return ds;
             }
-        }
-
-        private static Type ColumnType(Control c)
-        {
-            if (c is InputCheckBox) return typeof(bool);
-            if (c is HNumericUpDown) return typeof(decimal);
-            if (c is MyInputText)
-            {
-                switch (((MyInputText)c).DataType)
-                {
-                    case MyInputText.MyDataType.Integer: return typeof(int);
-                    case MyInputText.MyDataType.Decimal: return typeof(decimal);
-                    case MyInputText.MyDataType.Date: return typeof(DateTime);
-                }
-            }
-            return typeof(string);
         }
 
         /// <summary>

@@ -128,19 +128,7 @@ namespace ZENLEREX.Win.Frm
         /// </summary>
         public void CommonlyInputGetData(DataSet dsIn)
         {
-            DataTable dt = new DataTable(MainTableName);
-            DataRow dr = dt.NewRow();
-            foreach (Control c in alInputControl)
-            {
-                if (c is HLabel || c is XPButton || c is MyInputText && !((MyInputText)c).ReturnData) continue;
-                string sField = FieldOf(c);
-                if (dt.Columns.Contains(sField)) continue;
-                object o = ValueOf(c);
-                dt.Columns.Add(sField, o == null ? typeof(string) : o.GetType());
-                dr[sField] = o == null ? DBNull.Value : o;
-            }
-            dt.Rows.Add(dr);
-            dsIn.Tables.Add(dt);
+            dsIn.Tables.Add(InputControlsData(MainTableName));
             if (iOperationState != 0 && QueryCondition != null && dsIn.Tables["QueryCondition"] == null) dsIn.Tables.Add(QueryCondition.Copy());
         }
 
