@@ -275,19 +275,10 @@ namespace ZENLEREX.Win.UserControl
             }
             foreach (DataRow dr in dtStylesDataColmns.Rows)
             {
-                GridInputColumnAttribute a = GridInputColumnCollection.FromRow(dr);
-                if (Cols[a.Name] != null) continue;
-                colmns.Add(a, a.Name);
-                Column c = Cols.Add();
-                c.Name = a.Name;
-                c.Caption = a.Caption;
-                c.DataType = a.ColumnType;
-                c.AllowEditing = a.Edit;
-                c.Width = int.Parse(GridInputColumnCollection.Text(dr, "Width", "80"));
-                c.Visible = bool.Parse(GridInputColumnCollection.Text(dr, "Visible", "True"));
+                Column c = colmns.AddColumn(Cols, dr);
+                if (c == null) continue;
+                c.AllowEditing = colmns[c.Name].Edit;
                 c.ComboList = GridInputColumnCollection.Text(dr, "ComboList", null);
-                if (a.DataType == ResultDataType.IntegerDataType || a.DataType == ResultDataType.DecimalDataType) c.TextAlign = TextAlignEnum.RightCenter;
-                if (a.DataType == ResultDataType.DateDataType) c.Format = "yyyy-MM-dd";
             }
             if (Rows.Count <= Rows.Fixed && AllowEditing && !ShowFixedRowInput) Rows.Count = Rows.Fixed + 1;
             bLoading = false;

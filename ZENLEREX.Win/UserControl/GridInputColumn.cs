@@ -125,6 +125,26 @@ namespace ZENLEREX.Win.UserControl
         }
 
         /// <summary>
+        /// 按列定义表的一行增加表格列和列属性:名称、标题、类型、宽度、是否可见,数值右对齐,日期按年-月-日显示;
+        /// 表格已有该列时返回null
+        /// </summary>
+        public C1.Win.C1FlexGrid.Column AddColumn(C1.Win.C1FlexGrid.ColumnCollection cols, DataRow dr)
+        {
+            GridInputColumnAttribute a = FromRow(dr);
+            if (cols[a.Name] != null) return null;
+            Add(a, a.Name);
+            C1.Win.C1FlexGrid.Column c = cols.Add();
+            c.Name = a.Name;
+            c.Caption = a.Caption;
+            c.DataType = a.ColumnType;
+            c.Width = int.Parse(Text(dr, "Width", "80"));
+            c.Visible = bool.Parse(Text(dr, "Visible", "True"));
+            if (a.DataType == ResultDataType.IntegerDataType || a.DataType == ResultDataType.DecimalDataType) c.TextAlign = C1.Win.C1FlexGrid.TextAlignEnum.RightCenter;
+            if (a.DataType == ResultDataType.DateDataType) c.Format = "yyyy-MM-dd";
+            return c;
+        }
+
+        /// <summary>
         /// 由列定义表(Name,Caption,DataType,Width,Visible,Edit,NotAllowEmpty,CopyData,Sum,DecimalLength,ConsultCode)生成
         /// </summary>
         public static GridInputColumnAttribute FromRow(DataRow dr)

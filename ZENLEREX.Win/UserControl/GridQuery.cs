@@ -68,18 +68,8 @@ namespace ZENLEREX.Win.UserControl
                 if (bEditColumn) AllowEditing = true;
                 foreach (DataRow dr in StylesDataColmns.Rows)
                 {
-                    GridInputColumnAttribute a = GridInputColumnCollection.FromRow(dr);
-                    if (Cols[a.Name] != null) continue;
-                    colmns.Add(a, a.Name);
-                    Column c = Cols.Add();
-                    c.Name = a.Name;
-                    c.Caption = a.Caption;
-                    c.DataType = a.ColumnType;
-                    c.Width = int.Parse(GridInputColumnCollection.Text(dr, "Width", "80"));
-                    c.Visible = bool.Parse(GridInputColumnCollection.Text(dr, "Visible", "True"));
-                    if (bEditColumn) c.AllowEditing = bool.Parse(GridInputColumnCollection.Text(dr, "Edit", "False"));
-                    if (a.DataType == ResultDataType.IntegerDataType || a.DataType == ResultDataType.DecimalDataType) c.TextAlign = TextAlignEnum.RightCenter;
-                    if (a.DataType == ResultDataType.DateDataType) c.Format = "yyyy-MM-dd";
+                    Column c = colmns.AddColumn(Cols, dr);
+                    if (c != null && bEditColumn) c.AllowEditing = bool.Parse(GridInputColumnCollection.Text(dr, "Edit", "False"));
                 }
             }
             if (dtData != null)
