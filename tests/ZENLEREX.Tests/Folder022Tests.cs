@@ -109,7 +109,7 @@ namespace ZENLEREX.Tests
         }
 
         [Fact]
-        public void TrialBalanceAddsTheClassesAndSetupIsNotClosedWithoutIt()
+        public void TrialBalanceAddsTheClassesAndSetupIsNotClosedWithoutItButStaysClosedAfterIt()
         {
             using (TestServer server = new TestServer())
             using (Messages messages = new Messages())
@@ -138,6 +138,13 @@ namespace ZENLEREX.Tests
                 Ui.Call(start, "FinishButtonOperation");
                 Assert.Equal("确实要完成期初录入吗？", messages.Texts.Last());
                 Assert.True(Ui.Field<bool>(start, "IsFinished"));
+                start.Close();
+
+                // The finished setup is kept: reopened, the screen is locked.
+                start = new Cwzz_StartBalance();
+                start.Show();
+                Assert.True(Ui.Field<bool>(start, "IsFinished"));
+                Assert.False(Ui.Field<GridInput>(start, "gridInputFixedRow").AllowEditing);
                 start.Close();
             }
         }
