@@ -1,7 +1,7 @@
 // Stand-in for the ZENLEREX business server (the real one is another program, not rebuilt here).
 // One database's store: a DataSet of entity tables ("<Entity>.<Table>") saved as <dataFolder>/<DataBasesName>.xml,
 // and the generic Execute (Insert / Update / Delete / Check / AbandonCheck / query, bill numbers) described in
-// /work/notes/protocol.md. Callers hold the server's lock.
+// /work/notes/protocol.md; Handlers.cs does the operations a map row can't say. Callers hold the server's lock.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -13,7 +13,7 @@ namespace ZENLEREX.Server
     /// <summary>
     /// 一个账套的数据：实体表加计数器表 Counter(Name, Value)，每次修改后写回文件。
     /// </summary>
-    internal class Store
+    internal partial class Store
     {
         private const string CounterTable = "Counter";
         private const string IdCounter = "ID";
@@ -79,6 +79,12 @@ namespace ZENLEREX.Server
                 reply.Tables.Add(BillIdCode(condition));
                 Save();
                 return reply;
+            }
+            DataSet handled = Handle(request, objectCode, condition);
+            if (handled != null)
+            {
+                Save();
+                return handled;
             }
 
             int last = objectCode.LastIndexOf('_');

@@ -57,6 +57,21 @@ namespace ZENLEREX.Tests
             return report;
         }
 
+        /// <summary>
+        /// 资产负债表 with the report 资产负债表_2026-12 picked by 打开.
+        /// </summary>
+        private static CellReport OpenDecember()
+        {
+            CellReport report = OpenReport("1401");
+            Ui.When<CellReportQC>(qc =>
+            {
+                ((InputComboBox)qc.FindControl("ReportTime")).SelectedValue = "资产负债表_2026-12";
+                Ui.Call(qc, "OkButton_Click", null, EventArgs.Empty);
+            });
+            Ui.Call(report, "SelectButtonOperation", false);
+            return report;
+        }
+
         private static void Click(CellReport report, string button)
         {
             Ui.Call(report, "toolBarBase_ButtonClick", Ui.Field<ToolBar>(report, "toolBarBase"),
@@ -103,13 +118,7 @@ namespace ZENLEREX.Tests
                 Assert.Equal(new[] { "保存成功！" }, messages.Texts.ToArray());
                 report.Close();
 
-                CellReport again = OpenReport("1401");
-                Ui.When<CellReportQC>(qc =>
-                {
-                    ((InputComboBox)qc.FindControl("ReportTime")).SelectedValue = "资产负债表_2026-12";
-                    Ui.Call(qc, "OkButton_Click", null, EventArgs.Empty);
-                });
-                Ui.Call(again, "SelectButtonOperation", false);
+                CellReport again = OpenDecember();
                 Assert.Equal("资产负债表_2026-12", Ui.Field<string>(again, "ReportTime"));
                 Assert.Equal("1500", Ui.Field<AxCell>(again, "axCell1").GetCellString(3, 3, 0));
                 Assert.Equal("001", Ui.Field<string>(again, "sCheck"));
@@ -222,7 +231,7 @@ namespace ZENLEREX.Tests
         }
 
         [Fact]
-        public void ReportsAreUploadedAndReceivedFromTheReceiveFolder()
+        public void ReportsAreUploadedAndReceivedFromTheReceiveFolderAndOpenInTheirPeriod()
         {
             // Without MONO_IOMAP the code's send and receive folders (cwd + "\\接收") are made beside the working
             // directory, so that is a folder inside a temporary one, deleted at the end.
@@ -257,6 +266,14 @@ namespace ZENLEREX.Tests
                     Ui.Call(receive, "btnSave_Click", null, EventArgs.Empty);
                     receive.Close();
                     Assert.Equal(new[] { "没有选择任何报表！", "成功传输所选报表！", "文件导入成功！" }, messages.Texts.ToArray());
+
+                    // The received report opens with the year and period of its report time.
+                    CellReport report = OpenDecember();
+                    Assert.Equal("资产负债表_2026-12", Ui.Field<string>(report, "ReportTime"));
+                    Assert.Equal(2026, Ui.Field<int>(report, "KjYear"));
+                    Assert.Equal(12, Ui.Field<int>(report, "Period"));
+                    Assert.Equal("2026-12-01", Ui.Field<string>(report, "ReportDate"));
+                    report.Close();
                 }
             }
             finally

@@ -47,7 +47,7 @@ namespace ZENLEREX.Tests
         }
 
         [Fact]
-        public void CashFlowItemTakesTheVouchersAmountAndIsSaved()
+        public void CashFlowItemTakesTheVouchersAmountAndIsSavedInPlaceOfTheEarlierLines()
         {
             using (TestServer server = new TestServer())
             using (Messages messages = new Messages())
@@ -62,10 +62,20 @@ namespace ZENLEREX.Tests
                 Assert.Equal("-3000.00", edit.FindControl("CashFlowMoney").Text);
                 Ui.Call(edit, "SaveButtonOperation");
                 Assert.Equal(new[] { "保存完毕！" }, messages.Texts.ToArray());
+
+                // Reopened, the saved line replaces the empty one, with its name and the allocated total; saved again, it
+                // replaces itself.
+                edit = OpenVoucher("9402");
+                grid = Ui.Field<GridInput>(edit, "gridInputAddRow");
+                Assert.Equal(1, grid.AvailabilityDataRows);
+                Assert.Equal("购买商品、接受劳务支付的现金", grid[1, "CashFlowItemName"]);
+                Assert.Equal("-3000.00", edit.FindControl("CashFlowMoney").Text);
+                Ui.Call(edit, "SaveButtonOperation");
+                Assert.Equal(new[] { "保存完毕！", "保存完毕！" }, messages.Texts.ToArray());
                 DataRow[] saved = Assigned("9402");
                 Assert.Single(saved);
                 Assert.Equal("0104", saved[0]["CashFlowItemCode"]);
-                Assert.Equal("2026", saved[0]["KjYear"]);
+                Assert.Equal("2026", saved[0]["VoucherKjYear"]);
             }
         }
 

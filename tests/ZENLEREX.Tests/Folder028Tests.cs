@@ -232,6 +232,31 @@ namespace ZENLEREX.Tests
         }
 
         [Fact]
+        public void PersonsMatchingTheConditionAreAddedToTheCategoryOnce()
+        {
+            using (TestServer server = new TestServer())
+            using (Messages messages = new Messages())
+            {
+                Assert.True(Ui.Login(server.Url, "001", "001").LoginOK);
+                OpenEmployees(emp =>
+                {
+                    for (int i = 0; i < 2; i++)
+                        using (Ui.When<PM_SortEmpAddQc>(qc =>
+                        {
+                            GridInput conditions = (GridInput)qc.FindControl("QcInputGrid");
+                            conditions[1, "Name"] = "PersonCode";
+                            conditions[1, "Value"] = "P004";
+                            Ui.Call(qc, "OkButton_Click", null, EventArgs.Empty);
+                        }))
+                            Ui.Toolbar(emp, "AddButton");
+                    Assert.Equal("人数:4", emp.FindControl("LblCount").Text);
+                });
+                Assert.Equal("4367420004", Employee(StoredEmployees(), "P004")["Accounts"]);
+                Assert.Equal(new[] { "新增1人", "新增0人" }, messages.Texts.ToArray());
+            }
+        }
+
+        [Fact]
         public void AnAccountNeedsAPayingBankAndClearingTheBankClearsTheAccount()
         {
             using (TestServer server = new TestServer())

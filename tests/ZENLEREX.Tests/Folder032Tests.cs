@@ -75,22 +75,6 @@ namespace ZENLEREX.Tests
             return bill;
         }
 
-        /// <summary>
-        /// Opens a bill for the list's current row as the list's 复检 and 评审 do with the server's answer (re-inspection
-        /// flag "0": a new copy; disposal state "1": the existing disposal); the stand-in cannot give those answers.
-        /// </summary>
-        private static T OpenForRow<T>(Form desktop, Qc_StockCheckList list, bool copy) where T : ZENLEREX.Win.Frm.FrmBill, new()
-        {
-            list.UpdateBrowseRowQueryCondition();
-            T bill = new T();
-            bill.Copy = copy;
-            bill.QueryCondition = list.BrowseRowQueryCondition;
-            bill.OperationState = copy ? 0 : 2;
-            bill.MdiParent = desktop;
-            bill.Show();
-            return bill;
-        }
-
         [Fact]
         public void InspectionBillQuotesNoticeLinesAndCheckResultsAndIsSavedAndChecked()
         {
@@ -148,7 +132,7 @@ namespace ZENLEREX.Tests
         }
 
         [Fact]
-        public void ReInspectionCopiesTheBillUnderItsOwnNumberAndOpensFromTheListAsARepeatBill()
+        public void ReInspectionCopiesTheBillUnderItsOwnNumberThenOpensTheSavedOneAsARepeatBill()
         {
             using (TestServer server = new TestServer())
             using (Messages messages = new Messages())
@@ -160,7 +144,9 @@ namespace ZENLEREX.Tests
                 Query(list, "IS NULL", "");
                 list.gridQuery1.Row = 1;
 
-                Qc_RepeatStockCheckBill repeat = OpenForRow<Qc_RepeatStockCheckBill>(desktop, list, true);
+                Ui.Call(list, "RepeatOperation");
+                Qc_RepeatStockCheckBill repeat = Last<Qc_RepeatStockCheckBill>(desktop);
+                Assert.Equal(0, repeat.OperationState);
                 GridInput grid = (GridInput)repeat.FindControl("Grid");
                 Assert.Equal("15222026120001", repeat.FindControl("StockCheckCode").Text);
                 Assert.Equal("15212026120001", repeat.FindControl("RelaCheckMainCode").Text);
@@ -172,6 +158,12 @@ namespace ZENLEREX.Tests
                     grid[r, "CheckResult"] = "合格";
                 Ui.Toolbar(repeat, "SaveButton");
                 Assert.Equal(2, repeat.OperationState);
+
+                // 复检 again opens the saved re-inspection to browse.
+                Ui.Call(list, "RepeatOperation");
+                Assert.NotSame(repeat, Last<Qc_RepeatStockCheckBill>(desktop));
+                Assert.Equal(2, Last<Qc_RepeatStockCheckBill>(desktop).OperationState);
+                Assert.Equal("15222026120001", Last<Qc_RepeatStockCheckBill>(desktop).FindControl("StockCheckCode").Text);
 
                 Query(list, "IS NULL", "");
                 Assert.Equal(2, Rows(list));
@@ -187,7 +179,7 @@ namespace ZENLEREX.Tests
         }
 
         [Fact]
-        public void RejectDisposalCopiesTheInspectionKeepsItsKeyAndIsCheckedThenLocked()
+        public void RejectDisposalCopiesTheInspectionKeepsItsKeyAndIsCheckedThenLockedAndReopened()
         {
             using (TestServer server = new TestServer())
             using (Messages messages = new Messages())
@@ -199,7 +191,9 @@ namespace ZENLEREX.Tests
                 Query(list, "IS NULL", "");
                 list.gridQuery1.Row = 1;
 
-                Qc_RejectDisposalBill disposal = OpenForRow<Qc_RejectDisposalBill>(desktop, list, true);
+                Ui.Call(list, "DisposeOperation");
+                Qc_RejectDisposalBill disposal = Last<Qc_RejectDisposalBill>(desktop);
+                Assert.Equal(0, disposal.OperationState);
                 Assert.Equal("15212026120001", disposal.FindControl("StockCheckCode").Text);
                 Assert.Equal("冷轧钢板", disposal.FindControl("MaterialName").Text);
                 Assert.Equal(3, ((GridInput)disposal.FindControl("Grid")).AvailabilityDataRows);
@@ -212,7 +206,9 @@ namespace ZENLEREX.Tests
                 Assert.Equal(new[] { "当前单据已审核,不能修改！", "当前单据已审核,不能删除！" }, messages.Texts.ToArray());
                 disposal.Close();
 
-                Qc_RejectDisposalBill browsed = OpenForRow<Qc_RejectDisposalBill>(desktop, list, false);
+                Ui.Call(list, "DisposeOperation");
+                Qc_RejectDisposalBill browsed = Last<Qc_RejectDisposalBill>(desktop);
+                Assert.Equal(2, browsed.OperationState);
                 Assert.Equal("3", ((GroupRadioButton)browsed.FindControl("DealWithType")).value);
                 Assert.Equal("001", browsed.FindControl("Checker").Text);
                 Assert.False(Ui.Field<ToolBarButton>(browsed, "CheckButton").Enabled);

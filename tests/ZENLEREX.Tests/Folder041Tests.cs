@@ -32,6 +32,23 @@ namespace ZENLEREX.Tests
             Ui.Toolbar(bill, button);
         }
 
+        /// <summary>
+        /// The inspection list queried for November 2026, on its first row (the seeded inspection).
+        /// </summary>
+        private static Qc_ProductCheckList November(Form desktop)
+        {
+            Qc_ProductCheckList list = Open<Qc_ProductCheckList>(desktop);
+            Ui.When<Qc_ProductCheckQc>(qc =>
+            {
+                qc.FindControl("ProduceDateBegin").Text = "2026-11-01";
+                qc.FindControl("ProduceDateEnd").Text = "2026-11-30";
+                Ui.Call(qc, "OkButton_Click", null, EventArgs.Empty);
+            });
+            Ui.Call(list, "QueryButtonOperation", true);
+            list.gridQuery1.Row = 1;
+            return list;
+        }
+
         private static object[] Column(GridInput grid, string name)
         {
             return Enumerable.Range(grid.Rows.Fixed, grid.AvailabilityDataRows).Select(r => grid[r, name]).ToArray();
@@ -45,16 +62,8 @@ namespace ZENLEREX.Tests
             {
                 Ui.Login(server.Url, "001", "001");
                 Form desktop = Ui.Desktop();
-                Qc_ProductCheckList list = Open<Qc_ProductCheckList>(desktop);
-                Ui.When<Qc_ProductCheckQc>(qc =>
-                {
-                    qc.FindControl("ProduceDateBegin").Text = "2026-11-01";
-                    qc.FindControl("ProduceDateEnd").Text = "2026-11-30";
-                    Ui.Call(qc, "OkButton_Click", null, EventArgs.Empty);
-                });
-                Ui.Call(list, "QueryButtonOperation", true);
+                Qc_ProductCheckList list = November(desktop);
                 Assert.Equal(1, list.gridQuery1.Rows.Count - list.gridQuery1.Rows.Fixed);
-                list.gridQuery1.Row = 1;
                 Ui.Call(list, "gridQuery1_DoubleClick", null, EventArgs.Empty);
                 Qc_ProductCheckBill bill = desktop.MdiChildren.OfType<Qc_ProductCheckBill>().Last();
                 Assert.Equal("P261120", bill.FindControl("ProductNumber").Text);
@@ -75,6 +84,45 @@ namespace ZENLEREX.Tests
                 Assert.Equal("001", bill.FindControl("Checker").Text);
                 Ui.Toolbar(bill, "AbandonCheckButton");
                 Assert.True(Ui.Field<ToolBarButton>(bill, "UnVerifierButton").Enabled);
+            }
+        }
+
+        [Fact]
+        public void ReInspectionAndDisposalOpenNewFromTheInspectionOrItsReInspectionThenTheSavedOnes()
+        {
+            using (TestServer server = new TestServer())
+            using (Messages messages = new Messages())
+            {
+                Ui.Login(server.Url, "001", "001");
+                Form desktop = Ui.Desktop();
+                Qc_ProductCheckList list = November(desktop);
+                Assert.Equal("15312026110001", list.gridQuery1[1, "ProductCheckCode"]);
+
+                // The inspection's seeded disposal opens to browse; 复检 makes a re-inspection of it, then opens that.
+                Ui.Call(list, "DisposeOperation");
+                Assert.Equal(2, desktop.MdiChildren.OfType<Qc_ProductRejectDisposalBill>().Last().OperationState);
+                Ui.Call(list, "RepeatOperation");
+                Qc_ProductCheckBill repeat = desktop.MdiChildren.OfType<Qc_ProductCheckBill>().Last();
+                Assert.Equal(0, repeat.OperationState);
+                Assert.Equal("15312026110001", repeat.FindControl("RelaCheckMainCode").Text);
+                Ui.Toolbar(repeat, "SaveButton");
+                Assert.Equal(2, repeat.OperationState);
+                string code = repeat.FindControl("ProductCheckCode").Text;
+                Ui.Call(list, "RepeatOperation");
+                Assert.Equal(code, desktop.MdiChildren.OfType<Qc_ProductCheckBill>().Last().FindControl("ProductCheckCode").Text);
+                Assert.NotSame(repeat, desktop.MdiChildren.OfType<Qc_ProductCheckBill>().Last());
+
+                // 评审 now disposes of the re-inspection: a new disposal, then the saved one.
+                Ui.Call(list, "DisposeOperation");
+                Qc_ProductRejectDisposalBill disposal = desktop.MdiChildren.OfType<Qc_ProductRejectDisposalBill>().Last();
+                Assert.Equal(0, disposal.OperationState);
+                Assert.Equal(code, disposal.FindControl("ProductCheckCode").Text);
+                Ui.Toolbar(disposal, "SaveButton");
+                Ui.Call(list, "DisposeOperation");
+                Assert.NotSame(disposal, desktop.MdiChildren.OfType<Qc_ProductRejectDisposalBill>().Last());
+                Assert.Equal(code, desktop.MdiChildren.OfType<Qc_ProductRejectDisposalBill>().Last().FindControl("ProductCheckCode").Text);
+                Assert.Equal(2, desktop.MdiChildren.OfType<Qc_ProductRejectDisposalBill>().Last().OperationState);
+                Assert.Empty(messages.Texts);
             }
         }
 
