@@ -102,9 +102,9 @@ namespace C1.Win.C1FlexGrid
                     Focus();
                 }
                 ed.Visible = false;
-                if (!cancel && r < rows.Count && c < cols.Count)
+                // Text the column type refuses leaves the cell as it was, with no AfterEdit.
+                if (!cancel && r < rows.Count && c < cols.Count && SetData(r, c, text.Length == 0 ? null : text))
                 {
-                    SetData(r, c, text.Length == 0 ? null : text);
                     OnAfterEdit(new RowColEventArgs(r, c));
                 }
                 Repaint();

@@ -45,9 +45,11 @@ namespace ZENLEREX.Tests
                 Assert.False(grid.DataValidity());
                 Assert.Equal(2, grid.Row);
                 grid[2, "FactOutQuantity"] = 10m;
+                // the number column refuses the text and keeps its value, as the real grid does
                 grid[1, "FactPrice"] = "abc";
-                Assert.False(grid.DataValidity());
-                Assert.Equal(new[] { "第2行实退数量不能为空！", "第1行单价数据格式错误！" }, messages.Texts.ToArray());
+                Assert.Null(grid[1, "FactPrice"]);
+                Assert.True(grid.DataValidity());
+                Assert.Equal(new[] { "第2行实退数量不能为空！" }, messages.Texts.ToArray());
             }
         }
     }
