@@ -335,6 +335,18 @@ namespace ZENLEREX.Win.UserControl
             SumOperation();
         }
         /// <summary>
+        /// 如手工勾选一样设置勾选列的单元格:值改变时发生BeforeEdit(可取消)和AfterEdit(CellEditChange)
+        /// </summary>
+        public void SetCheck(int iRow, int iCol, bool bCheck)
+        {
+            if (this[iRow, iCol] is bool ? (bool)this[iRow, iCol] == bCheck : !bCheck) return;
+            RowColEventArgs e = new RowColEventArgs(iRow, iCol);
+            OnBeforeEdit(e);
+            if (e.Cancel) return;
+            this[iRow, iCol] = bCheck;
+            OnAfterEdit(e);
+        }
+        /// <summary>
         /// 合计数值列
         /// </summary>
         public void SumOperation()
@@ -509,6 +521,14 @@ namespace ZENLEREX.Win.UserControl
                 if (dc.ColumnName != a.Name && Cols[dc.ColumnName] != null)
                     this[iRow, dc.ColumnName] = dtReturn.Rows[0][dc] == DBNull.Value ? null : dtReturn.Rows[0][dc];
             }
+        }
+
+        protected override void OnBeforeEdit(RowColEventArgs e)
+        {
+            // 列的类型可在运行时由Colmns[列名].DataType改变,录入时按它转换
+            GridInputColumnAttribute a = colmns[ColumnName(e.Col)];
+            if (a != null) Cols[e.Col].DataType = a.ColumnType;
+            base.OnBeforeEdit(e);
         }
 
         protected override void OnAfterEdit(RowColEventArgs e)

@@ -76,6 +76,36 @@ namespace ZENLEREX.Tests
         }
 
         [Fact]
+        public void ANumericParameterRefusesTextTypedIntoIt()
+        {
+            using (TestServer server = new TestServer())
+            using (new Messages())
+            {
+                Assert.True(Ui.Login(server.Url, "001", "001").LoginOK);
+                ReportManagementOnMenu menu = new ReportManagementOnMenu();
+                menu.MenuIndex = "XS001";
+                using (Ui.When<ReportQueryCondition>(qc =>
+                {
+                    GridInput grid = (GridInput)qc.FindControl("gridInputFixedRow");
+                    grid[1, "ParameterValue"] = "2026";
+                    // the period row makes the value column a number column as the cursor enters it
+                    grid.Row = 2;
+                    foreach (string text in new[] { "11", "abc" })
+                    {
+                        Assert.True(grid.StartEditing(2, grid.Cols["ParameterValue"].Index));
+                        grid.Editor.Text = text;
+                        Assert.True(grid.FinishEditing());
+                    }
+                    Assert.Equal(11m, grid[2, "ParameterValue"]);
+                    Ui.Call(qc, "OkButton_Click", null, EventArgs.Empty);
+                }))
+                    menu.ReportManagement();
+                Assert.Equal(2, Data(OpenReport()).Rows.Count - 1);
+                OpenReport().Close();
+            }
+        }
+
+        [Fact]
         public void MenuIndexWithoutExactlyOneTemplateIsRefused()
         {
             using (TestServer server = new TestServer())
