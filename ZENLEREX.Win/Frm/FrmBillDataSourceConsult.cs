@@ -152,7 +152,7 @@ namespace ZENLEREX.Win.Frm
         {
             GridInput g = Grid;
             if (g == null || g.SelectColumnName == string.Empty) return;
-            for (int r = g.Rows.Fixed; r < g.Rows.Fixed + g.AvailabilityDataRows; r++) g[r, g.SelectColumnName] = bSelect;
+            for (int r = g.Rows.Fixed; r < g.Rows.Fixed + g.AvailabilityDataRows; r++) g.SetCheck(r, g.Cols[g.SelectColumnName].Index, bSelect);
         }
 
         private void AllSelectButton_Click(object sender, EventArgs e)

@@ -97,6 +97,31 @@ namespace ZENLEREX.Tests
         }
 
         [Fact]
+        public void SelectAllAndClearAllMatchTheReceiptsAsTickingByHandDoes()
+        {
+            using (TestServer server = new TestServer())
+            using (Messages messages = new Messages())
+            {
+                Assert.True(Ui.Login(server.Url, "001", "001").LoginOK);
+                Chhs_SinglePriceList list = OpenList();
+                Price(list, (dlg, grid) =>
+                {
+                    Tick(grid, 1);
+                    dlg.AllSelectButton.PerformClick();
+                    Assert.Equal(2m, Convert.ToDecimal(grid[1, "BcQuantity"]));
+                    Assert.Equal(1m, Convert.ToDecimal(grid[2, "BcQuantity"]));
+                    Assert.Equal(false, grid[3, "SelectID"]);
+                    dlg.AllClearButton.PerformClick();
+                    Assert.Null(grid[1, "BcQuantity"]);
+                    Assert.Null(grid[2, "BcQuantity"]);
+                    dlg.OkButton.PerformClick();
+                });
+                Assert.Equal(new[] { "出库单未对应完毕！" }, messages.Texts.ToArray());
+                list.Close();
+            }
+        }
+
+        [Fact]
         public void TheLineMustBeMatchedInFullAndNoFurtherThanItsQuantity()
         {
             using (TestServer server = new TestServer())
