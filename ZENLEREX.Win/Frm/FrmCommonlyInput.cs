@@ -89,13 +89,14 @@ namespace ZENLEREX.Win.Frm
             get { return "BaseSetDataTable"; }
         }
         /// <summary>
-        /// 状态:0新增,1修改,2浏览
+        /// 状态:0新增,1修改,2浏览;设为新增时输入控件恢复默认值(保存后继续新增)
         /// </summary>
         public int OperationState
         {
             get { return iOperationState; }
             set
             {
+                if (value == 0) ResumeInputControls();
                 iOperationState = value;
                 SetInputControlsState(value);
                 if (OperationStateChange != null) OperationStateChange(this, EventArgs.Empty);

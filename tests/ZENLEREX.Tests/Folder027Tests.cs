@@ -203,7 +203,7 @@ namespace ZENLEREX.Tests
         }
 
         [Fact]
-        public void NewMaterialIsSavedWithItsGradesPackagesAndUnits()
+        public void NewMaterialIsSavedWithItsGradesPackagesAndUnitsAndTheFormIsReadyForTheNext()
         {
             using (TestServer server = new TestServer())
             using (Messages messages = new Messages())
@@ -242,13 +242,16 @@ namespace ZENLEREX.Tests
                     Fill(edit, "Sort", "0101");
                     Fill(edit, "PrimaryUnitName", "吨");
                     Tick(edit, "IsPurchase", null);
-                    Ui.Call(edit, "SaveButton_Click", null, EventArgs.Empty);
                     Ui.Call(edit, "_GradeButton_Click", null, EventArgs.Empty);
                     Ui.Call(edit, "_PackageButton_Click", null, EventArgs.Empty);
                     Ui.Call(edit, "_UnitButton_Click", null, EventArgs.Empty);
+                    Ui.Call(edit, "SaveButton_Click", null, EventArgs.Empty);
+                    // the inputs are empty again as on opening 新增, so saving again stores nothing twice
+                    Assert.Equal("", edit.Controls.Find("MaterialName", true)[0].Text);
+                    Ui.Call(edit, "SaveButton_Click", null, EventArgs.Empty);
                 }))
                     Press(list, "AddButton");
-                Assert.Equal(new[] { "保存完毕！" }, messages.Texts.ToArray());
+                Assert.Equal(new[] { "保存完毕！", "物料编码不允许为空！" }, messages.Texts.ToArray());
                 Assert.Equal("M003", Grid.Text(list.gridQuery1, 2, "MaterialCode"));
                 Assert.Equal("3.0mm", Stored("Gy_Material_QueryOne", "M003").Rows[0]["Spec"]);
                 DataTable grades = Stored("Gy_MaterialGrade_QueryAll", "M003");
