@@ -53,6 +53,7 @@ namespace ZENLEREX.Win.UserControl
         private Button helpButton;
         private MonthCalendar calendar;
         private bool bTextChanged = false;
+        private string sCheckedText = null;
 
         public event KeyEventHandler TextBoxKeyDown;
         public event EventHandler TextChangedLeave;
@@ -192,7 +193,7 @@ namespace ZENLEREX.Win.UserControl
         /// </summary>
         public string DefaultValue = string.Empty;
         /// <summary>
-        /// 校验结果,空为通过
+        /// 校验结果,空为通过;文本改变时清空
         /// </summary>
         public string ValidityValue = string.Empty;
         /// <summary>
@@ -274,6 +275,7 @@ namespace ZENLEREX.Win.UserControl
         public bool DataValidity()
         {
             string sText = TextBoxText.Trim();
+            sCheckedText = TextBoxText;
             ValidityValue = string.Empty;
             if (sText != string.Empty)
             {
@@ -323,18 +325,32 @@ namespace ZENLEREX.Win.UserControl
         private void baseTextBox1_TextChanged(object sender, EventArgs e)
         {
             bTextChanged = true;
+            // 校验结果属于原来的文本
+            ValidityValue = string.Empty;
             OnTextChanged(e);
         }
 
         private void baseTextBox1_Leave(object sender, EventArgs e)
         {
-            if (!DataValidity() && TextBoxText.Trim() != string.Empty && ShowValidityMessage)
+            // 已校验过的文本不再提示:Mono在提示框关闭、窗体重新激活时又对文本框发生Leave
+            if (TextBoxText != sCheckedText && !DataValidity() && TextBoxText.Trim() != string.Empty && ShowValidityMessage)
+            {
                 MessageWindow.Show((ErrorMessageName != string.Empty ? ErrorMessageName : sLabelText) + ValidityValue, StaticVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                // 点击别的控件而离开时,提示框收走了鼠标抬起,那个控件之后才捕获鼠标:放开,下一次点击才能到达
+                Form f = FindForm();
+                if (f != null) f.BeginInvoke(new MethodInvoker(delegate { ReleaseCapture(f); }));
+            }
             if (bTextChanged)
             {
                 bTextChanged = false;
                 if (TextChangedLeave != null) TextChangedLeave(this, e);
             }
+        }
+
+        private static void ReleaseCapture(Control c)
+        {
+            c.Capture = false;
+            foreach (Control child in c.Controls) ReleaseCapture(child);
         }
 
         private void baseTextBox1_GotFocus(object sender, EventArgs e)

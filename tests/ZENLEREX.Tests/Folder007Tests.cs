@@ -1,6 +1,7 @@
 using System;
 using Xunit;
 using ZENLEREX.Client.Ft;
+using ZENLEREX.Win.UserControl;
 
 namespace ZENLEREX.Tests
 {
@@ -26,6 +27,28 @@ namespace ZENLEREX.Tests
                 Assert.Equal("WX202612002", list.gridQuery1[1, "TaskCode"]);
                 Assert.Equal("起始日期:2026-12-05", list.TitleBar.Controls["QueryCondition"].Text.Trim());
                 Assert.Empty(messages.Texts);
+            }
+        }
+
+        [Fact]
+        public void AWrongDateIsRefusedOnceEachTimeAndTheCorrectedOneIsTaken()
+        {
+            using (Messages messages = new Messages())
+            {
+                Ft_ExportBrowseQc qc = new Ft_ExportBrowseQc();
+                qc.Show();
+                MyInputText date = (MyInputText)qc.FindControl("TaskDateBegin");
+                date.myTextBox1.baseTextBox1.Text = "2026-13-45";
+                // 确定 clicked: the field is left, then 确定 again; Mono leaves the field once more as the dialog comes back
+                Ui.Call(date, "baseTextBox1_Leave", date, EventArgs.Empty);
+                Ui.Call(qc, "OkButton_Click", null, EventArgs.Empty);
+                Ui.Call(date, "baseTextBox1_Leave", date, EventArgs.Empty);
+                Assert.Equal(new[] { "起始日期请输入正确的日期！", "起始日期请输入正确的日期！" }, messages.Texts.ToArray());
+                date.myTextBox1.baseTextBox1.Text = "2026-12-05";
+                Ui.Call(date, "baseTextBox1_Leave", date, EventArgs.Empty);
+                Ui.Call(qc, "OkButton_Click", null, EventArgs.Empty);
+                Assert.Equal(2, messages.Texts.Count);
+                Assert.Equal("2026-12-05", qc.QueryCondition.Tables["QueryCondition"].Select("Name='TaskDateBegin'")[0]["Value"]);
             }
         }
     }

@@ -95,6 +95,8 @@ namespace ZENLEREX.Tests
                 Qc_ProductCheckBill bill = desktop.MdiChildren.OfType<Qc_ProductCheckBill>().Last();
                 GridInput grid = (GridInput)bill.FindControl("Grid");
                 Assert.Equal("15312026120001", bill.FindControl("ProductCheckCode").Text);
+                // a save refused for the empty material leaves no verdict on the material the quote fills
+                Ui.Toolbar(bill, "SaveButton");
 
                 Pick<Qc_ProductCheckReferApplyIODsc>(bill, "QuoteButton");
                 Assert.Equal("SQ202612001", bill.FindControl("ApplyIOCode").Text);
@@ -113,7 +115,7 @@ namespace ZENLEREX.Tests
                 Ui.Call(grid, "OnAfterEdit", new RowColEventArgs(last, grid.Cols["CheckResult"].Index));
                 Assert.Null(grid[grid.Rows.Fixed, "CheckResult"]);
                 Assert.Equal("轻微划伤", grid[last, "CheckResult"]);
-                Assert.Empty(messages.Texts);
+                Assert.Equal(new[] { "物料编码不允许为空！" }, messages.Texts.ToArray());
 
                 grid[grid.Rows.Fixed, "CheckResult"] = "3.6";
                 Ui.Toolbar(bill, "SaveButton");
