@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using System.Windows.Forms;
 
 namespace ZENLEREX.Win.LoginDesktop
@@ -11,6 +12,11 @@ namespace ZENLEREX.Win.LoginDesktop
         [STAThread]
         public static void Main()
         {
+            // 窗体事件中未处理的异常如Windows默认那样显示异常对话框,可继续操作(Mono此时关闭所有窗口)
+            Application.ThreadException += delegate(object sender, ThreadExceptionEventArgs e)
+            {
+                if (new ThreadExceptionDialog(e.Exception).ShowDialog() == DialogResult.Abort) Application.Exit();
+            };
             FrmLogin frmLogin = new FrmLogin();
             Application.Run(frmLogin);
             if (frmLogin.LoginOK)
