@@ -547,7 +547,7 @@ namespace ZENLEREX.Client.Cwzz
             // updated. The check passes every item code on the row, the account type, the account
             // and the row's own ID. Any row the server returns counts as a duplicate, so a change
             // that keeps a row unique still saves.
-            if (this.gridInputAddRow[e.Row, "ItemAccCodeID"].ToString().Trim() != "")
+            if (Convert.ToString(this.gridInputAddRow[e.Row, "ItemAccCodeID"]).Trim() != "")
             {
                 #region 检查项目+科目是否重复,不可重复
                 AccessDataSet AccessSet = new AccessDataSet();

@@ -96,7 +96,7 @@ namespace ZENLEREX.Tests
         }
 
         [Fact]
-        public void ChangedItemAccountLineIsUpdatedNotAddedAgain()
+        public void NewItemAccountLineIsAddedAndAChangedOneUpdatedNotAddedAgain()
         {
             using (TestServer server = new TestServer())
             using (new Messages())
@@ -112,6 +112,18 @@ namespace ZENLEREX.Tests
                 Assert.Equal(2, stored.Rows.Count);
                 Assert.Equal("1002", stored.Rows[0]["AccCode"]);
                 Assert.Equal("C001", stored.Rows[0]["CusCode"]);
+
+                Gl.Type(lines, 3, "AccCode", "1122");
+                Gl.Type(lines, 3, "DeptCode", "D01");
+                Gl.Type(lines, 3, "CusCode", "C001");
+                Gl.LeaveRow(accounts, "gridInputAddRow_RowEditChange", lines, 3);
+                accounts.Close();
+                accounts = new Cwzz_AccTypeItemAccList();
+                accounts.QueryConditionCodeText = "03";
+                accounts.Show();
+                lines = Ui.Field<GridInput>(accounts, "gridInputAddRow");
+                Assert.Equal(3, lines.AvailabilityDataRows);
+                Assert.Equal("1122", lines[3, "AccCode"]);
                 accounts.Close();
             }
         }
