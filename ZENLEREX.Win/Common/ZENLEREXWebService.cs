@@ -24,6 +24,10 @@ namespace ZENLEREX.Win.Common
         /// </summary>
         private string sDataServer = string.Empty;
         private string sDataBases = string.Empty;
+        /// <summary>
+        /// 登录成功的用户,以后每次调用都发送,如同会话(如考勤统计的审核不带审核人,服务器取登录的用户)
+        /// </summary>
+        private string sUser = string.Empty;
 
         public ZENLEREXWebService(string sBusinessServerUrl)
         {
@@ -71,6 +75,7 @@ namespace ZENLEREX.Win.Common
                 "ClientVersion", sClientVersion, "HostName", sHostName, "ClientIP", sClientIP), ref outDataSet);
             // 用户权限供CommonFunction.Security检查
             if (bLogin) StaticVariable.dtUserRight = outDataSet.Tables["Gy_UserRight"];
+            if (bLogin) sUser = sUserCode;
             return bLogin;
         }
         #endregion
@@ -111,6 +116,7 @@ namespace ZENLEREX.Win.Common
                 request.Proxy = null;
                 request.Headers["ZENLEREX-DataServer"] = Uri.EscapeDataString(sDataServer);
                 request.Headers["ZENLEREX-DataBase"] = Uri.EscapeDataString(sDataBases);
+                request.Headers["ZENLEREX-User"] = Uri.EscapeDataString(sUser);
                 using (Stream s = request.GetRequestStream())
                     inDataSet.WriteXml(s, XmlWriteMode.WriteSchema);
                 using (WebResponse response = request.GetResponse())

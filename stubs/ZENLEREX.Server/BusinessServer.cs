@@ -123,9 +123,11 @@ namespace ZENLEREX.Server
                 string method = context.Request.Url.AbsolutePath.Trim('/');
                 string dataServer = Header(context.Request, "ZENLEREX-DataServer");
                 string dataBase = Header(context.Request, "ZENLEREX-DataBase");
+                // 登录后客户端在每个请求中带上登录的用户，如同会话
+                string user = Header(context.Request, "ZENLEREX-User");
                 lock (sync)
                 {
-                    reply = Dispatch(method, request, dataServer, dataBase);
+                    reply = Dispatch(method, request, dataServer, dataBase, user);
                 }
             }
             catch (Exception ex)
@@ -156,7 +158,7 @@ namespace ZENLEREX.Server
             return string.IsNullOrEmpty(value) ? "" : Uri.UnescapeDataString(value);
         }
 
-        private DataSet Dispatch(string method, DataSet request, string dataServer, string dataBase)
+        private DataSet Dispatch(string method, DataSet request, string dataServer, string dataBase, string user)
         {
             switch (method)
             {
@@ -171,7 +173,7 @@ namespace ZENLEREX.Server
                 case "Login":
                     return Login(request, dataServer, dataBase);
                 case "Execute":
-                    return Execute(request, dataServer, dataBase);
+                    return Execute(request, dataServer, dataBase, user);
                 default:
                     return Failure("error", "未知的方法：" + method);
             }
@@ -287,7 +289,7 @@ namespace ZENLEREX.Server
 
         #region Execute
 
-        private DataSet Execute(DataSet request, string dataServer, string dataBase)
+        private DataSet Execute(DataSet request, string dataServer, string dataBase, string user)
         {
             DataTable operation = request.Tables["InOperation"];
             if (operation == null || operation.Rows.Count == 0)
@@ -297,7 +299,7 @@ namespace ZENLEREX.Server
                 return UpdateUserPassWord(request);
             if (FindDataBase(dataServer, dataBase) == null)
                 throw new InvalidOperationException("账套不存在！");
-            return GetStore(dataBase).Execute(request, objectCode, seed.Tables["OperationMap"]);
+            return GetStore(dataBase).Execute(request, objectCode, seed.Tables["OperationMap"], user);
         }
 
         /// <summary>
@@ -372,6 +374,7 @@ namespace ZENLEREX.Server
             if (!stores.TryGetValue(dataBase, out store))
             {
                 store = Store.Open(Path.Combine(dataFolder, dataBase + ".xml"), seed);
+                store.Users = system.Tables["Gy_User"];
                 stores.Add(dataBase, store);
             }
             return store;

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
 using System.IO;
+using System.Text.RegularExpressions;
 
 namespace ZENLEREX.Server
 {
@@ -17,9 +18,15 @@ namespace ZENLEREX.Server
     {
         private const string CounterTable = "Counter";
         private const string IdCounter = "ID";
+        // 审核写入前各列的原值（每次审核一行：操作编码、列名、原值以 Tab 分隔），弃审据此恢复；不随查询答复
+        private const string UndoColumn = "CheckUndo";
 
         private readonly DataSet data;
         private readonly string path;
+        /// <summary>
+        /// 用户表 Gy_User(UserCode, UserName)，审核写入用户编码时在旁边存入其名称。
+        /// </summary>
+        public DataTable Users;
 
         private Store(DataSet data, string path)
         {
@@ -68,9 +75,9 @@ namespace ZENLEREX.Server
         }
 
         /// <summary>
-        /// 执行 ObjectCode 指定的操作（UpdateUserPassWord 由 BusinessServer 处理）。
+        /// 执行 ObjectCode 指定的操作（UpdateUserPassWord 由 BusinessServer 处理）；user：请求所在会话登录的用户。
         /// </summary>
-        public DataSet Execute(DataSet request, string objectCode, DataTable operationMap)
+        public DataSet Execute(DataSet request, string objectCode, DataTable operationMap, string user)
         {
             DataSet reply = new DataSet();
             DataTable condition = ConditionTable(request);
@@ -94,9 +101,9 @@ namespace ZENLEREX.Server
             // 行本身是要保存的一条记录（存入该表）；OperationMap.Rename：值的条件名到列名（如 UserCode=Checker）。
             string[] keyNames = (Mapped(objectCode, operationMap, "Key") ?? "").Split(',');
             // OperationMap.Values：请求中一张 Name/Value 表（如单据表头 BillInfo），其值写入其他各数据表的每一行，本身不保存；
-            // OperationMap.Id：名称不以 ID 结尾的行 ID 列（如 ParaId），新增、修改时同 …ID 列。
+            // OperationMap.Id：行自己的键不是第一个空着的 …ID 列时指明它（如 ParaId、OrderSubID、ChangeID,DetailID），见 NumberRows。
             string values = Mapped(objectCode, operationMap, "Values");
-            string rowId = Mapped(objectCode, operationMap, "Id");
+            string[] rowId = (Mapped(objectCode, operationMap, "Id") ?? "").Split(',');
             if (values != null && request.Tables.Contains(values))
             {
                 tables.Remove(request.Tables[values]);
@@ -106,15 +113,39 @@ namespace ZENLEREX.Server
             string record = Mapped(objectCode, operationMap, "Record");
             if (record != null && condition != null)
                 tables.Add(RecordTable(record, condition));
+            // OperationMap.User：写入会话登录用户编码的列（考勤统计的审核只发送勾选行的 ID，审核人取自登录）
+            string userColumn = Mapped(objectCode, operationMap, "User");
+            if (userColumn != null && condition != null && !condition.Columns.Contains("Name"))
+            {
+                condition.Columns.Add(userColumn, typeof(string));
+                foreach (DataRow row in condition.Rows)
+                    row[userColumn] = user;
+            }
+            // OperationMap.Other：重复检查中指明记录本身的条件（如 PersonCode），只与其他记录比较
+            string other = Mapped(objectCode, operationMap, "Other");
+            if (other != null && condition != null && condition.Columns.Contains("Name"))
+            {
+                if (!condition.Columns.Contains("QueryConnectionType"))
+                    condition.Columns.Add("QueryConnectionType", typeof(string));
+                foreach (DataRow row in condition.Rows)
+                {
+                    if (Array.IndexOf(other.Split(','), Text(row, "Name").Trim()) >= 0)
+                        row["QueryConnectionType"] = "<>";
+                }
+            }
             if (keyNames[0].Length > 0 && condition != null)
                 condition = KeyFirst(condition, keyNames, Mapped(objectCode, operationMap, "Rename"), record != null);
 
             if (Is(operation, "Insert") || Is(operation, "Update"))
                 tables = WithParameters(tables);
+            // OperationMap.Fill：保存的行空着或没有的列取该实体中 …ID 键相同的记录的值（如批量变动取各卡片的值）
+            string fill = Mapped(objectCode, operationMap, "Fill");
+            if (fill != null)
+                tables = tables.ConvertAll(table => Joined(table, EntityTables(fill)));
             if (Is(operation, "Insert"))
             {
                 string idColumn;
-                DataTable current = Insert(entity, tables, rowId, out idColumn);
+                DataTable current = Insert(entity, tables, rowId, keyNames, out idColumn);
                 reply.Tables.Add(current);
                 // 新键也以其列名为表名返回（如 Gy_Presentiment_Msg_Level_Insert 从 MsgID 表读新级次的 ID）。
                 if (idColumn != null && idColumn != current.TableName)
@@ -129,11 +160,12 @@ namespace ZENLEREX.Server
             else if (Is(operation, "Delete"))
                 Delete(entity, condition);
             else if (Is(operation, "Check") && condition == null && keyNames[0].Length > 0)
-                CheckRows(entity, tables, keyNames, Mapped(objectCode, operationMap, "Rename"));
+                CheckRows(entity, tables, keyNames, Mapped(objectCode, operationMap, "Rename"), objectCode);
             else if (Is(operation, "Check"))
-                Check(entity, condition);
+                Check(entity, condition, objectCode);
             else if (Is(operation, "AbandonCheck"))
-                AbandonCheck(entity, condition);
+                // 弃审撤销同名的审核（AbandonCheck1 撤销 Check1，UnCheckReport 撤销 CheckReport）
+                AbandonCheck(entity, condition, objectCode.Substring(0, last + 1) + Regex.Replace(objectCode.Substring(last + 1), "^(Abandon|Un)", ""));
             else
             {
                 string columns = Mapped(objectCode, operationMap, "Columns");
@@ -160,29 +192,33 @@ namespace ZENLEREX.Server
         #region 操作
 
         /// <summary>
-        /// 追加各数据表的行到 E.T；空的 …ID 列取计数器的下一个值。idColumn：CurrentID 的值所在的列。
+        /// 追加各数据表的行到 E.T，每行自己的键为空时取新值（NumberRows）。idColumn：CurrentID 的值所在的列。
+        /// 表中已有 OperationMap.Key 各列的值都相同的行时，如数据库的键一样拒绝，什么也不保存。
         /// </summary>
-        private DataTable Insert(string entity, List<DataTable> tables, string rowId, out string idColumn)
+        private DataTable Insert(string entity, List<DataTable> tables, string[] rowId, string[] keyNames, out string idColumn)
         {
+            foreach (DataTable table in tables)
+            {
+                DataTable target = Table(entity + "." + table.TableName);
+                if (target == null || !Array.TrueForAll(keyNames, k => table.Columns.Contains(k) && target.Columns.Contains(k)))
+                    continue;
+                foreach (DataRow row in table.Rows)
+                {
+                    List<Condition> key = new List<string>(keyNames).ConvertAll(k => new Condition(k, ValueText(row[k])));
+                    if (Matching(target, key).Count > 0)
+                        throw new InvalidOperationException(string.Join(" ", key.ConvertAll(k => k.Value.Trim()).ToArray()) + " 已存在，不能重复保存！");
+                }
+            }
             string first = null;
             idColumn = null;
             foreach (DataTable table in tables)
             {
-                foreach (DataRow row in table.Rows)
+                string column;
+                string id = NumberRows(table, rowId, new List<Condition>(), out column);
+                if (first == null && id != null)
                 {
-                    foreach (DataColumn column in table.Columns)
-                    {
-                        string value = ValueText(row[column]).Trim();
-                        if (!IsIdColumn(column, rowId) || (value.Length > 0 && value != "0"))
-                            continue;
-                        string id = NextCounter(IdCounter).ToString(CultureInfo.InvariantCulture);
-                        SetValue(row, column, id);
-                        if (first == null)
-                        {
-                            first = id;
-                            idColumn = column.ColumnName;
-                        }
-                    }
+                    first = id;
+                    idColumn = column;
                 }
                 Append(entity, table);
             }
@@ -190,7 +226,7 @@ namespace ZENLEREX.Server
             {
                 foreach (DataTable table in tables)
                 {
-                    DataColumn id = FirstIdColumn(table);
+                    DataColumn id = table.Columns.Contains(rowId[0]) ? table.Columns[rowId[0]] : FirstIdColumn(table, c => true);
                     if (id != null && table.Rows.Count > 0)
                     {
                         first = ValueText(table.Rows[0][id]);
@@ -207,7 +243,7 @@ namespace ZENLEREX.Server
         /// OperationMap.Key 列出的键不在条件中而是 T 的列时（表格录入的一行，如 UserCode），逐行按条件的键加该行的键替换，
         /// 行中空着的条件键列取条件的值。
         /// </summary>
-        private DataTable Update(string entity, DataTable condition, List<DataTable> tables, string[] keyNames, string rowId)
+        private DataTable Update(string entity, DataTable condition, List<DataTable> tables, string[] keyNames, string[] rowId)
         {
             string current = null;
             foreach (DataTable table in tables)
@@ -220,6 +256,9 @@ namespace ZENLEREX.Server
                     if (c.Value.Length > 0 && table.Columns.Contains(c.Name))
                         key.Add(new Condition(c.Name, c.Value));
                 }
+                // 保留的和新增的行都有行 ID（如新增后未重新读取就修改的计划，明细没有 PlanSubID）
+                string numbered;
+                NumberRows(table, rowId, key, out numbered);
                 List<string> rowKeys = new List<string>();
                 foreach (string name in keyNames)
                 {
@@ -270,16 +309,38 @@ namespace ZENLEREX.Server
                         }
                     }
                 }
-                // OperationMap.Id 列为空的行是新增的行，取计数器的下一个值
-                foreach (DataRow row in table.Rows)
-                {
-                    if (rowId != null && table.Columns.Contains(rowId) && ValueText(row[rowId]).Trim().Length == 0)
-                        SetValue(row, table.Columns[rowId], NextCounter(IdCounter).ToString(CultureInfo.InvariantCulture));
-                }
                 // 修改后的行留在原来的位置
                 Append(entity, table, position);
             }
             return CurrentId(current);
+        }
+
+        /// <summary>
+        /// 每行自己的键（OperationMap.Id 的列，否则第一个空着或为 0 的 …ID 列，修改的键列除外）为空时取计数器的下一个值；
+        /// 其他空着的 …ID 列是表单没有填的关联，保持为空。返回第一个新值（没有时为 null），column 为其列名。
+        /// </summary>
+        private string NumberRows(DataTable table, string[] rowId, List<Condition> key, out string column)
+        {
+            string first = null;
+            column = null;
+            List<string> mapped = new List<string>(rowId).FindAll(table.Columns.Contains);
+            foreach (DataRow row in table.Rows)
+            {
+                List<DataColumn> own = mapped.ConvertAll(name => table.Columns[name]);
+                if (own.Count == 0)
+                    own.Add(FirstIdColumn(table, c => NoId(row[c]) && !key.Exists(k => k.Name == c.ColumnName)));
+                foreach (DataColumn c in own.FindAll(c => c != null && NoId(row[c])))
+                {
+                    string id = NextCounter(IdCounter).ToString(CultureInfo.InvariantCulture);
+                    SetValue(row, c, id);
+                    if (first == null)
+                    {
+                        first = id;
+                        column = c.ColumnName;
+                    }
+                }
+            }
+            return first;
         }
 
         /// <summary>
@@ -388,9 +449,11 @@ namespace ZENLEREX.Server
         }
 
         /// <summary>
-        /// 审核：键 = 第一个条件（或 OperationMap.Key 列出的条件）；其余条件的 Name/Value 写入匹配的行。
+        /// 审核：键 = 第一个条件（或 OperationMap.Key 列出的条件）；其余条件的 Name/Value 写入匹配的行，
+        /// 用户编码（列名以 er 结尾，如 Checker、Checker1）旁边存入用户名（CheckerName、CheckerName1）。
+        /// 写入前的值按操作编码记在行的 CheckUndo 中，供弃审恢复。
         /// </summary>
-        private void Check(string entity, DataTable condition)
+        private void Check(string entity, DataTable condition, string objectCode)
         {
             foreach (DataTable group in CheckGroups(condition))
             {
@@ -402,18 +465,26 @@ namespace ZENLEREX.Server
                 {
                     if (!key.TrueForAll(k => table.Columns.Contains(k.Name)))
                         continue;
-                    for (int i = key.Count; i < conditions.Count; i++)
+                    List<Condition> values = conditions.GetRange(key.Count, conditions.Count - key.Count).FindAll(c => c.Name.Length > 0);
+                    foreach (Condition c in values.ToArray())
                     {
-                        if (conditions[i].Name.Length > 0 && !table.Columns.Contains(conditions[i].Name))
-                            table.Columns.Add(conditions[i].Name, typeof(string));
+                        string user = UserName(c.Value);
+                        if (user != null && Regex.IsMatch(c.Name, "er[0-9]*$"))
+                            values.Add(new Condition(Regex.Replace(c.Name, "([0-9]*)$", "Name$1"), user));
                     }
+                    foreach (Condition c in values.FindAll(v => !table.Columns.Contains(v.Name)))
+                        table.Columns.Add(c.Name, typeof(string));
+                    if (!table.Columns.Contains(UndoColumn))
+                        table.Columns.Add(UndoColumn, typeof(string));
                     foreach (DataRow row in Matching(table, key))
                     {
-                        for (int i = key.Count; i < conditions.Count; i++)
+                        string undo = objectCode;
+                        foreach (Condition c in values)
                         {
-                            if (conditions[i].Name.Length > 0)
-                                SetValue(row, table.Columns[conditions[i].Name], conditions[i].Value);
+                            undo += "\t" + c.Name + "\t" + ValueText(row[c.Name]);
+                            SetValue(row, table.Columns[c.Name], c.Value);
                         }
+                        row[UndoColumn] = (ValueText(row[UndoColumn]) + "\n" + undo).TrimStart('\n');
                     }
                 }
             }
@@ -423,7 +494,7 @@ namespace ZENLEREX.Server
         /// 没有条件行的审核（写入）：请求中含有全部 Key 列的数据表的每一行是一个键，该行的其余列和其他单行表的列（按 Rename 改名）
         /// 写入匹配的行，如勾选的计划分录（PlanMainID、PlanSubID）写入分配的供应商。
         /// </summary>
-        private void CheckRows(string entity, List<DataTable> tables, string[] keyNames, string rename)
+        private void CheckRows(string entity, List<DataTable> tables, string[] keyNames, string rename, string objectCode)
         {
             DataTable keys = tables.Find(t => Array.TrueForAll(keyNames, k => t.Columns.Contains(k)));
             if (keys == null)
@@ -442,14 +513,16 @@ namespace ZENLEREX.Server
                     foreach (DataColumn column in table.Columns)
                         condition.Rows.Add(column.ColumnName, ValueText(table.Rows[0][column]));
                 }
-                Check(entity, KeyFirst(condition, keyNames, rename, false));
+                Check(entity, KeyFirst(condition, keyNames, rename, false), objectCode);
             }
         }
 
         /// <summary>
-        /// 弃审：键 = 第一个条件（或 OperationMap.Key 列出的条件）；匹配行中以 Check 开头的列清空。
+        /// 弃审：键 = 第一个条件（或 OperationMap.Key 列出的条件）；匹配行中该审核操作写入的列恢复原值（多级审核的各级一起撤销，
+        /// 其他审核操作如发货单的确认不动）。没有记录的行（种子数据中已审核的）清空审核人、审核人名称、审核日期和审核级次
+        /// （带审核操作编码末尾的号，如 Checker1）。
         /// </summary>
-        private void AbandonCheck(string entity, DataTable condition)
+        private void AbandonCheck(string entity, DataTable condition, string checkCode)
         {
             foreach (DataTable group in CheckGroups(condition))
             {
@@ -461,13 +534,26 @@ namespace ZENLEREX.Server
                 {
                     if (!key.TrueForAll(k => table.Columns.Contains(k.Name)))
                         continue;
+                    string n = Regex.Match(checkCode, "[0-9]*$").Value;
                     foreach (DataRow row in Matching(table, key))
                     {
-                        foreach (DataColumn column in table.Columns)
+                        List<string> undo = new List<string>(Text(row, UndoColumn).Split('\n'));
+                        List<string> done = undo.FindAll(u => u.Split('\t')[0] == checkCode);
+                        if (done.Count == 0)
+                            done.Add(string.Format("{0}\tChecker{1}\t\tCheckerName{1}\t\tCheckDate{1}\t\tCheckLevel{1}\t", checkCode, n));
+                        // 后写入的先恢复，同一列写了几次时留下最早的原值
+                        for (int i = done.Count - 1; i >= 0; i--)
                         {
-                            if (column.ColumnName.StartsWith("Check", StringComparison.Ordinal) && column.Expression.Length == 0)
-                                row[column] = DBNull.Value;
+                            string[] values = done[i].Split('\t');
+                            for (int j = values.Length - 2; j > 0; j -= 2)
+                            {
+                                if (table.Columns.Contains(values[j]))
+                                    SetValue(row, table.Columns[values[j]], values[j + 1].Length == 0 ? (object)DBNull.Value : values[j + 1]);
+                            }
                         }
+                        undo.RemoveAll(done.Contains);
+                        if (table.Columns.Contains(UndoColumn))
+                            row[UndoColumn] = string.Join("\n", undo.ToArray());
                     }
                 }
             }
@@ -498,12 +584,14 @@ namespace ZENLEREX.Server
                 {
                     string field = c.FieldName.Length > 0 && table.Columns.Contains(c.FieldName) ? c.FieldName : c.Name;
                     if (c.Value.Length > 0 && table.Columns.Contains(field))
-                        filter.Add(new Condition(field, c.Value) { Operator = c.Operator });
+                        filter.Add(new Condition(field, c.Value) { Operator = c.Operator, Group = c.Group });
                 }
                 DataTable result = table.Clone();
                 result.TableName = table.TableName.Substring(entity.Length + 1);
                 foreach (DataRow row in noKey ? new List<DataRow>() : Matching(table, filter))
                     result.ImportRow(row);
+                if (result.Columns.Contains(UndoColumn))
+                    result.Columns.Remove(UndoColumn);
                 for (int i = result.Columns.Count - 1; columns != null && i >= 0; i--)
                 {
                     if (Array.IndexOf(columns, result.Columns[i].ColumnName) < 0)
@@ -600,6 +688,8 @@ namespace ZENLEREX.Server
             public string Value;
             public string FieldName = "";
             public string Operator = "=";
+            // 0：必须满足；大于 0：多行条件表的第几行，行与行之间满足其一即可
+            public int Group;
 
             public Condition(string name, string value)
             {
@@ -626,6 +716,7 @@ namespace ZENLEREX.Server
                 // 没有 Value 列时，值在以 Name 为名的列中（如 Name=ItemAccCodeID 的行的 ItemAccCodeID 列）
                 Condition c = new Condition(name, condition.Columns.Contains("Value") ? Text(row, "Value") : Text(row, name));
                 c.FieldName = Text(row, "FieldName").Trim();
+                int.TryParse(Text(row, "Group"), out c.Group);
                 string op = Text(row, "QueryConnectionType").Trim();
                 if (op.Length > 0)
                     c.Operator = op;
@@ -679,12 +770,14 @@ namespace ZENLEREX.Server
         }
 
         /// <summary>
-        /// 新增、修改请求中的参数表：只有一行、一列且列名与表名相同的表（如 MsgCode(MsgCode)、MsgLevel(MsgLevel)）不作为数据保存，
-        /// 其值写入其他数据表各行中为空的该列（没有时增加），新行由此带上所属记录的键。没有其他数据表时照常保存。
+        /// 新增、修改请求中的参数表：只有一列且列名与表名相同的一行表（如 MsgCode(MsgCode)、MsgLevel(MsgLevel)），或列名为 Value 的表
+        /// （如批量变动的卡片 CardID(Value)），不作为数据保存，其值写入其他数据表各行中为空的该列（没有时增加），新行由此带上所属记录的键；
+        /// 几个值时每行按每个值各存一行。没有其他数据表时照常保存。
         /// </summary>
         private static List<DataTable> WithParameters(List<DataTable> tables)
         {
-            List<DataTable> parameters = tables.FindAll(t => t.Rows.Count == 1 && t.Columns.Count == 1 && t.Columns[0].ColumnName == t.TableName);
+            List<DataTable> parameters = tables.FindAll(t => t.Rows.Count > 0 && t.Columns.Count == 1
+                && (t.Rows.Count == 1 && t.Columns[0].ColumnName == t.TableName || t.Columns[0].ColumnName == "Value"));
             List<DataTable> data = tables.FindAll(t => !parameters.Contains(t));
             if (parameters.Count == 0 || data.Count == 0)
                 return tables;
@@ -695,10 +788,16 @@ namespace ZENLEREX.Server
                     string name = parameter.TableName;
                     if (!table.Columns.Contains(name))
                         table.Columns.Add(name, parameter.Columns[0].DataType);
-                    foreach (DataRow row in table.Rows)
+                    foreach (DataRow row in table.Select())
                     {
-                        if (ValueText(row[name]).Trim().Length == 0)
-                            SetValue(row, table.Columns[name], parameter.Rows[0][0]);
+                        object[] items = row.ItemArray;
+                        table.Rows.Remove(row);
+                        foreach (DataRow value in parameter.Rows)
+                        {
+                            DataRow added = table.Rows.Add(items);
+                            if (ValueText(added[name]).Trim().Length == 0)
+                                SetValue(added, table.Columns[name], value[0]);
+                        }
                     }
                 }
             }
@@ -721,12 +820,13 @@ namespace ZENLEREX.Server
         }
 
         /// <summary>
-        /// 查询条件加上请求中其他单行表给出的条件：有 Name、Value 列的表为“Name = Value”，其他表的每列为“列名 = 值”。
+        /// 查询条件加上请求中其他表给出的条件：单行的 Name/Value 表为“Name = Value”，其他表的每列为“列名 = 值”，
+        /// 几行的表的各行是几组条件，满足其一即可。
         /// </summary>
         private static DataTable WithTableConditions(DataTable condition, List<DataTable> tables)
         {
             DataTable all = condition != null && condition.Columns.Contains("Name") ? condition.Copy() : new DataTable("QueryCondition");
-            foreach (string name in new[] { "Name", "Value" })
+            foreach (string name in new[] { "Name", "Value", "Group" })
             {
                 if (!all.Columns.Contains(name))
                     all.Columns.Add(name, typeof(string));
@@ -734,20 +834,27 @@ namespace ZENLEREX.Server
             // 没有 Name 列的条件表：每列是一个条件（同 Conditions）。
             if (condition != null && !condition.Columns.Contains("Name"))
                 tables = new List<DataTable>(tables) { condition };
+            int group = 0;
             foreach (DataTable table in tables)
             {
-                if (table.Rows.Count != 1)
-                    continue;
-                DataRow row = table.Rows[0];
                 bool nameValue = table.Columns.Contains("Name") && table.Columns.Contains("Value");
-                foreach (DataColumn column in table.Columns)
+                // 几行的表中有一行没有值时，满足它即可，不是条件
+                if (table.Rows.Count > 1 && (nameValue || Array.Exists(table.Select(), r => Array.TrueForAll(r.ItemArray, v => ValueText(v).Trim().Length == 0))))
+                    continue;
+                // 几行的表（如勾选的几行计划分录）：满足其中一行即可
+                foreach (DataRow row in table.Rows)
                 {
-                    DataRow added = all.NewRow();
-                    added["Name"] = nameValue ? Text(row, "Name") : column.ColumnName;
-                    added["Value"] = nameValue ? Text(row, "Value") : ValueText(row[column]);
-                    all.Rows.Add(added);
-                    if (nameValue)
-                        break;
+                    group += table.Rows.Count > 1 ? 1 : 0;
+                    foreach (DataColumn column in table.Columns)
+                    {
+                        DataRow added = all.NewRow();
+                        added["Name"] = nameValue ? Text(row, "Name") : column.ColumnName;
+                        added["Value"] = nameValue ? Text(row, "Value") : ValueText(row[column]);
+                        added["Group"] = table.Rows.Count > 1 ? group : 0;
+                        all.Rows.Add(added);
+                        if (nameValue)
+                            break;
+                    }
                 }
             }
             return all;
@@ -758,9 +865,15 @@ namespace ZENLEREX.Server
             return operation.StartsWith(word, StringComparison.OrdinalIgnoreCase);
         }
 
-        private static bool IsIdColumn(DataColumn column, string rowId)
+        private static bool IsIdColumn(DataColumn column, string[] rowId)
         {
-            return IsIdColumn(column) || column.ColumnName == rowId;
+            return IsIdColumn(column) || Array.IndexOf(rowId, column.ColumnName) >= 0;
+        }
+
+        private static bool NoId(object value)
+        {
+            string text = ValueText(value).Trim();
+            return text.Length == 0 || text == "0";
         }
 
         private static bool IsIdColumn(DataColumn column)
@@ -768,11 +881,11 @@ namespace ZENLEREX.Server
             return column.ColumnName.EndsWith("ID", StringComparison.Ordinal) && column.Expression.Length == 0;
         }
 
-        private static DataColumn FirstIdColumn(DataTable table)
+        private static DataColumn FirstIdColumn(DataTable table, Predicate<DataColumn> match)
         {
             foreach (DataColumn column in table.Columns)
             {
-                if (IsIdColumn(column))
+                if (IsIdColumn(column) && match(column))
                     return column;
             }
             return null;
@@ -899,12 +1012,18 @@ namespace ZENLEREX.Server
             return position;
         }
 
+        /// <summary>
+        /// 满足各必须的条件、并满足某一组（Group）全部条件的行。
+        /// </summary>
         private static List<DataRow> Matching(DataTable table, List<Condition> conditions)
         {
             List<DataRow> rows = new List<DataRow>();
+            List<Condition> groups = conditions.FindAll(c => c.Group > 0);
             foreach (DataRow row in table.Rows)
             {
-                if (conditions.TrueForAll(c => Compare(row[c.Name], c.Operator, c.Value)))
+                Predicate<Condition> match = c => Compare(row[c.Name], c.Operator, c.Value);
+                if (conditions.FindAll(c => c.Group == 0).TrueForAll(match)
+                    && (groups.Count == 0 || groups.Exists(g => groups.FindAll(c => c.Group == g.Group).TrueForAll(match))))
                     rows.Add(row);
             }
             return rows;
@@ -912,7 +1031,8 @@ namespace ZENLEREX.Server
 
         /// <summary>
         /// 比较：值为 IS NOT NULL / IS NULL 时看存储的值是否非空 / 为空；
-        /// 两边都是数字按数字，都是日期按日期，否则按去空格的字符串；like = 不区分大小写的包含（忽略 %）。
+        /// 两边都是数字按数字（没有存值的数字列按 0，如数据库中默认为 0 的税率），都是日期按日期，否则按去空格的字符串；
+        /// like = 不区分大小写的包含（忽略 %）。
         /// 客户端的比较方式也写作数字：0等于, 1大于等于, 2小于等于, 3相似于。不认识的比较符按 = 处理。
         /// </summary>
         private static bool Compare(object stored, string op, string value)
@@ -933,7 +1053,7 @@ namespace ZENLEREX.Server
             decimal leftNumber, rightNumber;
             DateTime leftDate, rightDate;
             NumberStyles number = NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint;
-            if (decimal.TryParse(left, number, CultureInfo.InvariantCulture, out leftNumber)
+            if (decimal.TryParse(stored is DBNull ? "0" : left, number, CultureInfo.InvariantCulture, out leftNumber)
                 && decimal.TryParse(right, number, CultureInfo.InvariantCulture, out rightNumber))
                 result = leftNumber.CompareTo(rightNumber);
             else if (TryDate(left, out leftDate) && TryDate(right, out rightDate))
@@ -988,6 +1108,19 @@ namespace ZENLEREX.Server
             if (value is DateTime)
                 return ((DateTime)value).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
             return Convert.ToString(value, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// 用户编码的名称（不是用户编码时为 null）。
+        /// </summary>
+        private string UserName(string code)
+        {
+            foreach (DataRow row in Users == null ? new DataRow[0] : Users.Select())
+            {
+                if (Text(row, "UserCode") == code.Trim())
+                    return Text(row, "UserName");
+            }
+            return null;
         }
 
         /// <summary>
