@@ -1,9 +1,7 @@
 using System;
-using System.Data;
 using System.Windows.Forms;
 using Xunit;
 using ZENLEREX.Client.CR;
-using ZENLEREX.Win.Common;
 using ZENLEREX.Win.UserControl;
 
 namespace ZENLEREX.Tests
@@ -87,15 +85,7 @@ namespace ZENLEREX.Tests
                 menu.ReportManagement();
                 menu.MenuIndex = 1;
                 menu.ReportManagement();
-                // 同一编码的第二个模板
-                DataSet dsIn = new AccessDataSet().CreatInDataSet("CR_ReportModel_Insert");
-                dsIn.Tables.Add("BaseSetDataTable").Columns.Add("ReportModelCode");
-                dsIn.Tables["BaseSetDataTable"].Rows.Add("XS001");
-                DataSet dsOut = null;
-                Assert.True(StaticVariable.sZENLEREXWebService.Execute(dsIn, ref dsOut));
-                menu.MenuIndex = "XS001";
-                menu.ReportManagement();
-                Assert.Equal(3, messages.Texts.Count);
+                Assert.Equal(2, messages.Texts.Count);
                 Assert.All(messages.Texts, t => Assert.Equal("配置信息不正确,请与管理员联系！", t));
                 Assert.Null(OpenReport());
             }

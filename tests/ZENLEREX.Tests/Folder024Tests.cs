@@ -228,9 +228,17 @@ namespace ZENLEREX.Tests
                 });
                 Press(list, "BatchChange");
                 Assert.Equal(new[] { "使用状况不能为空！", "批量变动保存完毕！" }, messages.Texts.ToArray());
-                DataSet ds = Server("Gdzc_BatchAssetChange_Query", "StateCode", "02");
-                Assert.Equal("303", ds.Tables["BillMainDataTable"].Rows[0]["VarCode"]);
-                Assert.Equal(new[] { "2", "3" }, ds.Tables["CardID"].Select().Select(r => r["Value"].ToString()).ToArray());
+                // listed in the change list like single changes, one per card with its asset, and deleted one by one
+                WhenShown<Gdzc_CardVarListQc>(qc => qc.OkButton.PerformClick());
+                Gdzc_CardVarList changes = new Gdzc_CardVarList();
+                changes.Show();
+                Assert.Equal(new[] { "020001", "020002" }, Column(changes.gridQuery1, "AssetCode"));
+                Assert.Equal(new[] { "数控车床", "叉车" }, Column(changes.gridQuery1, "AssetName"));
+                Assert.Equal(new[] { "02", "02" }, Column(changes.gridQuery1, "StateCode"));
+                changes.gridQuery1.Row = 1;
+                Press(changes, "DeleteButton");
+                Assert.Equal(new[] { "020002" }, Server("Gdzc_CardVarList_QueryAll", "AssetCode", "").Tables["ReturnTable"].Select().Select(r => r["AssetCode"].ToString()).ToArray());
+                changes.Close();
                 list.Close();
             }
         }
@@ -317,6 +325,10 @@ namespace ZENLEREX.Tests
                 Assert.Equal(new[] { "生成完毕！" }, messages.Texts.ToArray());
                 Assert.Equal("BG202612001", list.gridQuery1[1, "ChangeCode"]);
                 Assert.Equal("001", list.gridQuery1[1, "Checker"]);
+                // the generator's name is stored beside the code, so the bill is not generated twice
+                Assert.Equal("张三", list.gridQuery1[1, "CheckerName"]);
+                Press(list, "CheckButton");
+                Assert.Equal("当前变动单已生成，不能再次生成！", messages.Texts.Last());
                 list.Close();
             }
         }

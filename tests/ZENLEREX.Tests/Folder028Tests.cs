@@ -25,7 +25,7 @@ namespace ZENLEREX.Tests
             return grid.FindRow(value, grid.Rows.Fixed, grid.Cols[column].Index, false);
         }
 
-        private static void TypeCell(GridInput grid, int row, string column, string text)
+        internal static void TypeCell(GridInput grid, int row, string column, string text)
         {
             grid.Select(row, grid.Cols[column].Index);
             Assert.True(grid.StartEditing(row, grid.Cols[column].Index));

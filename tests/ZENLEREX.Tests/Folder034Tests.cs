@@ -218,6 +218,8 @@ namespace ZENLEREX.Tests
                 Ui.Toolbar(bill, "AbandonCheckButton");
                 Assert.Equal("", XsAct.Text(bill, "CheckerName"));
                 Assert.True(XsAct.Enabled(bill, "UpdateButton"));
+                // 弃审 undoes both levels of 审核 but not the confirmation
+                Assert.Equal("001", XsAct.Text(bill, "Checker1"));
                 desktop.Close();
             }
         }

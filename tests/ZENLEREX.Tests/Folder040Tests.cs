@@ -138,10 +138,15 @@ namespace ZENLEREX.Tests
                 Assert.Equal(false, grid[FindRow(grid, "P001"), "SelectFlag"]);
                 // the other ticked line's ID is not written into the first one
                 Assert.Equal(new[] { "2", "3", "4" }, Stored("12").Rows.Cast<DataRow>().Select(r => r["AttendanceStatResultID"].ToString()).ToArray());
+                // 刷新 shows the checker the stand-in kept from the login (the request names none)
+                Ui.Toolbar(list, "RefreshButton");
+                Assert.Equal("张三", grid[FindRow(grid, "P003"), "CheckerName"]);
 
                 Tick(grid, FindRow(grid, "P003"));
                 Ui.Toolbar(list, "AbandonCheckButton");
-                Assert.Equal(string.Empty, grid[FindRow(grid, "P003"), "CheckerName"]);
+                Ui.Toolbar(list, "RefreshButton");
+                Assert.Null(grid[FindRow(grid, "P003"), "CheckerName"]);
+                Assert.Equal("张三", grid[FindRow(grid, "P001"), "CheckerName"]);
                 Assert.Equal(new[] { "请选择记录！" }, messages.Texts.ToArray());
                 desktop.Close();
 

@@ -21,7 +21,7 @@ namespace ZENLEREX.Tests
             return list;
         }
 
-        private static void Pick<T>(Form bill, string button) where T : ZENLEREX.Win.Frm.FrmBillDataSourceConsult
+        internal static void Pick<T>(Form bill, string button) where T : ZENLEREX.Win.Frm.FrmBillDataSourceConsult
         {
             Ui.When<T>(dsc =>
             {
@@ -68,13 +68,22 @@ namespace ZENLEREX.Tests
                 Ui.Toolbar(bill, "UpdateButton");
                 Assert.Equal("当前单据已审核,不能修改！", messages.Texts.Single());
                 bill.Close();
+                Ui.Call(list, "QueryButtonOperation", false);
+                Assert.Equal("张三", list.gridQuery1[1, "CheckerName"]);
 
                 Ui.Call(list, "gridQuery1_DoubleClick", null, EventArgs.Empty);
                 bill = desktop.MdiChildren.OfType<Qc_ProductCheckBill>().Last();
                 Assert.Equal("001", bill.FindControl("Verifier").Text);
-                Assert.Equal("001", bill.FindControl("Checker").Text);
+                Assert.Equal("张三", bill.FindControl("CheckerName").Text);
                 Ui.Toolbar(bill, "AbandonCheckButton");
                 Assert.True(Ui.Field<ToolBarButton>(bill, "UnVerifierButton").Enabled);
+                bill.Close();
+
+                // 弃审 undid the check only: the verifier and the check items are kept
+                Ui.Call(list, "gridQuery1_DoubleClick", null, EventArgs.Empty);
+                bill = desktop.MdiChildren.OfType<Qc_ProductCheckBill>().Last();
+                Assert.Equal("张三", bill.FindControl("VerifierName").Text);
+                Assert.Equal(new object[] { "3.1", "58", "合格" }, Column((GridInput)bill.FindControl("Grid"), "CheckResult"));
             }
         }
 
@@ -119,6 +128,8 @@ namespace ZENLEREX.Tests
                 Ui.Toolbar(bill, "SaveButton");
                 Assert.Equal(2, bill.OperationState);
                 Assert.Equal("轻微划伤", grid[last, "CheckResult"]);
+                // only the record's own key is numbered: the relation to an original inspection stays empty
+                Assert.Equal("", Gl.Query("Qc_ProductCheck_QueryOne", "BillMainDataTable", "ProductCheckMainID", bill.FindControl("ProductCheckMainID").Text).Rows[0]["RelaCheckMainID"].ToString());
             }
         }
 
