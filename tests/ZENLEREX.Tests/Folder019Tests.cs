@@ -8,6 +8,15 @@ namespace ZENLEREX.Tests
 {
     public class Folder019Tests
     {
+        /// <summary>The item accounts of type 03 (往来科目), as 科目类型 → 科目 opens them.</summary>
+        internal static Cwzz_AccTypeItemAccList OpenAccounts()
+        {
+            Cwzz_AccTypeItemAccList accounts = new Cwzz_AccTypeItemAccList();
+            accounts.QueryConditionCodeText = "03";
+            accounts.Show();
+            return accounts;
+        }
+
         [Fact]
         public void AccountTypeIsAddedRenamedAndDeleted()
         {
@@ -102,9 +111,7 @@ namespace ZENLEREX.Tests
             using (new Messages())
             {
                 Assert.True(Ui.Login(server.Url, "001", "001").LoginOK);
-                Cwzz_AccTypeItemAccList accounts = new Cwzz_AccTypeItemAccList();
-                accounts.QueryConditionCodeText = "03";
-                accounts.Show();
+                Cwzz_AccTypeItemAccList accounts = OpenAccounts();
                 GridInput lines = Ui.Field<GridInput>(accounts, "gridInputAddRow");
                 Gl.Type(lines, 1, "AccCode", "1002");
                 Gl.LeaveRow(accounts, "gridInputAddRow_RowEditChange", lines, 1);
@@ -118,9 +125,7 @@ namespace ZENLEREX.Tests
                 Gl.Type(lines, 3, "CusCode", "C001");
                 Gl.LeaveRow(accounts, "gridInputAddRow_RowEditChange", lines, 3);
                 accounts.Close();
-                accounts = new Cwzz_AccTypeItemAccList();
-                accounts.QueryConditionCodeText = "03";
-                accounts.Show();
+                accounts = OpenAccounts();
                 lines = Ui.Field<GridInput>(accounts, "gridInputAddRow");
                 Assert.Equal(3, lines.AvailabilityDataRows);
                 Assert.Equal("1122", lines[3, "AccCode"]);

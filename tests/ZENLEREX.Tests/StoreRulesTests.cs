@@ -102,9 +102,7 @@ namespace ZENLEREX.Tests
             using (Messages messages = new Messages())
             {
                 Ui.Login(server.Url, "001", "001");
-                Cwzz_AccTypeItemAccList accounts = new Cwzz_AccTypeItemAccList();
-                accounts.QueryConditionCodeText = "03";
-                accounts.Show();
+                Cwzz_AccTypeItemAccList accounts = Folder019Tests.OpenAccounts();
                 GridInput lines = Ui.Field<GridInput>(accounts, "gridInputAddRow");
                 Gl.Type(lines, 1, "CusCode", "C001");
                 Gl.LeaveRow(accounts, "gridInputAddRow_RowEditChange", lines, 1);
