@@ -2,7 +2,7 @@
 // HTTP side and login methods: listens on http://127.0.0.1:<port>/ only, reads a DataSet XML posted to /<Method>,
 // answers GetDataServer / GetCountingRoomName / GetCoWithUser / GetCoFramework / Login from the system data
 // (<dataFolder>/System.xml, made from the seed Data/System.xml) and passes Execute to the database's Store.
-// Protocol: /work/notes/protocol.md.
+// Protocol: README.md, "Stand-in server data".
 using System;
 using System.Collections.Generic;
 using System.Data;

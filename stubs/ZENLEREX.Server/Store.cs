@@ -1,7 +1,7 @@
 // Stand-in for the ZENLEREX business server (the real one is another program, not rebuilt here).
 // One database's store: a DataSet of entity tables ("<Entity>.<Table>") saved as <dataFolder>/<DataBasesName>.xml,
 // and the generic Execute (Insert / Update / Delete / Check / AbandonCheck / query, bill numbers) described in
-// /work/notes/protocol.md; Handlers.cs does the operations a map row can't say. Callers hold the server's lock.
+// README.md ("Stand-in server data"); Handlers.cs does the operations a map row can't say. Callers hold the server's lock.
 using System;
 using System.Collections.Generic;
 using System.Data;
