@@ -177,6 +177,7 @@ namespace ZENLEREX.Server
                 string columns = Mapped(objectCode, operationMap, "Columns");
                 Query(entity, WithTableConditions(condition, tables), Is(operation, "QueryOne"), Mapped(objectCode, operationMap, "Join"),
                     columns == null ? null : columns.Split(','), reply);
+                Sort(reply, Mapped(objectCode, operationMap, "Order"));
                 return reply;
             }
             // OperationMap.Answer：修改后还答复该实体按条件查到的各表（如检验单保存后的判定等级 BillGrade）
@@ -474,9 +475,10 @@ namespace ZENLEREX.Server
                     List<Condition> values = conditions.GetRange(key.Count, conditions.Count - key.Count).FindAll(c => c.Name.Length > 0);
                     foreach (Condition c in values.ToArray())
                     {
-                        string user = UserName(c.Value);
-                        if (user != null && Regex.IsMatch(c.Name, "er[0-9]*$"))
-                            values.Add(new Condition(Regex.Replace(c.Name, "([0-9]*)$", "Name$1"), user));
+                        // 请求已带用户名（如多级审核的最后一级送 CheckerName）时不再加
+                        string user = UserName(c.Value), name = Regex.Replace(c.Name, "er([0-9]*)$", "erName$1");
+                        if (user != null && name != c.Name && !values.Exists(v => v.Name == name))
+                            values.Add(new Condition(name, user));
                     }
                     foreach (Condition c in values.FindAll(v => !table.Columns.Contains(v.Name)))
                         table.Columns.Add(c.Name, typeof(string));
@@ -614,6 +616,28 @@ namespace ZENLEREX.Server
                 DataTable copy = first != null ? first.Copy() : new DataTable();
                 copy.TableName = name;
                 reply.Tables.Add(copy);
+            }
+        }
+
+        /// <summary>
+        /// OperationMap.Order：答复的各表按该列排序（比较同条件的比较），列名后跟 DESC 时倒序（如 ReportTime DESC，最新的报表在前）；
+        /// 相等的行保持原来的顺序。
+        /// </summary>
+        private static void Sort(DataSet reply, string order)
+        {
+            string[] words = (order ?? "").Split(' ');
+            int sign = words.Length > 1 && words[1].Equals("DESC", StringComparison.OrdinalIgnoreCase) ? -1 : 1;
+            foreach (DataTable table in reply.Tables)
+            {
+                if (!table.Columns.Contains(words[0]))
+                    continue;
+                List<DataRow> rows = new List<DataRow>(table.Select());
+                Comparison<DataRow> compare = (a, b) => Compare(a[words[0]], ">", ValueText(b[words[0]])) ? sign
+                    : Compare(a[words[0]], "<", ValueText(b[words[0]])) ? -sign : table.Rows.IndexOf(a).CompareTo(table.Rows.IndexOf(b));
+                rows.Sort(compare);
+                List<object[]> items = rows.ConvertAll(r => r.ItemArray);
+                table.Rows.Clear();
+                items.ForEach(r => table.Rows.Add(r));
             }
         }
 
@@ -1085,13 +1109,15 @@ namespace ZENLEREX.Server
         }
 
         /// <summary>
-        /// 赋值；空字符串写入非字符串列时存 DBNull。
+        /// 赋值；空字符串写入非字符串列时存 DBNull；日期写入文本列时存为种子数据的形式 yyyy-MM-dd（有时刻时后跟 HH:mm:ss）。
         /// </summary>
         private static void SetValue(DataRow row, DataColumn column, object value)
         {
             string text = value as string;
             if (value == null || value is DBNull || (text != null && text.Trim().Length == 0 && column.DataType != typeof(string)))
                 row[column] = DBNull.Value;
+            else if (value is DateTime && column.DataType == typeof(string))
+                row[column] = ValueText(value).Replace(" 00:00:00", "");
             else
                 row[column] = value;
         }

@@ -118,7 +118,8 @@ namespace ZENLEREX.Tests
                 Assert.Equal(new[] { "保存成功！" }, messages.Texts.ToArray());
                 report.Close();
 
-                CellReport again = OpenDecember();
+                // 资产负债表 opens the latest report, now the new one
+                CellReport again = OpenReport("1401");
                 Assert.Equal("资产负债表_2026-12", Ui.Field<string>(again, "ReportTime"));
                 Assert.Equal("1500", Ui.Field<AxCell>(again, "axCell1").GetCellString(3, 3, 0));
                 Assert.Equal("001", Ui.Field<string>(again, "sCheck"));

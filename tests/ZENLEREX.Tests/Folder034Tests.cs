@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 using ZENLEREX.Client.Gy;
@@ -189,6 +190,20 @@ namespace ZENLEREX.Tests
             }
         }
 
+        /// <summary>
+        /// The stored note's header and lines: CheckerName1, CheckLevel, Checker, CheckerName.
+        /// </summary>
+        private static string[] CheckStored(string id)
+        {
+            List<string> rows = new List<string>();
+            foreach (string table in new[] { "BillMainDataTable", "BillSubDataTable" })
+            {
+                foreach (DataRow r in Gl.Query("Xs_Consign_QueryOne", table, "ConsignMainID", id).Rows)
+                    rows.Add(string.Join(" ", new[] { "CheckerName1", "CheckLevel", "Checker", "CheckerName" }.Select(c => r.Table.Columns.Contains(c) ? r[c].ToString() : "?")));
+            }
+            return rows.ToArray();
+        }
+
         [Fact]
         public void ConfirmedNoteIsCheckedLevelByLevelThroughMultiCheck()
         {
@@ -211,6 +226,9 @@ namespace ZENLEREX.Tests
                 Ui.Toolbar(bill, "CheckButton");
                 Assert.Equal("张三", XsAct.Text(bill, "CheckerName"));
                 Assert.False(XsAct.Enabled(bill, "CheckButton"));
+                // header and both lines keep the confirmer's name under CheckerName1 and the last level on the first try
+                string id = XsAct.Text(bill, "ConsignMainID");
+                Assert.Equal(new[] { "张三 2 001 张三", "张三 2 001 张三", "张三 2 001 张三" }, CheckStored(id));
                 bill.Close();
                 bill = Browse(desktop, list, 2);
                 Assert.Equal("001", XsAct.Text(bill, "Checker1"));
@@ -220,6 +238,7 @@ namespace ZENLEREX.Tests
                 Assert.True(XsAct.Enabled(bill, "UpdateButton"));
                 // 弃审 undoes both levels of 审核 but not the confirmation
                 Assert.Equal("001", XsAct.Text(bill, "Checker1"));
+                Assert.Equal(new[] { "张三   ", "张三   ", "张三   " }, CheckStored(id));
                 desktop.Close();
             }
         }

@@ -119,6 +119,8 @@ namespace ZENLEREX.Tests
                 string code = repeat.FindControl("ProductCheckCode").Text;
                 Ui.Call(list, "RepeatOperation");
                 Assert.Equal(code, desktop.MdiChildren.OfType<Qc_ProductCheckBill>().Last().FindControl("ProductCheckCode").Text);
+                // the saved re-inspection shows the slip's production date as the seeded slip does
+                Assert.Equal("2026-11-20", desktop.MdiChildren.OfType<Qc_ProductCheckBill>().Last().FindControl("ProduceDate").Text);
                 Assert.NotSame(repeat, desktop.MdiChildren.OfType<Qc_ProductCheckBill>().Last());
 
                 // 评审 now disposes of the re-inspection: a new disposal, then the saved one.

@@ -12,7 +12,7 @@ namespace ZENLEREX.Tests
 {
     /// <summary>
     /// How the stand-in keeps and refuses records (issue 23), through the forms that rest on it. The rules on checks,
-    /// users' names, own keys and batch changes are tested with their folders' jobs (034, 040, 041, 024).
+    /// users' names, dates, own keys, batch changes and answer order are tested with their folders' jobs (034, 040, 041, 024, 014).
     /// </summary>
     public class StoreRulesTests
     {
