@@ -120,6 +120,9 @@ namespace ZENLEREX.Tests
                 Kf_SellExitBill slip = AddSlip(desktop, list, "C001", "M001", 2m, 4500m);
                 Ui.Toolbar(slip, "CheckButton");
                 Assert.Equal("张三", slip.FindControl("CheckerName").Text);
+                Query(list, "");
+                Assert.Equal("张三", list.gridQuery1[1, "CheckerName"]);
+                Assert.True(list.gridQuery1.Cols["CheckerName"].Visible);
                 Ui.Toolbar(slip, "UpdateButton");
                 Ui.Toolbar(slip, "DelButton");
                 Assert.Equal(new[] { "当前单据已审核,不能修改！", "当前单据已审核,不能删除！" }, messages.Texts.ToArray());

@@ -53,6 +53,9 @@ namespace ZENLEREX.Tests
                 Assert.False(Ui.Field<ToolBarButton>(bill, "EncashButton").Enabled);
                 ArForms.Click(bill, "CheckButton");
                 Assert.True(Ui.Field<ToolBarButton>(bill, "EncashButton").Enabled);
+                ArForms.Query<Ar_ArNoteQc>(list, "QueryButton", qc => { });
+                Assert.Equal(new[] { "张三" }, ArForms.Column(list.gridQuery1, "CheckerName"));
+                Assert.True(list.gridQuery1.Cols["CheckerName"].Visible);
                 ArForms.Click(bill, "UpdateButton");
                 ArForms.Click(bill, "DelButton");
                 bill.FindControl("NoteCloseTypeCode").Text = "01";

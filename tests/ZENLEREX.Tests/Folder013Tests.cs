@@ -32,6 +32,8 @@ namespace ZENLEREX.Tests
                 ArForms.AddNote<Ar_NoteBill>(host, list, "31400078", "C002", "8000");
                 ArForms.Query<Ar_NoteQc>(list, "QueryButton", qc => ArForms.Type(qc, "CusCode", "C001"));
                 Assert.Equal(new[] { "31400077" }, ArForms.Column(list.gridQuery1, "BankBillNo"));
+                Assert.Equal(new[] { "张三" }, ArForms.Column(list.gridQuery1, "CheckerName"));
+                Assert.True(list.gridQuery1.Cols["CheckerName"].Visible);
                 Assert.Equal(new string[0], messages.Texts.ToArray());
             }
         }

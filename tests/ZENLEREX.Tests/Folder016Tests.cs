@@ -109,7 +109,8 @@ namespace ZENLEREX.Tests
                 Ui.Toolbar(list, "RefreshButton");
                 Assert.Equal(4, list.gridQuery1.Rows.Count);
                 Assert.Equal("11102026120001", CgPlan.Cell(list, 3, "PlanCode"));
-                Assert.Equal("001", CgPlan.Cell(list, 3, "Checker"));
+                Assert.Equal("张三", CgPlan.Cell(list, 3, "CheckerName"));
+                Assert.True(list.gridQuery1.Cols["CheckerName"].Visible);
                 desktop.Close();
             }
         }

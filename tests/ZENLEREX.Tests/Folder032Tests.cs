@@ -98,6 +98,8 @@ namespace ZENLEREX.Tests
 
                 Qc_StockCheckList list = OpenList(desktop);
                 Query(list, "IS NOT NULL", "");
+                Assert.Equal("张三", list.gridQuery1[1, "CheckerName"]);
+                Assert.True(list.gridQuery1.Cols["CheckerName"].Visible);
                 list.gridQuery1.Row = 1;
                 Ui.Call(list, "gridQuery1_DoubleClick", null, EventArgs.Empty);
                 bill = Last<Qc_StockCheckBill>(desktop);

@@ -348,7 +348,8 @@ namespace ZENLEREX.Tests
                 Ui.When<Xs_StartConsignQC>(XsAct.Ok);
                 Ui.Toolbar(list, "QueryButton");
                 Assert.Equal(list.gridQuery1.Rows.Fixed + 1, list.gridQuery1.Rows.Count);
-                Assert.Equal("001", list.gridQuery1[1, "Checker"]);
+                Assert.Equal("张三", list.gridQuery1[1, "CheckerName"]);
+                Assert.True(list.gridQuery1.Cols["CheckerName"].Visible);
                 Xs_ConsignList notes = XsAct.Open<Xs_ConsignList>(desktop);
                 Ui.When<Xs_ConsignQC>(XsAct.Ok);
                 Ui.Toolbar(notes, "QueryButton");
@@ -380,6 +381,8 @@ namespace ZENLEREX.Tests
                 Ui.Toolbar(list, "QueryButton");
                 Assert.Equal(list.gridQuery1.Rows.Fixed + 1, list.gridQuery1.Rows.Count);
                 Assert.Equal("14502026100001", list.gridQuery1[1, "ConsignCode"]);
+                Assert.Equal("张三", list.gridQuery1[1, "CheckerName"]);
+                Assert.True(list.gridQuery1.Cols["CheckerName"].Visible);
                 string title = null, receiver = null;
                 decimal money = 0;
                 Ui.When<Xs_ConsignDispBill>(d =>

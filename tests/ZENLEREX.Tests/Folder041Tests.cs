@@ -214,6 +214,9 @@ namespace ZENLEREX.Tests
                 Ui.Toolbar(bill, "DelButton");
                 Assert.Equal(new[] { "当前单据已审核,不能修改！", "当前单据已审核,不能删除！" }, messages.Texts.ToArray());
                 bill.Close();
+                Ui.Call(list, "QueryButtonOperation", false);
+                Assert.Equal("张三", list.gridQuery1[1, "CheckerName"]);
+                Assert.True(list.gridQuery1.Cols["CheckerName"].Visible);
 
                 Ui.Call(list, "gridQuery1_DoubleClick", null, EventArgs.Empty);
                 bill = desktop.MdiChildren.OfType<Qc_ProductRejectDisposalBill>().Last();
