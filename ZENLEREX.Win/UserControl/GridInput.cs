@@ -496,7 +496,7 @@ namespace ZENLEREX.Win.UserControl
         }
 
         /// <summary>
-        /// 参照:录入了有ConsultCode的列后,按该编码查询,把结果第一行填入表格中同名的各列;查不到时提示
+        /// 参照:录入了有ConsultCode的列后,按该编码查询,把结果第一行填入表格中同名的各列(有ReferenceFieldName时只填这些列);查不到时提示
         /// </summary>
         private void Consult(int iRow, int iCol)
         {
@@ -518,7 +518,8 @@ namespace ZENLEREX.Win.UserControl
             }
             foreach (DataColumn dc in dtReturn.Columns)
             {
-                if (dc.ColumnName != a.Name && Cols[dc.ColumnName] != null)
+                if (dc.ColumnName != a.Name && Cols[dc.ColumnName] != null
+                    && (a.ReferenceFieldName == string.Empty || Array.IndexOf(a.ReferenceFieldName.Split(';'), dc.ColumnName) >= 0))
                     this[iRow, dc.ColumnName] = dtReturn.Rows[0][dc] == DBNull.Value ? null : dtReturn.Rows[0][dc];
             }
         }

@@ -48,6 +48,10 @@ namespace ZENLEREX.Win.UserControl
         public int IntLength = 12;
         public int DecimalLength = 2;
         public string ConsultCode = string.Empty;
+        /// <summary>
+        /// 参照结果填入的列(名称;...),为空时填入同名的各列
+        /// </summary>
+        public string ReferenceFieldName = string.Empty;
         public string ConsultSql = string.Empty;
         public string ValidityCheckCode = string.Empty;
         public string ValidityCheckSql = string.Empty;
@@ -145,7 +149,7 @@ namespace ZENLEREX.Win.UserControl
         }
 
         /// <summary>
-        /// 由列定义表(Name,Caption,DataType,Width,Visible,Edit,NotAllowEmpty,CopyData,Sum,DecimalLength,ConsultCode)生成
+        /// 由列定义表(Name,Caption,DataType,Width,Visible,Edit,NotAllowEmpty,CopyData,Sum,DecimalLength,ConsultCode,ReferenceFieldName)生成
         /// </summary>
         public static GridInputColumnAttribute FromRow(DataRow dr)
         {
@@ -160,6 +164,7 @@ namespace ZENLEREX.Win.UserControl
             a.Sum = bool.Parse(Text(dr, "Sum", "False"));
             a.DecimalLength = int.Parse(Text(dr, "DecimalLength", "2"));
             a.ConsultCode = Text(dr, "ConsultCode", string.Empty);
+            a.ReferenceFieldName = Text(dr, "ReferenceFieldName", string.Empty);
             return a;
         }
 

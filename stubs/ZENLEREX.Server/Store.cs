@@ -127,9 +127,11 @@ namespace ZENLEREX.Server
                 foreach (DataRow row in condition.Rows)
                     row[userColumn] = user;
             }
-            // OperationMap.Other：重复检查中指明记录本身的条件（如 PersonCode），只与其他记录比较
-            string other = Mapped(objectCode, operationMap, "Other");
-            if (other != null && condition != null && condition.Columns.Contains("Name"))
+            // OperationMap.Other：重复检查中指明记录本身的条件（如 PersonCode），只与其他记录比较；
+            // OperationMap.Empty：值为空时也比较的条件（如各项目编码），只与该列为空的记录相同
+            string other = Mapped(objectCode, operationMap, "Other") ?? "";
+            string empty = Mapped(objectCode, operationMap, "Empty") ?? "";
+            if ((other + empty).Length > 0 && condition != null && condition.Columns.Contains("Name"))
             {
                 if (!condition.Columns.Contains("QueryConnectionType"))
                     condition.Columns.Add("QueryConnectionType", typeof(string));
@@ -137,6 +139,8 @@ namespace ZENLEREX.Server
                 {
                     if (Array.IndexOf(other.Split(','), Text(row, "Name").Trim()) >= 0)
                         row["QueryConnectionType"] = "<>";
+                    else if (Array.IndexOf(empty.Split(','), Text(row, "Name").Trim()) >= 0 && Text(row, "Value").Trim().Length == 0)
+                        row["Value"] = "IS NULL";
                 }
             }
             if (keyNames[0].Length > 0 && condition != null)
@@ -212,7 +216,7 @@ namespace ZENLEREX.Server
                 {
                     List<Condition> key = new List<string>(keyNames).ConvertAll(k => new Condition(k, ValueText(row[k])));
                     if (Matching(target, key).Count > 0)
-                        throw new InvalidOperationException(string.Join(" ", key.ConvertAll(k => k.Value.Trim()).ToArray()) + " 已存在，不能重复保存！");
+                        throw new InvalidOperationException(string.Join(" ", key.ConvertAll(k => k.Value.Trim()).FindAll(v => v.Length > 0).ToArray()) + " 已存在，不能重复保存！");
                 }
             }
             string first = null;

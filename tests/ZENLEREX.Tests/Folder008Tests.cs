@@ -33,11 +33,11 @@ namespace ZENLEREX.Tests
             Ui.Call(grid, "OnAfterEdit", new C1.Win.C1FlexGrid.RowColEventArgs(row, grid.Cols[col].Index));
         }
 
-        public static void LeaveRow(Form form, string handler, GridInput grid, int row)
+        public static void LeaveRow(Form form, string handler, GridInput grid, int row, bool refused = false)
         {
             GridInput.RowChangeEventArgs e = new GridInput.RowChangeEventArgs(row, grid.Cols.Fixed, grid.Cols[grid.Cols.Fixed].Name);
             Ui.Call(form, handler, grid, e);
-            Assert.False(e.Cancel);
+            Assert.Equal(refused, e.Cancel);
         }
     }
 

@@ -17,6 +17,14 @@ namespace ZENLEREX.Tests
             return accounts;
         }
 
+        /// <summary>Types the line 1122 / D01 / C001 into a row, as a user would.</summary>
+        internal static void TypeLine(GridInput lines, int row)
+        {
+            Gl.Type(lines, row, "AccCode", "1122");
+            Gl.Type(lines, row, "DeptCode", "D01");
+            Gl.Type(lines, row, "CusCode", "C001");
+        }
+
         [Fact]
         public void AccountTypeIsAddedRenamedAndDeleted()
         {
@@ -120,15 +128,20 @@ namespace ZENLEREX.Tests
                 Assert.Equal("1002", stored.Rows[0]["AccCode"]);
                 Assert.Equal("C001", stored.Rows[0]["CusCode"]);
 
-                Gl.Type(lines, 3, "AccCode", "1122");
+                TypeLine(lines, 3);
+                Gl.LeaveRow(accounts, "gridInputAddRow_RowEditChange", lines, 3);
+                Assert.Equal(new object[] { "采购部", "华东商贸有限公司" }, new[] { lines[3, "DeptName"], lines[3, "CusName"] });
+                // the typed line is changed at once, and again after 刷新
+                Gl.Type(lines, 3, "CusCode", "C002");
+                Gl.LeaveRow(accounts, "gridInputAddRow_RowEditChange", lines, 3);
+                Ui.Toolbar(accounts, "RefreshButton");
                 Gl.Type(lines, 3, "DeptCode", "D01");
-                Gl.Type(lines, 3, "CusCode", "C001");
                 Gl.LeaveRow(accounts, "gridInputAddRow_RowEditChange", lines, 3);
                 accounts.Close();
                 accounts = OpenAccounts();
                 lines = Ui.Field<GridInput>(accounts, "gridInputAddRow");
                 Assert.Equal(3, lines.AvailabilityDataRows);
-                Assert.Equal("1122", lines[3, "AccCode"]);
+                Assert.Equal(new object[] { "1122", "采购部", "北方实业公司" }, new[] { lines[3, "AccCode"], lines[3, "DeptName"], lines[3, "CusName"] });
                 accounts.Close();
             }
         }

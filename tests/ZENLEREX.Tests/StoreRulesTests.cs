@@ -96,7 +96,7 @@ namespace ZENLEREX.Tests
         }
 
         [Fact]
-        public void DuplicateChecksLeaveTheLineItselfOut()
+        public void DuplicateChecksLeaveTheLineItselfOutAndEmptyItemsMatchOnlyEmptyOnes()
         {
             using (TestServer server = new TestServer())
             using (Messages messages = new Messages())
@@ -104,14 +104,17 @@ namespace ZENLEREX.Tests
                 Ui.Login(server.Url, "001", "001");
                 Cwzz_AccTypeItemAccList accounts = Folder019Tests.OpenAccounts();
                 GridInput lines = Ui.Field<GridInput>(accounts, "gridInputAddRow");
+                Folder019Tests.TypeLine(lines, 3);
+                Gl.LeaveRow(accounts, "gridInputAddRow_RowEditChange", lines, 3);
                 Gl.Type(lines, 1, "CusCode", "C001");
                 Gl.LeaveRow(accounts, "gridInputAddRow_RowEditChange", lines, 1);
                 Gl.Type(lines, 2, "CusCode", "C001");
-                GridInput.RowChangeEventArgs e = new GridInput.RowChangeEventArgs(2, lines.Cols.Fixed, lines.Cols[lines.Cols.Fixed].Name);
-                Ui.Call(accounts, "gridInputAddRow_RowEditChange", lines, e);
-                Assert.True(e.Cancel);
+                Gl.LeaveRow(accounts, "gridInputAddRow_RowEditChange", lines, 2, true);
+                Gl.Type(lines, 2, "CusCode", "C002");
+                Folder019Tests.TypeLine(lines, 4);
+                Gl.LeaveRow(accounts, "gridInputAddRow_RowEditChange", lines, 4, true);
                 accounts.Close();
-                Assert.Equal(new[] { "C001", "C002" }, Gl.Query("Cwzz_AccTypeItemAccList_QueryAll", "BaseSetDataTable", "AccTypeCode", "03").Select().Select(r => r["CusCode"].ToString()).ToArray());
+                Assert.Equal(new[] { "C001", "C002", "C001" }, Gl.Query("Cwzz_AccTypeItemAccList_QueryAll", "BaseSetDataTable", "AccTypeCode", "03").Select().Select(r => r["CusCode"].ToString()).ToArray());
 
                 PM_SortList sorts = new PM_SortList();
                 sorts.Show();
@@ -126,7 +129,7 @@ namespace ZENLEREX.Tests
                 }))
                     Ui.Toolbar(sorts, "EmpButton");
                 sorts.Close();
-                Assert.Equal(new[] { "项目+科目设置重复！", "与P001号张明的帐号重复！" }, messages.Texts.ToArray());
+                Assert.Equal(new[] { "项目+科目设置重复！", "03 1122 D01 C001 已存在，不能重复保存！", "与P001号张明的帐号重复！" }, messages.Texts.ToArray());
                 Assert.Equal("6222020002", Gl.Query("PM_SortEmp_QueryAll", "BaseSetDataTable", "SortCode", "01").Rows[1]["Accounts"]);
             }
         }
