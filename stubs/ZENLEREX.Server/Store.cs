@@ -472,18 +472,18 @@ namespace ZENLEREX.Server
                 if (conditions.Count == 0 || conditions[0].Value.Length == 0)
                     continue;
                 List<Condition> key = KeyOf(group, conditions);
+                List<Condition> values = conditions.GetRange(key.Count, conditions.Count - key.Count).FindAll(c => c.Name.Length > 0);
+                foreach (Condition c in values.ToArray())
+                {
+                    // 请求已带用户名（如多级审核的最后一级送 CheckerName）时不再加
+                    string user = UserName(c.Value), name = Regex.Replace(c.Name, "er([0-9]*)$", "erName$1");
+                    if (user != null && name != c.Name && !values.Exists(v => v.Name == name))
+                        values.Add(new Condition(name, user));
+                }
                 foreach (DataTable table in EntityTables(entity))
                 {
                     if (!key.TrueForAll(k => table.Columns.Contains(k.Name)))
                         continue;
-                    List<Condition> values = conditions.GetRange(key.Count, conditions.Count - key.Count).FindAll(c => c.Name.Length > 0);
-                    foreach (Condition c in values.ToArray())
-                    {
-                        // 请求已带用户名（如多级审核的最后一级送 CheckerName）时不再加
-                        string user = UserName(c.Value), name = Regex.Replace(c.Name, "er([0-9]*)$", "erName$1");
-                        if (user != null && name != c.Name && !values.Exists(v => v.Name == name))
-                            values.Add(new Condition(name, user));
-                    }
                     foreach (Condition c in values.FindAll(v => !table.Columns.Contains(v.Name)))
                         table.Columns.Add(c.Name, typeof(string));
                     if (!table.Columns.Contains(UndoColumn))
@@ -536,6 +536,7 @@ namespace ZENLEREX.Server
         /// </summary>
         private void AbandonCheck(string entity, DataTable condition, string checkCode)
         {
+            string n = Regex.Match(checkCode, "[0-9]*$").Value;
             foreach (DataTable group in CheckGroups(condition))
             {
                 List<Condition> conditions = Conditions(group);
@@ -546,7 +547,6 @@ namespace ZENLEREX.Server
                 {
                     if (!key.TrueForAll(k => table.Columns.Contains(k.Name)))
                         continue;
-                    string n = Regex.Match(checkCode, "[0-9]*$").Value;
                     foreach (DataRow row in Matching(table, key))
                     {
                         List<string> undo = new List<string>(Text(row, UndoColumn).Split('\n'));
