@@ -463,6 +463,7 @@ namespace ZENLEREX.Client.Chhs
 			{
 				this.gridInputAddRow.AllowEditing = false;
 				this.DelButton.Enabled = false;
+				this.SaveButton.Enabled = false;
 			}
 
 		}
