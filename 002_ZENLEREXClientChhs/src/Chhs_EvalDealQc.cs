@@ -182,9 +182,9 @@ namespace ZENLEREX.Client.Chhs
 				//参照”是否可输入“属性逐行判断每一行是否可输入			
 				if(grid.Rows[i].AllowEditing==false)
 				{
-					// This stops the whole loop, not just this row, so rows after the first
-					// non-editable one keep their selection.
-					return;
+					// This skips only this row, so rows after a non-editable one are still
+					// cleared.
+					continue;
 				}
 				grid[i,"Select"]=false;
 			}
@@ -202,9 +202,9 @@ namespace ZENLEREX.Client.Chhs
 				//参照”是否可输入“属性逐行判断每一行是否可输入			
 				if(grid.Rows[i].AllowEditing==false)
 				{
-					// This stops the whole loop, so rows after the first non-editable one are left
-					// unselected.
-					return;
+					// This skips only this row, so rows after a non-editable one are still
+					// selected.
+					continue;
 				}
 				grid[i,"Select"]=true;
 			}
