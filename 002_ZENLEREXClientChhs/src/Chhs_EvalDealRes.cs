@@ -384,12 +384,13 @@ namespace ZENLEREX.Client.Chhs
  
 			base.CommonlyInputInitialize(InputControlsStylesCode,0);
 
-            // Without permission for this menu code, grid editing and the delete button are
-            // disabled.
+            // Without permission for this menu code, grid editing, the delete button and the
+            // restore button are disabled.
             if (!SecurityOperation())
             {
                 this.gridInputAddRow.AllowEditing = false;
                 DelButton.Enabled = false;
+                SaveButton.Enabled = false;
             }
 		}
 
@@ -530,8 +531,10 @@ namespace ZENLEREX.Client.Chhs
 			AccessDataSet cAccessDataSet		= new AccessDataSet();
 			DataSet pInDataSet					= cAccessDataSet.CreatInDataSet(this.ServerUpdateOperationObjectCode);
 
-			// dtQueryCondition is set only by a completed query, so this step depends on a query
-			// having run before any save.
+			// dtQueryCondition is set only by a completed query, so nothing is sent until a query
+			// has run.
+			if (dtQueryCondition == null)
+				return false;
 			DataTable dtQueryConditionTemp		= dtQueryCondition.Copy();
 			pInDataSet.Tables.Add(dtQueryConditionTemp);
 			// All rows are sent, selected or not, so picking out the selected rows is left to the
