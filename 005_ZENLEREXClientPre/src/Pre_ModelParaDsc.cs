@@ -272,10 +272,16 @@ namespace ZENLEREX.Client.Pre
                 return;
             }
             //add
-            DataRow newRow = _ModelParaDscQuery.NewRow();
-            newRow["Name"] = "TargetSortCode";
-            newRow["Value"] = FindControl("TargetSortCode").Text;
-            _ModelParaDscQuery.Rows.Add(newRow);
+            DataRow[] existRows = _ModelParaDscQuery.Select("Name = 'TargetSortCode'");
+            if (existRows.Length > 0)
+                existRows[0]["Value"] = FindControl("TargetSortCode").Text;
+            else
+            {
+                DataRow newRow = _ModelParaDscQuery.NewRow();
+                newRow["Name"] = "TargetSortCode";
+                newRow["Value"] = FindControl("TargetSortCode").Text;
+                _ModelParaDscQuery.Rows.Add(newRow);
+            }
 
             //------------------------------------------------
             if (OperationState == 0)//增加状态
@@ -429,6 +435,7 @@ namespace ZENLEREX.Client.Pre
             txt.Text = ModelParaDscQuery.Rows[0]["Value"].ToString();
             txt.Enabled = false;
             #endregion
+            bool blnSecurity = SecurityOperation();
 
 			if (!SecurityOperation()) 
 			{
@@ -445,13 +452,13 @@ namespace ZENLEREX.Client.Pre
 			{
 				gridInputAddRow.AllowEditing=false;
 				this.SaveButton.Enabled = false;
-				this.UpdateButton.Enabled = true;
+				this.UpdateButton.Enabled = blnSecurity;
 				this.DelButton.Enabled = true;
 			}
 			else
 			{
-				gridInputAddRow.AllowEditing=true;
-				this.SaveButton.Enabled = true;
+				gridInputAddRow.AllowEditing=blnSecurity;
+				this.SaveButton.Enabled = blnSecurity;
 				this.UpdateButton.Enabled = false;
 				this.DelButton.Enabled = false;
 			}//operationstate
@@ -519,7 +526,7 @@ namespace ZENLEREX.Client.Pre
                     {
                         // Outside mode "03", a row whose indicator differs from row 1 has its item
                         // reset to row 1's item.
-                        if ((blnInputTargetName == true) && (gridInput1[e.Row, "TargetCode"] != gridInput1[1, "TargetCode"]))
+                        if ((blnInputTargetName == true) && !object.Equals(gridInput1[e.Row, "TargetCode"], gridInput1[1, "TargetCode"]))
                         {
                             gridInput1[e.Row, "ItemCode"] = gridInput1[1, "ItemCode"];
                             gridInput1[e.Row, "ItemName"] = gridInput1[1, "ItemName"];
@@ -530,13 +537,13 @@ namespace ZENLEREX.Client.Pre
                 {
                     if (this.GraphMode == "03")
                     {
-                        if (blnInputItemName == true && gridInput1[e.Row, "ItemCode"] != gridInput1[1, "ItemCode"])
+                        if (blnInputItemName == true && !object.Equals(gridInput1[e.Row, "ItemCode"], gridInput1[1, "ItemCode"]))
                         {
                             if (MessageBox.Show("只能有一个项目，是否改变？", StaticVariable.MessageBoxTitle, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                             {
-                                // If the user confirms, rows 0 through the edited row take the new
+                                // If the user confirms, rows 1 through the edited row take the new
                                 // item. Rows below the edited row keep their old item.
-                                for (int i = 0; i <= e.Row; i++)
+                                for (int i = 1; i <= e.Row; i++)
                                 {
                                     gridInput1[i, "ItemCode"] = gridInput1[e.Row, "ItemCode"];
                                     gridInput1[i, "ItemName"] = gridInput1[e.Row, "ItemName"];
@@ -552,7 +559,7 @@ namespace ZENLEREX.Client.Pre
                     }
                     else
                     {
-                        if (blnInputItemName == true && gridInput1[e.Row, "ItemCode"] != gridInput1[1, "ItemCode"])
+                        if (blnInputItemName == true && !object.Equals(gridInput1[e.Row, "ItemCode"], gridInput1[1, "ItemCode"]))
                         {
                             // Outside mode "03", changing the item pulls the indicator back to row
                             // 1's, keeping one indicator across the grid.
