@@ -265,6 +265,8 @@ namespace ZENLEREX.Client.Cwzz
 		/// </summary>
 		private void DeleteButtonOperation()
 		{
+			if(gridQuery1.Rows.Count == gridQuery1.Rows.Fixed
+				|| gridQuery1.Row < gridQuery1.Rows.Fixed)return;
 			if(gridQuery1[gridQuery1.Row,"AccCode"].ToString().Trim() == string.Empty)return;
 			this.DeleteOperation();
 		}
