@@ -382,7 +382,7 @@ namespace ZENLEREX.Client.Xs
 			if(e.KeyCode==Keys.F5 )
 			{
 				// The shortcut follows the button's Enabled state.
-				if(this.AddButton.Enabled)
+				if(this.AddButton.Enabled && this.SecurityOperation(sender,"AddButton"))
 					AddRowOperation();
 
 				// Returning here keeps F5 from reaching the Ctrl checks below.
@@ -405,7 +405,7 @@ namespace ZENLEREX.Client.Xs
 			//CTRL+C 复制
 			if(e.KeyCode==Keys.C && ((ModifierKeys & Keys.Control) == Keys.Control))
 			{
-				if(this.CopyButton.Enabled)
+				if(this.CopyButton.Enabled && this.SecurityOperation(sender,"CopyButton"))
 					this.BrowseRowOperation(0,true);
 			}
 
