@@ -443,6 +443,7 @@ namespace ZENLEREX.Client.Ar
 				// approved before it can be cashed, discounted, endorsed or transferred.
 				CheckButton.Enabled=true;
 				AbandonCheckButton.Enabled=false;
+				BackButton.Enabled=false;
 				EncashButton.Enabled=false; 
 				DiscountButton.Enabled=false; 
 				TurnOutButton.Enabled=false;
@@ -897,6 +898,7 @@ namespace ZENLEREX.Client.Ar
 							return;
 						}
 						OperationState = 0;
+						FindControl("InterestMoney").Text="";	//利息为零
 					}
 					break;
 				case Keys.F3:		//F3
