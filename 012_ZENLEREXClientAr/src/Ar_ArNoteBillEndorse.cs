@@ -102,6 +102,7 @@ namespace ZENLEREX.Client.Ar
             // ReferButton
             // 
             this.ReferButton.ImageIndex = 17;
+            this.ReferButton.Tag = "ReferButton";
             this.ReferButton.Text = "引用";
             this.ReferButton.Visible = false;
             // 
