@@ -108,11 +108,11 @@ namespace ZENLEREX.Client.Ar
 			this . UpdateButton . ImageIndex = 1 ;
 			this . UpdateButton . Tag = "UpdateButton" ;
 			this . UpdateButton . Text = "修改" ;
-			this . UpdateButton . Visible = false ;
+			this . UpdateButton . Visible = true ;
 			this . QuitButton . ImageIndex = 4 ;
 			this . QuitButton . Tag = "QuitButton" ;
 			this . QuitButton . Text = "放弃" ;
-			this . QuitButton . Visible = false ;
+			this . QuitButton . Visible = true ;
 			this . toolBarButton1 . Style = System . Windows . Forms . ToolBarButtonStyle . Separator ;
 			this . toolBarButton1 . Visible = false ;
 			this . toolBarButton3 . Style = System . Windows . Forms . ToolBarButtonStyle . Separator ;

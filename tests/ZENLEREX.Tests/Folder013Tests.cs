@@ -151,6 +151,32 @@ namespace ZENLEREX.Tests
         }
 
         [Fact]
+        public void EndorsementIsChangedFromTheSettlementsList()
+        {
+            using (TestServer server = new TestServer())
+            using (Messages messages = new Messages())
+            using (Form host = ArForms.Login(server))
+            {
+                Ar_NoteBill bill = ArForms.CheckedNote<Ar_NoteList, Ar_NoteBill>(host);
+                ArForms.Settle<Ar_NoteBillEndorse>(bill, "EndorseButton", f => ArForms.Type(f, "EndorseCusCode", "G003"));
+                Ar_NoteChList list = ArForms.Open<Ar_NoteChList>(host);
+                ArForms.Query<Ar_NoteChQc>(list, "QueryButton", qc => { });
+                list.gridQuery1.Row = 1;
+                Ui.Call(list, "BrowseRowOperation", 2, false);
+                Ar_NoteBillEndorse e = ArForms.Opened<Ar_NoteBillEndorse>();
+                ToolBarButton update = Ui.Field<ToolBarButton>(e, "UpdateButton");
+                Assert.True(update.Visible && update.Enabled);
+                ArForms.Click(e, "UpdateButton");
+                Assert.Equal(1, e.OperationState);
+                ArForms.Type(e, "EndorseCusCode", "G002");
+                ArForms.Click(e, "SaveButton");
+                Assert.Equal(2, e.OperationState);
+                Assert.Equal("G002", ArForms.Settlements().Rows[0]["EndorseCusCode"]);
+                Assert.Empty(messages.Texts);
+            }
+        }
+
+        [Fact]
         public void BatchEndorsementTakesTheTickedNotesUnderANewNumber()
         {
             using (TestServer server = new TestServer())
