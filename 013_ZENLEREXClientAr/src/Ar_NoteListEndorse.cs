@@ -192,6 +192,7 @@ namespace ZENLEREX.Client.Ar
                     else
                     {
                         this.SaveButton.Visible = false;
+                        this.SaveButton.Enabled = false;
                         this.QuitButton.Visible = false;
                         this.UpdateButton.Visible = false;
                         this.ReferButton.Visible = false;
