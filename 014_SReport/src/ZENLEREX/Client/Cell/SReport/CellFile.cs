@@ -102,6 +102,7 @@ namespace ZENLEREX.Client.Cell.SReport
         /// <returns>保存是否成功</returns>
         public bool SaveFileToDb(bool bModel)
         {
+            bool bSaved = true;
             try
             {
                 // 循环更新选中的报表模板内容
@@ -241,11 +242,12 @@ namespace ZENLEREX.Client.Cell.SReport
                             ret = new DataSet();
                             // The file is deleted only after the insert or the update succeeds, so
                             // a failed save leaves it in the receive folder for another attempt.
-                            // Exceptions raised by the update are swallowed, so such a row still
-                            // counts toward a true result.
+                            // A failed or throwing update makes the method return false, while the
+                            // remaining rows are still processed.
                             if (ZENLEREX.Win.Common.StaticVariable.sZENLEREXWebService.Execute(dsBase, ref ret)) File.Delete(rep);
+                            else bSaved = false;
                         }
-                        catch { }
+                        catch { bSaved = false; }
                     }
                     else
                     {
@@ -255,7 +257,7 @@ namespace ZENLEREX.Client.Cell.SReport
                 }
             }
             catch { return false; }
-            return true;
+            return bSaved;
         }
 
         private DataTable GetRowColNotes(DataRow drCode)
