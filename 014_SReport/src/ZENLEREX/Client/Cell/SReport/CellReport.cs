@@ -721,6 +721,7 @@ namespace ZENLEREX.Client.Cell.SReport
 					ToolButtonControl(this.OperationState);
 					// A cleared ReportTime makes the next save an insert.
 					this.ReportTime="";
+					this.sCheck="";this.KjYear=0;this.Period=0;this.ReportDate="";
 					this.Text="电子报表--["+IndexModelName+"-新建报表]";
 				}
 			}
@@ -747,10 +748,6 @@ namespace ZENLEREX.Client.Cell.SReport
 			}
 			ModelReport _ModelReport=new ModelReport();
 			DataTable dtCell;
-			// The index check runs before the dialog, so duplicates stop the save before the user
-			// is asked anything.
-			if(!GetRowColNotes(_ModelReport,out dtCell))return;
-			if(dtCell.Rows.Count>=1)InDataSet.Tables.Add(dtCell);
 			_ModelReport.OperationState=0;
 			_ModelReport.IsModel=false;
 			_ModelReport.ModelCode=ReportModelCode;
@@ -775,6 +772,10 @@ namespace ZENLEREX.Client.Cell.SReport
 				_ModelReport.ReportTime=ReportTime;
 				_frmInfomation.ReportNameEn=false;
 			}
+			// The index check runs before the dialog, so duplicates stop the save before the user
+			// is asked anything.
+			if(!GetRowColNotes(_ModelReport,out dtCell))return;
+			if(dtCell.Rows.Count>=1)InDataSet.Tables.Add(dtCell);
 			_frmInfomation.InModelReport=_ModelReport;
 			_frmInfomation.Text="保存报表";
 			//如果得到主键值 OKFlag=1 else=0
@@ -782,6 +783,7 @@ namespace ZENLEREX.Client.Cell.SReport
 			// Cancelling the dialog saves nothing and leaves the state unchanged.
 			if(_frmInfomation.OKFlag!=1)return;
 			_ModelReport=_frmInfomation.InModelReport;
+			foreach(DataRow cellRow in dtCell.Rows)cellRow["ReportTime"]=_ModelReport.ReportTime.Trim();
 			//读出报表缓存
 			object buffer=null;
 			// The grid snapshot is taken after the dialog, so it matches the screen at
@@ -1257,10 +1259,10 @@ namespace ZENLEREX.Client.Cell.SReport
 					// non-zero, the number after the '-' is subtracted. Example: "5-2" gives 5,
 					// then 5-2=3, and the parameter becomes 3 without quotes. Parameters with no
 					// arithmetic are rebuilt unchanged, quotes included.
+					bool b=false;
 					for(int j=0;j<Array1[i].Length;j++)
 					{
 						string s1=Array1[i].Substring(j,1);
-						bool b=false;
 						if(s1==PlusSign)//正
 						{
 							dRe+=decimal.Parse(sRe.Replace("\"",""));
