@@ -702,10 +702,12 @@ namespace ZENLEREX.Client.Cell.SReport
 				if(!StaticVariable.sZENLEREXWebService.Execute(dsQuery,out dsReturn))
 				{
 					MessageWindow.Show(dsReturn.Tables["Exception"].Rows[0]["Message"].ToString(),StaticVariable.MessageBoxTitle,MessageBoxButtons.OK,MessageBoxIcon.Error);
+					btnSendMail.Enabled=true;
+					return;
 				}
 
 				SendMail smTest = new SendMail();
-				// This reads the first SendCompany row even when Execute returned false above.
+				// This reads the first SendCompany row once Execute has succeeded above.
 				smTest.MailFrom=dsReturn.Tables["SendCompany"].Rows[0]["Email"].ToString().Trim();
 				smTest.SmtpServer=dsReturn.Tables["SendCompany"].Rows[0]["SmtpServer"].ToString().Trim();
 				smTest.PWD=dsReturn.Tables["SendCompany"].Rows[0]["EmailPWD"].ToString().Trim();
