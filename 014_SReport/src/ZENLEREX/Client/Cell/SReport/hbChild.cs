@@ -2789,7 +2789,10 @@ namespace ZENLEREX.Client.Cell.SReport
 					for(int i=tatalsheets;i <tatalsheets+amount;i++)
 						Cell1.CopySheet(i,iCurSheet);
 				else if( dlg.radioButtonFile.Checked )
+				{
 					Cell1.AppendSheetFromFile(dlg.m_strFileName,0,amount);
+					Cell1.DeleteSheet(tatalsheets,amount);
+				}
 			}
 		}
 
@@ -3070,10 +3073,10 @@ namespace ZENLEREX.Client.Cell.SReport
 			{
 				string tmp = "";
 				decimal tmphun = 0;
+				bool blPlus =false ;
 				for( int j=0; j < strpara[i].Length; j++ )
 				{
 					string tempstr = strpara[i].Substring( j , 1 );
-					bool blPlus =false ;
 					if( tempstr == TmpPlus )
 					{
 						tmphun = tmphun + decimal.Parse( tmp.Replace("\"","") );
@@ -3188,6 +3191,7 @@ namespace ZENLEREX.Client.Cell.SReport
 			dlg.TabControls = this.dtQuery;
 			//加载并显示所有的查询条件
 			dlg.ShowDialog();
+			this.IsLoadQuery = false ;
 
 			//获取确定是否为点击了确定
 			if( dlg.IsOk )
@@ -3197,7 +3201,6 @@ namespace ZENLEREX.Client.Cell.SReport
 				this.dtQuery = dlg.TabControls;
 				this.IsLoadQuery = true ;
 				this.sLoginDate = dlg.QueryDate ; 
-				this.IsLoadQuery = false ;
 			}
 		}
 
