@@ -2041,7 +2041,10 @@ namespace ZENLEREX.Client.Cg
                         // ConverRate. Otherwise the quantity is kept and ConverRate = Quantity /
                         // AssiQuantity, for example 120 / 10 = 12.
                         if(Quantity == 0)
-                            _GridInput[e.Row,"Quantity"]=ZENLEREX.Win.Common.CommonFunction.NumberDeci(AssiQuantity * ConverRate);
+                        {
+                            Quantity=ZENLEREX.Win.Common.CommonFunction.NumberDeci(AssiQuantity * ConverRate);
+                            _GridInput[e.Row,"Quantity"]=Quantity;
+                        }
                         else
                         {
                             if(AssiQuantity!=0)
@@ -2627,6 +2630,9 @@ namespace ZENLEREX.Client.Cg
                     // CurRow comes from the echoed SubId. It must be a valid grid row index,
                     // because it is used directly as a grid row.
                     int CurRow = int.Parse(dt.Rows[i]["SubId"].ToString());
+                    TaxPriceYb=0;
+                    PlanPrice=0;
+                    LastPrice=0;
                     _GridInput[CurRow,"LimitPrice"]=dt.Rows[i]["LimitPrice"];
                     if(_GridInput[CurRow,"TaxPriceYb"] != null && _GridInput[CurRow,"TaxPriceYb"].ToString().Trim()!="") 
                     {
