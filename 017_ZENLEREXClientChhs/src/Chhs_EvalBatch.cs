@@ -510,6 +510,8 @@ namespace ZENLEREX.Client.Chhs
             // If only the fixed header rows exist there is nothing to save, and the server is not
             // called.
             if (gridInputAddRow.Rows.Count == gridInputAddRow.Rows.Fixed) return false;//没有数据行       
+            // Without a completed query there are no condition tables or grid data to send.
+            if (this.dtQueryCondition == null || gridInputAddRow.GridDataSource == null) return false;
             // The grid only commits an in-progress edit when the cursor moves, so moving to column
             // 0 keeps the last typed value from being left out of the save.
             gridInputAddRow.Col = 0; //光标要移动一下,不然不能保存最后数据
