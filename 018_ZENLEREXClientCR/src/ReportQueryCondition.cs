@@ -162,6 +162,10 @@ namespace ZENLEREX.Client.CR
 						oGridInput.Colmns["ParameterValue"].DataType=(int)GridInput.EnumDataType.String;
 						oGridInput.Colmns["ParameterValue"].DecimalLength=0;
 						oGridInput.Colmns["ParameterValue"].IntLength=0;
+						oGridInput.Colmns["ParameterValue"].ConsultCode				= "";
+						oGridInput.Colmns["ParameterValue"].ConsultSql				= "";
+						oGridInput.Colmns["ParameterValue"].ValidityCheckCode		= "";
+						oGridInput.Colmns["ParameterValue"].ValidityCheckSql		= "";
 					}
 					break;
 				case "2":
