@@ -510,7 +510,8 @@ namespace ZENLEREX.Client.Cwzz
 					// Moving to the header row before closing makes the grid raise its row-change
 					// event, so the row being edited is saved or rejected first.
 					gridInputAddRow.Row=0;
-					this.Close();
+					if(gridInputAddRow.Row==0)
+						this.Close();
 					break; 
 			}
 		}
@@ -612,10 +613,6 @@ namespace ZENLEREX.Client.Cwzz
 			if(this.gridInputAddRow.Rows.Count ==this.gridInputAddRow.Rows.Fixed||this.gridInputAddRow.Row==gridInputAddRow.Rows.Fixed-1)
 				return;
 
-			// A row without a BankBookID has not been saved yet, so this method returns here and
-			// the later empty-key branch is not reached from this check.
-			if(this.gridInputAddRow[this.gridInputAddRow.Row,"BankBookID"]==null)
-				return;
 			//判断是否已核对
 			if(this.gridInputAddRow[this.gridInputAddRow.Row,"CheckFlag"]!=null&&this.gridInputAddRow[this.gridInputAddRow.Row,"CheckFlag"].ToString()=="True")
 			{
