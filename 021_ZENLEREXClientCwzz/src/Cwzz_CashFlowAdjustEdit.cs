@@ -494,6 +494,7 @@ namespace ZENLEREX.Client.Cwzz
 			if(gridInputAddRow[gridInputAddRow.Row,OperationColumnID] == null)
 			{
 				gridInputAddRow.DelRow(gridInputAddRow.Row);
+				ChangeCashFlowMoney();
 			}
 			else
 			{
@@ -519,8 +520,7 @@ namespace ZENLEREX.Client.Cwzz
 
 				gridInputAddRow.Col = c;
 				gridInputAddRow.Row = r;
-				// The total is recomputed only on this branch. The no-confirmation branch leaves
-				// the label as it was.
+				// The total is recomputed after the row is removed, as on the no-confirmation branch.
 				ChangeCashFlowMoney();
 			}
 		}
