@@ -273,10 +273,10 @@ namespace ZENLEREX.Client.Cwzz
         /// </summary>
         private void BrowseRowOperation(int OperationState,bool Copy)
 		{
-            // Does nothing when the grid has only header rows, or when the cursor sits on the last
-            // fixed row.
+            // Does nothing when the grid has only header rows, or when the cursor is not on a
+            // data row.
             if (this.gridQuery1.Rows.Count == this.gridQuery1.Rows.Fixed
-                || this.gridQuery1.Row == this.gridQuery1.Rows.Fixed - 1)
+                || this.gridQuery1.Row < this.gridQuery1.Rows.Fixed)
                 return;
             UpdateBrowseRowQueryCondition();
             Cwzz_CashFlowAdjustEdit Chang;
