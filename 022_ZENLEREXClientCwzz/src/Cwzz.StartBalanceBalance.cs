@@ -30,6 +30,10 @@ namespace ZENLEREX.Client.Cwzz
         /// </summary>
         private string _KjYear = "";
         private string _Period = "";
+        /// <summary>
+        /// Set when the last opening-balance query call failed.
+        /// </summary>
+        private bool _QueryFailed = false;
         #endregion
 
         #region 属性
@@ -118,6 +122,7 @@ namespace ZENLEREX.Client.Cwzz
                 // table.
                 MessageWindow.Show(dsReceive.Tables["Exception"].Rows[0]["Message"].ToString().Trim(),
                     StaticVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                _QueryFailed = true;
                 return null;
             }
         }
@@ -130,11 +135,12 @@ namespace ZENLEREX.Client.Cwzz
             // Sign rule for every label below: a positive MoneyEnd is a net debit (借), a negative
             // one is a net credit (贷), and zero is flat (平). The label shows the magnitude, e.g.
             // -1234.5 shows as 1,234.50 with 贷.
+            _QueryFailed = false;
             DataTable dtBalance = QueryBalanceByClass();
             //表示之前没有录入数据
             if (dtBalance == null)
             {
-                _IsBalance = true;
+                _IsBalance = !_QueryFailed;
                 return;
             }
 
