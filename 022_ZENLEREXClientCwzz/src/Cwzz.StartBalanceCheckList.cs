@@ -163,6 +163,7 @@ namespace ZENLEREX.Client.Cwzz
         private void CheckAccount()
         {
             #region 查询
+            _IsRight = false;
             DataTable dtResult = QueryCheckResult();
             HandleLabel(dtResult);
             if (dtResult == null)
