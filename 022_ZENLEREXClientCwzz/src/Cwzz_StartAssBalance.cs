@@ -707,8 +707,8 @@ namespace ZENLEREX.Client.Cwzz
 
 		#region 网格列改变
 		/// <summary>
-		/// Runs when a row's edit is committed. The order is validate, then save, then compute
-		/// ends. Closing balances are only recalculated after the server accepted the row. On any
+		/// Runs when a row's edit is committed. The order is validate, then compute ends, then
+		/// save. Closing balances are recalculated before the row is sent to the server. On any
 		/// failure the change is cancelled and the cursor is put back on the same row, so the user
 		/// must correct it before leaving.
 		/// </summary>
@@ -720,9 +720,8 @@ namespace ZENLEREX.Client.Cwzz
 				gridInputAddRow.Row=e.Row;
 				return;
 			}
-			if(SaveRow(e.Row))
-				UpdateGridRows(e.Row);
-			else
+			UpdateGridRows(e.Row);
+			if(!SaveRow(e.Row))
 			{
 				e.Cancel=true;
 				gridInputAddRow.Row=e.Row;

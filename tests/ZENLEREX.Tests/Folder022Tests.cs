@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Data;
 using C1.Win.C1FlexGrid;
@@ -83,7 +84,10 @@ namespace ZENLEREX.Tests
                 Gl.LeaveRow(ass, "gridInputAddRow_RowEditChange", grid, 3);
                 Assert.NotNull(grid[3, "AccSumAssiID"]);
                 Assert.Equal("400", grid[3, "MoneyEnd"].ToString());
-                Assert.Equal(3, Gl.Query("Cwzz_StartAssBalance_QueryAll", "BaseSetDataTable", "AccCode", "1122").Rows.Count);
+                DataTable stored = Gl.Query("Cwzz_StartAssBalance_QueryAll", "BaseSetDataTable", "AccCode", "1122");
+                Assert.Equal(3, stored.Rows.Count);
+                // the end amount is worked out before the line is sent, so it is stored with it
+                Assert.Equal(400m, Convert.ToDecimal(stored.Select("AccSumAssiID = '" + grid[3, "AccSumAssiID"] + "'")[0]["MoneyEnd"]));
                 Assert.Equal(new[] { "第(3)行,\"客户编码\"不能为空！" }, messages.Texts.ToArray());
                 ass.Close();
             }
