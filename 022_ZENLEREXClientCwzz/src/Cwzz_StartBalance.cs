@@ -438,7 +438,7 @@ namespace ZENLEREX.Client.Cwzz
 						// new figures.
 						if(SaveRow(iRow))
 							UpdateGridRows(iRow);
-						else
+						else if(ds.Tables.Contains("Exception"))
 							ZENLEREX.Win.Common.MessageWindow.Show(ds.Tables["Exception"].Rows[0]["Message"].ToString().Trim(),
 								ZENLEREX.Win.Common.StaticVariable.MessageBoxTitle,MessageBoxButtons.OK,MessageBoxIcon.Error);
 					}
@@ -855,13 +855,13 @@ namespace ZENLEREX.Client.Cwzz
         
         private void PrintViewButtonOperation()
         {
-            Control TempCon = ZENLEREX.Win.Common.CommonFunction.FindControl(this,"网格名称");
+            Control TempCon = gridInputFixedRow;
             base.PrintViewOperation(InputControlsStylesCode,TempCon);
         }
 
         private void PrintButtonOperation()
         {
-            Control TempCon = ZENLEREX.Win.Common.CommonFunction.FindControl(this,"网格名称");
+            Control TempCon = gridInputFixedRow;
             base.PrintOperation(InputControlsStylesCode,TempCon);
         }
 		private void gridInputFixedRow_RowEditChange(object sender, ZENLEREX.Win.UserControl.GridInput.RowChangeEventArgs e)
