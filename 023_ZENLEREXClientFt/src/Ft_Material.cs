@@ -514,6 +514,8 @@ namespace ZENLEREX.Client.Ft
 					// Moving to row 0 leaves the edited data row, which raises RowEditChange and
 					// saves it before the record count and totals are read.
 					gridInputAddRow.Row = 0;
+					if(gridInputAddRow.Row != 0)
+						break;
 					RecordCount();
 					if(gridInputAddRow.GetSumColmnValue("WholeMoney")!=null)
 					{
