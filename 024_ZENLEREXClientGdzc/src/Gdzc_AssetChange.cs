@@ -308,13 +308,13 @@ namespace ZENLEREX.Client.Gdzc
 		private bool BillDataValidated()
 		{
 			//判断"累计折旧sDepr_Sum"+"净残值"是否小于等于"原值"
-			if(!(decimal.Parse(((MyInputText)FindControl("DeprSum")).TextBoxText.ToString())+decimal.Parse(((MyInputText)FindControl("SalvageValue")).TextBoxText.ToString())<=decimal.Parse(((MyInputText)FindControl("FaValue")).TextBoxText.ToString())))
+			if(!(decimal.Parse(((MyInputText)FindControl("DeprSum")).TextBoxText.ToString())+ParseAmount(((MyInputText)FindControl("SalvageValue")).TextBoxText)<=decimal.Parse(((MyInputText)FindControl("FaValue")).TextBoxText.ToString())))
 			{
 				MessageWindow.Show("\"累计折旧+净残值\"不能大于\"资产原值\"！",StaticVariable.MessageBoxTitle,MessageBoxButtons.OK,MessageBoxIcon.Error);
 				return false;
 			}
 			//判断减值准备是否小于等于剩余折旧值
-			if(decimal.Parse(((MyInputText)FindControl("DeValue")).TextBoxText.ToString())>0)
+			if(ParseAmount(((MyInputText)FindControl("DeValue")).TextBoxText)>0)
 				if(decimal.Parse(((MyInputText)FindControl("DeValue")).TextBoxText.ToString())>decimal.Parse(((MyInputText)FindControl("FaValue")).TextBoxText.ToString())-decimal.Parse(((MyInputText)FindControl("DeprSum")).TextBoxText.ToString()))
 				{
 					MessageWindow.Show("\"减值准备\"不能大于\"资产原值-累计折旧\"！",StaticVariable.MessageBoxTitle,MessageBoxButtons.OK,MessageBoxIcon.Error);
@@ -343,7 +343,7 @@ namespace ZENLEREX.Client.Gdzc
 			}
 			//判断净残值是否大于资产原值
 			if(((MyInputText)FindControl("FaValue")).TextBoxText!=null)
-				if(decimal.Parse(((MyInputText)FindControl("SalvageValue")).TextBoxText.ToString())>decimal.Parse(((MyInputText)FindControl("FaValue")).TextBoxText.ToString()))//净残值大于原始价值提示出错
+				if(ParseAmount(((MyInputText)FindControl("SalvageValue")).TextBoxText)>decimal.Parse(((MyInputText)FindControl("FaValue")).TextBoxText.ToString()))//净残值大于原始价值提示出错
 				{
 					MessageWindow.Show("\"净残值\"不能大于\"资产原值\"！",StaticVariable.MessageBoxTitle,MessageBoxButtons.OK,MessageBoxIcon.Error);
 					((MyInputText)FindControl("SalvageValue")).TextBoxText="";
@@ -418,8 +418,8 @@ namespace ZENLEREX.Client.Gdzc
 			// The snapshot is taken after the editable fields are set for the chosen change type;
 			// ContentChange compares the saved bill against it, so saving with no field edited
 			// since this point is refused.
-			CardOldDS=GetBillData;
 			((MyInputText)FindControl("AdjustValue")).Text="0";
+			CardOldDS=GetBillData;
 		}
 
 		//ComboText类型设置Control状态，True为空,False为不为空
@@ -453,7 +453,7 @@ namespace ZENLEREX.Client.Gdzc
 			// AssetCode.
 			AssetCode=((MyInputText)FindControl("AssetCode")).TextBoxText.ToString();
 			BrowseOperation();
-			((InputComboBox)FindControl("VarCode")).Enabled=true;
+			((InputComboBox)FindControl("VarCode")).Enabled=AssetCode!=string.Empty;
 		}
 		//固定资产原值调整
 		private void FaValueAdjust()
@@ -582,12 +582,18 @@ namespace ZENLEREX.Client.Gdzc
 		}
 		private void ComputeSalvageValue()//计算净残值
 		{
-			decimal SalvageRate=decimal.Parse(FindControl("SalvageRate").Text);
+			decimal SalvageRate=ParseAmount(FindControl("SalvageRate").Text);
 			decimal FaValue=decimal.Parse(FindControl("FaValue").Text);
 			// Salvage value = original value x rate, rounded by MoneyDeci, e.g. 11500 x 0.05 =
 			// 575; a zero rate leaves the salvage value unchanged.
 			if(SalvageRate>0)
 				FindControl("SalvageValue").Text=CommonFunction.MoneyDeci(FaValue*SalvageRate).ToString();
+		}
+		private decimal ParseAmount(string sText)
+		{
+			if(sText==null||sText.Trim()=="")
+				return 0;
+			return decimal.Parse(sText);
 		}
 		private void ComputeSalvageRate()//计算净残值率
 		{
@@ -687,6 +693,7 @@ namespace ZENLEREX.Client.Gdzc
 			}
 			else
 			{
+				AssetCode=string.Empty;
 				SPInDS.Tables.Remove(QueryConditionTable);
 				SPInDS.Dispose();
 				MessageWindow.Show(OutPutParam1.Tables[0].Rows[0]["Message"].ToString(),StaticVariable.MessageBoxTitle,MessageBoxButtons.OK,MessageBoxIcon.Error);
