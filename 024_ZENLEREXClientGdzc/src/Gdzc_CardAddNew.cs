@@ -501,8 +501,7 @@ namespace ZENLEREX.Client.Gdzc
 			{
 				case "AddButton":
 					this.OperationState=0;
-					// A new bill ID is fetched before defaults are applied. F5 skips this step and
-					// does not fetch a new ID.
+					// A new bill ID is fetched before defaults are applied. F5 does the same.
 					GetBillIdCodeOperation();
 					CurrentDefault();
 					break;
@@ -592,6 +591,7 @@ namespace ZENLEREX.Client.Gdzc
 						if (SecurityOperation(sender,this.AddButton.Tag.ToString())==false)
 							return;
 						this.OperationState=0;
+						GetBillIdCodeOperation();
 						CurrentDefault();
 					}
 					break;
@@ -789,7 +789,7 @@ namespace ZENLEREX.Client.Gdzc
 				case "ForeignCurrCode":
 					// AccRate is locked when the currency equals the book currency. This depends
 					// on ForeignCurrCode having been set by CurrentDefault.
-					if(((MyInputText)FindControl("ForeignCurrCode")).TextBoxText.Trim()==ForeignCurrCode.Trim())
+					if(ForeignCurrCode!=null && ((MyInputText)FindControl("ForeignCurrCode")).TextBoxText.Trim()==ForeignCurrCode.Trim())
 						((MyInputText)FindControl("AccRate")).ReadOnly=true;
 					else
 						((MyInputText)FindControl("AccRate")).ReadOnly=false;
@@ -978,7 +978,7 @@ namespace ZENLEREX.Client.Gdzc
                     }
 #endregion
                 }
-                if (((MyInputText)FindControl("ForeignCurrCode")).TextBoxText.Trim() == ForeignCurrCode.Trim())
+                if (ForeignCurrCode != null && ((MyInputText)FindControl("ForeignCurrCode")).TextBoxText.Trim() == ForeignCurrCode.Trim())
                     ((MyInputText)FindControl("AccRate")).ReadOnly = true;
                 else
                     ((MyInputText)FindControl("AccRate")).ReadOnly = false;
@@ -1018,7 +1018,7 @@ namespace ZENLEREX.Client.Gdzc
 		{
 			Gdzc_Common obj=new Gdzc_Common(sCompanyID);
 			// Currency defaults apply only when the ledger uses a foreign currency. Otherwise
-			// ForeignCurrCode stays null, and the currency comparisons would then fail.
+			// ForeignCurrCode stays null, and the currency comparisons then treat it as differing.
 			if (obj.StandForeign())
 			{
 				ForeignCurrCode=obj.ForeignCurrCode;
