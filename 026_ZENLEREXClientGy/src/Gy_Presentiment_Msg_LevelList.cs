@@ -643,8 +643,13 @@ namespace ZENLEREX.Client.Gy
 		{			
 			float upperLimit=0;     //上限
 			float downLimit=0;	    //下线
-			// Both limits are parsed before any check, so an empty cell or non-numeric text throws
-			// here instead of failing validation; a null cell throws on ToString.
+			// An empty limit cell fails validation here; non-numeric text still throws on Parse.
+			if(gridInputAddRow[CurrentRow,"UpperLimit"] == null || gridInputAddRow[CurrentRow,"UpperLimit"].ToString().Trim() == ""
+				|| gridInputAddRow[CurrentRow,"DownLimit"] == null || gridInputAddRow[CurrentRow,"DownLimit"].ToString().Trim() == "")
+			{
+				MessageWindow.Show("上限和下限不能为空！", StaticVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
+				return false;
+			}
 			upperLimit=float.Parse(gridInputAddRow[CurrentRow,"UpperLimit"].ToString());
 			downLimit=float.Parse(gridInputAddRow[CurrentRow,"DownLimit"].ToString());
 			
