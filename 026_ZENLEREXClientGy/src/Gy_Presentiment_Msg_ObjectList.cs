@@ -480,6 +480,8 @@ namespace ZENLEREX.Client.Gy
                         // The row is moved to the control row before closing, which raises the
                         // row-change event so a pending edit is saved first.
                         gridInputAddRow.Row = 0;
+                        if (gridInputAddRow.Row != 0)
+                            break;
                         this.Close();
                         break;
                     }
