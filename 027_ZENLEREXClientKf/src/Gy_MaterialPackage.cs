@@ -404,7 +404,7 @@ namespace ZENLEREX.Client.Kf
 				this.gridInputAddRow.AllowEditing=false;
 				this.DelButton.Enabled=false;
 			}
-			else
+			else if (this.SecurityOperation())
 			{
 				this.gridInputAddRow.AllowEditing=true;
 				this.DelButton.Enabled=true;
