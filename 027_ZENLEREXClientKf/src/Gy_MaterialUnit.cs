@@ -241,6 +241,8 @@ namespace ZENLEREX.Client.Kf
 					// Moving to row 0 takes the cursor off the row being edited, so that row goes
 					// through the save path before the form closes.
 					this.gridInputAddRow.Row=0;
+					if(this.gridInputAddRow.Row != 0)
+						break;
 					this.Close();
 					break;
 				case "PrintSetButton":
