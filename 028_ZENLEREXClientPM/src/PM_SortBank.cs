@@ -438,6 +438,9 @@ namespace ZENLEREX.Client.PM
 				case "SaveButton":
 					SaveButtonOperation();
 					break;
+				case "RefreshButton":
+					QueryOperation();
+					break;
 				case "SysHelpButton":
 					// Help is raised through the F1 key so it follows the same path as pressing
 					// F1.
