@@ -396,7 +396,7 @@ namespace ZENLEREX.Client.Prj
             ((MyInputText)CommonFunction.FindControl(this, "SupplierName")).Text = sSupplierName;
             ((MyInputText)CommonFunction.FindControl(this, "CompactNum")).Text = sCompactNum;
             ((MyInputText)CommonFunction.FindControl(this, "PreMoney")).Text = sPreMoney;
-            ((MyInputText)CommonFunction.FindControl(this, "ChangeCumulateMoney")).Text = "0";
+            ((MyInputText)CommonFunction.FindControl(this, "ChangeCumulateMoney")).Text = string.IsNullOrEmpty(sChangeCumulateMoney) ? "0" : sChangeCumulateMoney;
 
             MyInputText InputText = (MyInputText)ZENLEREX.Win.Common.CommonFunction.FindControl(this, "CompactMainID");
 
@@ -629,8 +629,8 @@ namespace ZENLEREX.Client.Prj
             decimal ChangeCumulateMoney = decimal.Parse(((MyInputText)ZENLEREX.Win.Common.CommonFunction.FindControl(this, "ChangeCumulateMoney")).TextBoxText);//变更累计金额
 
             // The running total starts from the prepayment plus the change amount rather than from
-            // zero. Load always sets the change amount to "0", so it only adds to the total if
-            // that field is changed later.
+            // zero. Load sets the change amount from sChangeCumulateMoney, or to "0" when that is
+            // empty.
             CumulateMoney = CumulateMoney + PreMoney + ChangeCumulateMoney;
             // Rows run from the first data row up to, but not including, Rows.Fixed +
             // AvailabilityDataRows. Any rows past that range are left out of the totals and the
@@ -640,7 +640,8 @@ namespace ZENLEREX.Client.Prj
                 // Totals run down the grid in display order, so each row's CumulateMoney includes
                 // every row above it. With Money 1000, PreMoney 200 and payments 300 then 400, the
                 // rows show 500/500 and then 900/100.
-                CumulateMoney += decimal.Parse(this.gridInputAddRow[i, "PayMoney"].ToString().Trim());
+                if (this.gridInputAddRow[i, "PayMoney"] != null && this.gridInputAddRow[i, "PayMoney"].ToString().Trim() != "")
+                    CumulateMoney += decimal.Parse(this.gridInputAddRow[i, "PayMoney"].ToString().Trim());
                 NoPayMoney = money - CumulateMoney;
                 this.gridInputAddRow[i, "CumulateMoney"] = CumulateMoney.ToString().Trim();
                 this.gridInputAddRow[i, "NoPayMoney"] = NoPayMoney.ToString().Trim();
@@ -663,13 +664,14 @@ namespace ZENLEREX.Client.Prj
                 int n = 0;//重复
                 for (int i = FixedRow; i < DataRow; i++)
                 {
+                    xan = null;
                     if (this.gridInputAddRow[i, "PayDate"] != null)
                     {
                         xan = this.gridInputAddRow[i, "PayDate"].ToString().Trim();
                     }
                     for (int j = FixedRow; j < DataRow; j++)
                     {
-                        if (xan == this.gridInputAddRow[j, "PayDate"].ToString().Trim())
+                        if (this.gridInputAddRow[j, "PayDate"] == null ? j == i : xan == this.gridInputAddRow[j, "PayDate"].ToString().Trim())
                         {
                             n++;
                         }
