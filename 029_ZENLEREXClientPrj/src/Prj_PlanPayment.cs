@@ -432,7 +432,7 @@ namespace ZENLEREX.Client.Prj
         /// <summary>
         /// Runs when a row edit is committed. The row is checked for duplicate dates, then for the
         /// amount limit, and only then sent to the server. If either check fails, the message is
-        /// shown, a row is removed and nothing is saved.
+        /// shown, the edited row is removed and nothing is saved.
         /// </summary>
         private void gridInputAddRow_RowEditChange(object sender, GridInput.RowChangeEventArgs e) {
             this.gridInputAddRow[e.Row, "CompactCode"] = ((MyInputText)CommonFunction.FindControl(this, "CompactCode")).Text;//成品销售合同主表_合同编码
@@ -449,7 +449,7 @@ namespace ZENLEREX.Client.Prj
                     sPayDate = this.gridInputAddRow[pPayDateRow, "PlanPayDate"].ToString().Trim();
                 }
                 for (int pPayDateRow2 = startRow; pPayDateRow2 < endRow; pPayDateRow2++) {
-                    if (sPayDate == this.gridInputAddRow[pPayDateRow2, "PlanPayDate"].ToString().Trim()) {
+                    if (this.gridInputAddRow[pPayDateRow2, "PlanPayDate"] != null && sPayDate == this.gridInputAddRow[pPayDateRow2, "PlanPayDate"].ToString().Trim()) {
                         iRealY += 1;
                     }
                 }//end for
@@ -459,7 +459,7 @@ namespace ZENLEREX.Client.Prj
             // once.
             if (iRealY > endRow - startRow) {
                 MessageWindow.Show("日期不能有重复！", StaticVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                GridLastRowDel();
+                this.gridInputAddRow.DelRow(e.Row);
                 return;
             }
             
@@ -472,13 +472,13 @@ namespace ZENLEREX.Client.Prj
             dPreMoney = decimal.Parse(((MyInputText)CommonFunction.FindControl(this, "PreMoney")).Text);
             decimal dSumPlanPayMoneyContent = new decimal(0);//累计计划支付金额
             for (int i = startRow; i < endRow; i++) {
-                // Every data row must hold a numeric PlanPayMoney, because blank text makes
-                // decimal.Parse throw.
-                dSumPlanPayMoneyContent = dSumPlanPayMoneyContent + decimal.Parse(this.gridInputAddRow[i, "PlanPayMoney"].ToString().Trim());//计划支付金额
+                // A blank PlanPayMoney adds nothing to the total.
+                if (this.gridInputAddRow[i, "PlanPayMoney"] != null && this.gridInputAddRow[i, "PlanPayMoney"].ToString().Trim() != "")
+                    dSumPlanPayMoneyContent = dSumPlanPayMoneyContent + decimal.Parse(this.gridInputAddRow[i, "PlanPayMoney"].ToString().Trim());//计划支付金额
             }
             if (dSumPlanPayMoneyContent + dPreMoney > dMoney) {
                 MessageWindow.Show("累计计划付款金额不能大于合同金额！", StaticVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                GridLastRowDel();
+                this.gridInputAddRow.DelRow(e.Row);
                 return;
             }
             
@@ -583,13 +583,6 @@ namespace ZENLEREX.Client.Prj
 				}
 			}
 		}
-		/// <summary>
-		/// Removes the row just above the grid's final row.
-		/// </summary>
-		private void GridLastRowDel() {
-            gridInputAddRow.DelRow(this.gridInputAddRow.Rows.Count - 2);
-        }
-
 		#endregion
 	}
 

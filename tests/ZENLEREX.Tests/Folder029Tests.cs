@@ -166,6 +166,11 @@ namespace ZENLEREX.Tests
                 Assert.Equal(1, grid.AvailabilityDataRows);
                 Assert.Equal(new[] { "日期不能有重复！", "累计计划付款金额不能大于合同金额！" }, messages.Texts.ToArray());
                 Assert.Equal(1, Gl.Query("Prj_PlanPayment_QueryAll", "BaseSetDataTable", "CompactMainID", "2901").Rows.Count);
+                // a saved line changed to another line's date is the one removed, not the last line
+                EnterRow(grid, 2, "PlanPayDate", new DateTime(2027, 1, 20), "PlanPayMoney", 10000m);
+                EnterRow(grid, 1, "PlanPayDate", new DateTime(2027, 1, 20), "PlanPayMoney", 30000m);
+                Assert.Equal(1, grid.AvailabilityDataRows);
+                Assert.Equal(10000m, Convert.ToDecimal(grid[1, "PlanPayMoney"]));
                 frm.Close();
             }
         }
