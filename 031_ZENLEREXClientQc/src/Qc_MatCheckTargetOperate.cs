@@ -445,7 +445,8 @@ namespace ZENLEREX.Client.Qc
                     // Moving to row 0 before closing forces RowEditChange, so a pending edit is
                     // saved or refused first.
                     this.gridInputAddRow.Row=0;
-                    this.Close();
+                    if(this.gridInputAddRow.Row==0)
+                        this.Close();
                     break;
                 case "PrintSetButton":      //打印设置
                     PrintSetButtonOperation();

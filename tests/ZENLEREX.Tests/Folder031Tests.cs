@@ -83,6 +83,10 @@ namespace ZENLEREX.Tests
                 Assert.Equal(1, grid.Row);
                 Assert.Null(grid[1, "CheckTargetOperateID"]);
                 Assert.Equal("第(1)行,\"公式\"不能为空！", messages.Texts.Single());
+                // 退出 is refused the same way and keeps the form open on the row
+                Ui.Toolbar(frm, "ExitButton");
+                Assert.False(frm.IsDisposed);
+                Assert.Equal(2, messages.Texts.Count);
                 frm.Close();
             }
         }
