@@ -403,7 +403,8 @@ namespace ZENLEREX.Client.Sf
 					// Moving the cursor to row 0 before closing leaves the edited row, which
 					// raises RowEditChange so pending edits are saved first.
 					gridInputAddRow.Row =0;
-					this.Close();
+					if (gridInputAddRow.Row == 0)
+						this.Close();
 					break;
 				case "PrintSetButton":
 					PrintSetButtonOperation();
