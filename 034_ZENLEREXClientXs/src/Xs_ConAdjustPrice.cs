@@ -88,8 +88,9 @@ namespace ZENLEREX.Client.Xs
 		private void OkButton_Click(object sender, System.EventArgs e)
 		{
 			// The empty check must come first: the || short-circuits, so Convert.ToDecimal never
-			// sees an empty string. Text that is not a number still reaches the conversion.
-			if(this.FindControl("TaxUnitPrice").Text.ToString().Trim()==""||Convert.ToDecimal(this.FindControl("TaxUnitPrice").Text.ToString().Trim())==0)
+			// sees an empty string. Text that is not a number fails the parse and is rejected too.
+			decimal price;
+			if(this.FindControl("TaxUnitPrice").Text.ToString().Trim()==""||!decimal.TryParse(this.FindControl("TaxUnitPrice").Text.ToString().Trim(),out price)||price==0)
 			{
 				MessageWindow.Show("单价不能为空！",StaticVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Stop);	
 			}
