@@ -88,7 +88,8 @@ namespace ZENLEREX.Client.Xs
 		{
 			// The empty check short-circuits before the conversion. Zero passes, because only
 			// values below zero are refused.
-			if(this.FindControl("Quantity").Text.ToString().Trim()==""||Convert.ToDecimal(this.FindControl("Quantity").Text.ToString().Trim())<0)
+			decimal quantityValue;
+			if(this.FindControl("Quantity").Text.ToString().Trim()==""||!decimal.TryParse(this.FindControl("Quantity").Text.ToString().Trim(), out quantityValue)||quantityValue<0)
 			{
 				MessageWindow.Show("数量不能小于零！",StaticVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Stop);	
 			}
