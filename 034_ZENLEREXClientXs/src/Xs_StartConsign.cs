@@ -809,7 +809,7 @@ namespace ZENLEREX.Client.Xs
                     if (_GridInput[e.Row, "WholeMoney"] != null)
                         _GridInput[e.Row, "BillMoney"] = ZENLEREX.Win.Common.CommonFunction.MoneyDeci(decimal.Parse(_GridInput[e.Row, "WholeMoney"].ToString()) / (1 + DeciTaxRate));
                     if (_GridInput[e.Row, "BillMoney"] != null && _GridInput[e.Row, "Quantity"] != null)
-                        _GridInput[e.Row, "UnitPrice"] = ZENLEREX.Win.Common.CommonFunction.UnitPriceDeci(decimal.Parse(_GridInput[e.Row, "BillMoney"].ToString()) / DeciQuantity);
+                        _GridInput[e.Row, "UnitPrice"] = DeciQuantity == 0 ? null : (object)ZENLEREX.Win.Common.CommonFunction.UnitPriceDeci(decimal.Parse(_GridInput[e.Row, "BillMoney"].ToString()) / DeciQuantity);
                     if (_GridInput[e.Row, "WholeMoney"] != null && _GridInput[e.Row, "BillMoney"] != null)
                         _GridInput[e.Row, "TaxMoney"] = ZENLEREX.Win.Common.CommonFunction.MoneyDeci(decimal.Parse(_GridInput[e.Row, "WholeMoney"].ToString()) - decimal.Parse(_GridInput[e.Row, "BillMoney"].ToString()));
                 }
