@@ -402,13 +402,13 @@ namespace ZENLEREX.Client.Xs
             {
                 // The execution list reads ConsignMainID, CusName, ConsignCode and ForeignCurrName
                 // by column name, so the query result must contain all of them; a null cell in any
-                // of these throws on ToString.
+                // of these is passed on as an empty string.
                 Xs_ConsignExeSList Child = new Xs_ConsignExeSList();
                 Child.ConditionCode = this.BrowseQueryConditionColmnsCode;
                 Child.ConditionName = this.gridQuery1[this.gridQuery1.Row, "ConsignMainID"].ToString().Trim();
-                Child.CusName = this.gridQuery1[this.gridQuery1.Row, "CusName"].ToString().Trim();
-                Child.ConsignCode = this.gridQuery1[this.gridQuery1.Row, "ConsignCode"].ToString().Trim();
-                Child.ForeignCurrName = this.gridQuery1[this.gridQuery1.Row, "ForeignCurrName"].ToString().Trim();
+                Child.CusName = Convert.ToString(this.gridQuery1[this.gridQuery1.Row, "CusName"]).Trim();
+                Child.ConsignCode = Convert.ToString(this.gridQuery1[this.gridQuery1.Row, "ConsignCode"]).Trim();
+                Child.ForeignCurrName = Convert.ToString(this.gridQuery1[this.gridQuery1.Row, "ForeignCurrName"]).Trim();
                 Child.LabTitle = "期初销售发货单列表_执行情况";
                 // Always shown modeless and without an MDI parent, unlike the edit windows.
                 Child.Show();
