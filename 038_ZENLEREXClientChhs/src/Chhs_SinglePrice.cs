@@ -99,6 +99,8 @@ namespace ZENLEREX.Client.Chhs
 			}
 
 			// The list form reads the matched rows from SelectData once this dialog closes.
+			if(dtSelectGrid.DataSet!=null)
+				dtSelectGrid.DataSet.Tables.Remove(dtSelectGrid);
 			SelectData=new DataSet();	
 			SelectData.Tables.Add(dtSelectGrid);
 			
@@ -222,7 +224,10 @@ namespace ZENLEREX.Client.Chhs
 						// The row can cover everything still unmatched, so it takes the whole
 						// remainder and nothing is left.
 						if(dRowOutQuantity!=0)
+						{
 							GridInputGrid[e.Row,"BcQuantity"]=dRowOutQuantity.ToString();
+							dRowBcQuantity=dRowOutQuantity;
+						}
 
 						if(GridInputGrid[e.Row,"FactPrice"]!=null)
 						{
@@ -345,7 +350,7 @@ namespace ZENLEREX.Client.Chhs
 
 		/// <summary>
 		/// After a query, rebuilds the remainder as OutQuantity minus BcQuantity on rows already
-		/// ticked. dMoney is added to, not reset.
+		/// ticked. dMoney is rebuilt the same way from those rows.
 		/// </summary>
 		private void QueryButton_Click(object sender, System.EventArgs e)
 		{
@@ -362,6 +367,7 @@ namespace ZENLEREX.Client.Chhs
 			int iRowCurrent=(int)GridInputGrid.Rows.Fixed;
 			
 			dRowOutQuantity=decimal.Parse(FindControl("OutQuantity").Text);
+			dMoney=0;
 
 			for(iRowCurrent=iRowBegin;iRowCurrent<iRowEnd;iRowCurrent++)
 			{
@@ -370,8 +376,9 @@ namespace ZENLEREX.Client.Chhs
 					if(GridInputGrid[iRowCurrent,"BcQuantity"]!=null)								
 					{
 						dRowOutQuantity=dRowOutQuantity-decimal.Parse(GridInputGrid[iRowCurrent,"BcQuantity"].ToString());
-						dMoney=dMoney+CommonFunction.MoneyDeci(decimal.Parse(GridInputGrid[iRowCurrent,"BcQuantity"].ToString()) * 
-							decimal.Parse(GridInputGrid[iRowCurrent,"FactPrice"].ToString()));
+						if(GridInputGrid[iRowCurrent,"FactPrice"]!=null)
+							dMoney=dMoney+CommonFunction.MoneyDeci(decimal.Parse(GridInputGrid[iRowCurrent,"BcQuantity"].ToString()) * 
+								decimal.Parse(GridInputGrid[iRowCurrent,"FactPrice"].ToString()));
 					
 					}
 				}
