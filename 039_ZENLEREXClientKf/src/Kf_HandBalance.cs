@@ -1486,7 +1486,7 @@ namespace ZENLEREX.Client.Kf
 			{
 				if(_GridInput[iRow,this.SelectColumnName] != null && bool.Parse(_GridInput[iRow,this.SelectColumnName].ToString())==true)
 				{
-					if(Math.Abs(InvoiceQuantity)<Math.Abs(InvoiceQuantity)-Math.Abs(ReasonWasteQuantity)-Math.Abs(NoReasonWasteQuantity))
+					if(Math.Abs(InvoiceQuantity)<Math.Abs(InvoiceQuantity-ReasonWasteQuantity-NoReasonWasteQuantity))
 					{
 						MessageWindow.Show(sFlag+"\"本次结算数量\"的绝对值不能大于\"发票数量\"的绝对值！",StaticVariable.MessageBoxTitle,MessageBoxButtons.OK,MessageBoxIcon.Error); 
 						_GridInput.Focus();
