@@ -719,15 +719,15 @@ namespace ZENLEREX.Client.Qc
 			if(PublicServerOperation ("Qc_ProductRejectDisposal_RefreshGrid", QueryData, out result))
 			{
 				// The grid is reinitialised only when a non-empty layout table is returned, and
-				// rebound only when rows are returned. An empty result leaves the previous layout
-				// or rows in place.
+				// rebound whenever a detail table is returned. An empty layout table leaves the
+				// previous layout in place.
 				if(result.Tables["BillGridList"] != null && result.Tables["BillGridList"].Rows.Count > 0)
 				{
 					testGrid.StylesDataColmns = result.Tables["BillGridList"];
 					testGrid.GridInitialize();	
 				}
 
-				if(result.Tables["BillSubDataTable"] != null &&result.Tables["BillSubDataTable"].Rows.Count > 0)
+				if(result.Tables["BillSubDataTable"] != null)
 					testGrid.GridDataSource = result.Tables["BillSubDataTable"];
 			}
 			else
