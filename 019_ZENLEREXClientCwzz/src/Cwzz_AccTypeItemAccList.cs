@@ -532,7 +532,8 @@ namespace ZENLEREX.Client.Cwzz
                 case "ExitButton": //退出
                     // The grid cursor is moved to row 0 before closing.
                     this.gridInputAddRow.Row = 0;
-                    this.Close();
+                    if (this.gridInputAddRow.Row == 0)
+                        this.Close();
                     break;
             }
         }

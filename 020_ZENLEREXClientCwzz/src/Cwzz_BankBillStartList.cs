@@ -527,7 +527,8 @@ namespace ZENLEREX.Client.Cwzz
 					break;
 				case "ExitButton":					// 退出
 					((C1FlexGrid)gridInputAddRow).Row = 0;
-					this.Close();	
+					if (((C1FlexGrid)gridInputAddRow).Row == 0)
+						this.Close();
 					break;
 			}
 		}

@@ -684,7 +684,8 @@ namespace ZENLEREX.Client.Cwzz
 					break;
 				case "ExitButton":
 					gridInputAddRow.Row = 0;
-					this.Close();
+					if (gridInputAddRow.Row == 0)
+						this.Close();
 					break;
 				default: break;
 			}

@@ -843,7 +843,8 @@ namespace ZENLEREX.Client.Cwzz
 					// Moving the grid to row 0 before closing makes the grid leave the current
 					// row, so a pending row edit can fire RowEditChange and be saved.
 					gridInputFixedRow.Row=0;
-					this.Close();
+					if(gridInputFixedRow.Row==0)
+						this.Close();
 					break; 
 			} 
 		}

@@ -488,6 +488,8 @@ namespace ZENLEREX.Client.Ft
                     // Moving the cursor to the header row ends any row edit, so RowEditChange
                     // saves the pending row before the totals are read and the form closes.
                     this.gridInputAddRow.Row = 0;
+					if (this.gridInputAddRow.Row != 0)
+						break;
 					RecordCount();
 					if (this.gridInputAddRow.GetSumColmnValue("WholeMoney") != null)
 					{

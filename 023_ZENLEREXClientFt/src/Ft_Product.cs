@@ -489,7 +489,8 @@ namespace ZENLEREX.Client.Ft
                         //清空表格焦点(以便让数据写入数据库)
                         this.gridInputAddRow.Row = 0;
                         //关闭窗体对象
-                        this.Close();
+                        if (this.gridInputAddRow.Row == 0)
+                            this.Close();
                         break;
                     }
                 case ("PrintSetButton"):

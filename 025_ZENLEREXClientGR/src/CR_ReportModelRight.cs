@@ -374,10 +374,11 @@ namespace ZENLEREX.Client.GR
 					break;
 				case "ExitButton":
 					// Setting the row to 0 before closing makes the row being edited fire its
-					// save. If that save fails, the row is selected again, and the form still
-					// closes.
+					// save. If that save fails, the row is selected again, and the form stays
+					// open.
 					gridInputFixedRow.Row=0;
-					this.Close();
+					if(gridInputFixedRow.Row==0)
+						this.Close();
 					break;
 				case "PrintSetButton":
 					PrintSetButtonOperation();

@@ -536,7 +536,8 @@ namespace ZENLEREX.Client.Gy
 					// Moving to row 0 before closing leaves the current data row, which can raise
 					// RowEditChange and save a pending edit first.
 					gridInputAddRow.Row=0;
-					this.Close();
+					if(gridInputAddRow.Row==0)
+						this.Close();
 					break;
 
 				case "PrintSetButton":				//设置打印

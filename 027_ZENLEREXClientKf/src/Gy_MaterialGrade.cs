@@ -590,7 +590,8 @@ namespace ZENLEREX.Client.Kf
                     // The cursor is moved to the header row before closing, which leaves the row
                     // being edited before the form closes.
                     gridInputAddRow.Row=0;
-                    this.Close();
+                    if(gridInputAddRow.Row==0)
+                        this.Close();
                     break;
                 case "PrintSetButton":
                     PrintSetButtonOperation();

@@ -452,7 +452,8 @@ namespace ZENLEREX.Client.Kf
                     break;
                 case "ExitButton":
                     this.gridInputAddRow.Row = 0;
-                    this.Close();
+                    if (this.gridInputAddRow.Row == 0)
+                        this.Close();
                     break;
                 case "PrintSetButton":
                     this.PrintSetButtonOperation();

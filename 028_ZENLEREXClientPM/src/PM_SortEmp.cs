@@ -640,7 +640,8 @@ namespace ZENLEREX.Client.PM
 					case "ExitButton":
 					{
 						this.gridInputAddRow.Row = 0;
-						this.Close();
+						if (this.gridInputAddRow.Row == 0)
+							this.Close();
 						break;
 					}
 				}

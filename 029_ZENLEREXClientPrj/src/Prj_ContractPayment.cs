@@ -565,7 +565,8 @@ namespace ZENLEREX.Client.Prj
                 case "ExitButton":
                     //释放控件组的所有选中网格区域对象
                     this.gridInputAddRow.Row = 0;
-                    this.Close();
+                    if (this.gridInputAddRow.Row == 0)
+                        this.Close();
                     break;
                 #endregion
                 #region 打印

@@ -400,7 +400,8 @@ namespace ZENLEREX.Client.Prj
 					break;
 				case "ExitButton":
 					gridInputAddRow.Row = 0;
-					this.Close();
+					if (gridInputAddRow.Row == 0)
+						this.Close();
 					break;
 				case "PrintSetButton":
 					PrintSetButtonOperation();                
