@@ -189,13 +189,13 @@ namespace ZENLEREX.Client.Chhs
 			GridInput GridTemp = (GridInput)FindControl("Grid");
 			C1FlexGrid FlexGridTemp = GridTemp;
 			int iRowCount = GridTemp.Rows.Count;
-			// Scanning starts below the fixed header rows and stops at the first row whose
-			// AllowEditing is false, so rows after it are left unchanged.
+			// Scanning starts below the fixed header rows and skips each row whose AllowEditing
+			// is false, so only editable rows are changed.
 			for(int i = GridTemp.Rows.Fixed;i < iRowCount;i++)
 			{
 				if(GridTemp.Rows[i].AllowEditing == false)
 				{
-					return;
+					continue;
 				}
 				else
 				{
@@ -209,13 +209,13 @@ namespace ZENLEREX.Client.Chhs
 			GridInput GridTemp = (GridInput)FindControl("Grid");
 			C1FlexGrid FlexGridTemp = GridTemp;
 			int iRowCount = GridTemp.Rows.Count;
-			// The same rule as clear all applies: the first non-editable row ends the loop, and
-			// every row below it keeps its current selection.
+			// The same rule as clear all applies: a non-editable row is skipped and keeps its
+			// current selection.
 			for(int i = GridTemp.Rows.Fixed;i < iRowCount;i++)
 			{
 				if(GridTemp.Rows[i].AllowEditing == false)
 				{
-					return;
+					continue;
 				}
 				else
 				{
