@@ -540,13 +540,13 @@ namespace ZENLEREX.Client.Cwzz
 
 		private void PrintViewButtonOperation()
 		{ 
-            Control ctrl = CommonFunction.FindControl(this, "网格名称");
+            Control ctrl = CommonFunction.FindControl(this, "gridInputAddRow");
 			base.PrintViewOperation(InputControlsStylesCode,ctrl);
 		}
 
 		private void PrintButtonOperation()
 		{
-			Control ctrl = CommonFunction.FindControl(this, "网格名称");
+			Control ctrl = CommonFunction.FindControl(this, "gridInputAddRow");
 			base.PrintOperation(InputControlsStylesCode,ctrl);
 		}
 

@@ -521,13 +521,12 @@ namespace ZENLEREX.Client.Cwzz
 		}
 		private void PrintViewButtonOperation()
 		{
-			// Printing uses the control named "gridQuery1", found by name, not gridInputAddRow.
-			Control ctrlTmp=CommonFunction.FindControl(this,"gridQuery1");
+			Control ctrlTmp=CommonFunction.FindControl(this,"gridInputAddRow");
 			base.PrintViewOperation(InputControlsStylesCode,ctrlTmp);
 		}
 		private void PrintButtonOperation()
 		{
-			Control ctrlTmp=CommonFunction.FindControl(this,"gridQuery1");
+			Control ctrlTmp=CommonFunction.FindControl(this,"gridInputAddRow");
 			base.PrintOperation(InputControlsStylesCode,ctrlTmp);
 		}
 		#region //gridInputAddRow控件事务
