@@ -652,9 +652,8 @@ namespace ZENLEREX.Client.Prj
             if (CumulateMoney > money)
             {
                 MessageWindow.Show("累计付款金额不能大于合同金额！", StaticVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                // Rejecting here removes the row second from the end, not e.Row, and nothing is
-                // sent to the server.
-                GridLastRowDel();
+                // Rejecting here removes the edited row, and nothing is sent to the server.
+                this.gridInputAddRow.DelRow(e.Row);
             }
             else
             {
@@ -684,7 +683,7 @@ namespace ZENLEREX.Client.Prj
                 if (n > DataRow - FixedRow)
                 {
                     MessageWindow.Show("付款日期不能有重复！", StaticVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                    GridLastRowDel();
+                    this.gridInputAddRow.DelRow(e.Row);
                 }
                 else
                     if (!SaveRow(e.Row))
@@ -785,14 +784,6 @@ namespace ZENLEREX.Client.Prj
                 else
                     MessageWindow.Show(dsResult_Del.Tables["Exception"].Rows[0]["Message"].ToString().Trim(), StaticVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
-        }
-
-        /// <summary>
-        /// Removes the row at Rows.Count - 2, i.e. the row just before the last grid row.
-        /// </summary>
-        private void GridLastRowDel()
-        {
-            this.gridInputAddRow.DelRow(this.gridInputAddRow.Rows.Count - 2);
         }
 
         #endregion
