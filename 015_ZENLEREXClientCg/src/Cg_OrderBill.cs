@@ -1818,14 +1818,15 @@ namespace ZENLEREX.Client.Cg
         {
             switch(e.KeyCode) 
             {
-                // F5 sets the add state and reruns the rate lock. Unlike the toolbar button, it
-                // does not call UptateInputControlStateData.
+                // F5 sets the add state and reruns the rate lock. Like the toolbar button, it
+                // calls UptateInputControlStateData.
                 case Keys.F5:
                     if(AddButton.Enabled) 
                     {
                         if(!this.SecurityOperation(sender,AddButton.Tag.ToString()))
                             return;
                         OperationState=0;
+                        UptateInputControlStateData();
                         ControlAccRate();
 						
                     }

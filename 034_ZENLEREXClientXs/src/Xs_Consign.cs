@@ -2047,6 +2047,7 @@ namespace ZENLEREX.Client.Xs
                             if (!SecurityOperation(sender,this.AddButton.Tag.ToString()))
 								return;
                             OperationState = 0;
+                            UptateInputControlStateData();
                         }
                         else
                             return;

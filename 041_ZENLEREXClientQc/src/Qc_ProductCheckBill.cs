@@ -999,11 +999,12 @@ namespace ZENLEREX.Client.Qc
 				case Keys.F5:
 					if(this.AddButton.Enabled)
 					{
-						// Unlike the toolbar button, F5 does not refresh the read-only state of
-						// the request fields.
+						// Like the toolbar button, F5 refreshes the read-only state of the
+						// request fields.
 						if(!this.SecurityOperation(sender,this.AddButton.Tag.ToString()))
 							return;
 						this.OperationState = 0;
+						this.UptateInputControlStateData();
 					}
 					break;
 				case Keys.F3:
