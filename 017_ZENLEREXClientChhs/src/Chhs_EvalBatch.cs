@@ -374,12 +374,13 @@ namespace ZENLEREX.Client.Chhs
             // Style initialisation must run before the first activation, which triggers the query
             // and fills the grid.
             base.CommonlyInputInitialize(InputControlsStylesCode, 0);
-            // Without permission for this screen the grid becomes read-only. Saving is still
-            // reachable from the toolbar, but with no edits it only resends the loaded data.
+            // Without permission for this screen the grid becomes read-only and saving is
+            // disabled.
             if (SecurityOperation() ==false)
             {
                 gridInputAddRow.AllowEditing = false ;
                 DelButton.Enabled = false ;
+                SaveButton.Enabled = false ;
             }
         }
 
