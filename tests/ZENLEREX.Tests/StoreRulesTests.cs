@@ -11,7 +11,7 @@ using ZENLEREX.Win.UserControl;
 namespace ZENLEREX.Tests
 {
     /// <summary>
-    /// How the stand-in keeps and refuses records (issue 23), through the forms that rest on it. The rules on checks,
+    /// How the stand-in keeps and refuses records, through the forms that rest on it. The rules on checks,
     /// users' names, dates, own keys, batch changes and answer order are tested with their folders' jobs (034, 040, 041, 024, 014).
     /// </summary>
     public class StoreRulesTests

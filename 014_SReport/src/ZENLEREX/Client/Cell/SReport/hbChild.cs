@@ -1875,7 +1875,7 @@ namespace ZENLEREX.Client.Cell.SReport
 				int iCurRow = Cell1.GetCurrentRow();
 				int iPasteType ;
 				// These codes are the Paste type argument: 0 all, 1 formula, 2 text, 3 the
-				// remaining option. The call at 1858 expects size check before skip-blank, in that
+				// remaining option. The Paste call below expects size check before skip-blank, in that
 				// order.
 				if( dlgPaste.radioButtonAll.Checked )
 					iPasteType = 0 ;
@@ -2780,7 +2780,7 @@ namespace ZENLEREX.Client.Cell.SReport
 			{
 				int amount = int.Parse(dlg.numericUpDown1.Value.ToString());
 				// The new sheets go after the last one, so the current sheet keeps its index for
-				// the copies at 2687.
+				// the copies below.
 				Cell1.InsertSheet(tatalsheets,amount);
 				if( dlg.radioButtonBlank.Checked )
 					return ;
