@@ -437,7 +437,7 @@ namespace ZENLEREX.Client.Pre
             #endregion
             bool blnSecurity = SecurityOperation();
 
-			if (!SecurityOperation()) 
+			if (!blnSecurity) 
 			{
 				// Without the "Pre_ModelPara" right, the grid and the modify button are disabled
 				// here, before the state block below runs.
