@@ -1,6 +1,6 @@
 // Replaces AxCELL50Lib.AxCell, the Windows Forms wrapper of the Cell ActiveX spreadsheet
 // control (CELL50 OCX), which is not available here (and Mono cannot host ActiveX). This is a
-// small stand-in written from this project's calls in 014_SReport (CellReport.cs, hbChild.cs,
+// small stand-in written from this project's calls in ZENLEREX.Client/Cell/SReport (CellReport.cs, hbChild.cs,
 // CellFile.cs, ModelEdit.cs): a workbook of sheets kept in memory, the methods and properties
 // those files call, cell arguments in the order (col, row, sheet) with 0-based sheets and row
 // 0 / column 0 as the label row and column. It works without a window handle or site (the code
