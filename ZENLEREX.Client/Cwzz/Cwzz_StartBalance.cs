@@ -435,12 +435,9 @@ namespace ZENLEREX.Client.Cwzz
 						}
 						// The totals loaded from the sub-ledger are persisted like a hand edit,
 						// then the grid is refreshed from the server so dependent rows pick up the
-						// new figures.
+						// new figures. A refused save has shown its message in SaveRow.
 						if(SaveRow(iRow))
 							UpdateGridRows(iRow);
-						else if(ds.Tables.Contains("Exception"))
-							ZENLEREX.Win.Common.MessageWindow.Show(ds.Tables["Exception"].Rows[0]["Message"].ToString().Trim(),
-								ZENLEREX.Win.Common.StaticVariable.MessageBoxTitle,MessageBoxButtons.OK,MessageBoxIcon.Error);
 					}
 					else
 					{
