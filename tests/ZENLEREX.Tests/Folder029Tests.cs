@@ -101,6 +101,11 @@ namespace ZENLEREX.Tests
                 Assert.Equal(1, grid.AvailabilityDataRows);
                 Assert.Equal(new[] { "累计付款金额不能大于合同金额！", "付款日期不能有重复！" }, messages.Texts.ToArray());
                 Assert.Equal(1, Gl.Query("Prj_ContractPayment_QueryAll", "BaseSetDataTable", "CompactMainID", "2901").Rows.Count);
+                // a saved payment changed to another one's date is the one removed, not the last line
+                EnterRow(grid, 2, "PayDate", new DateTime(2027, 1, 18), "PayMoney", 10000m);
+                EnterRow(grid, 1, "PayDate", new DateTime(2027, 1, 18), "PayMoney", 30000m);
+                Assert.Equal(1, grid.AvailabilityDataRows);
+                Assert.Equal(10000m, Convert.ToDecimal(grid[1, "PayMoney"]));
                 frm.Close();
             }
         }
