@@ -619,7 +619,7 @@ namespace ZENLEREX.Client.Xs
 			if(this.QueryOperation(this.ServerQueryOperationObjectCode,out sBrowseData))
 			{
 				this.BillBrowseData(sBrowseData,false);
-				if (!Copy)
+				if (!Copy && FindControl(this.BillIDObjectCode).Text != "")
 					ToolStateData();
 			}
 			else
@@ -1065,7 +1065,6 @@ namespace ZENLEREX.Client.Xs
 				}
 				case "UpdateButton":
 				{
-					this.OperationState=1;
 					this.UpdateButtonOperation();
 					break;
 				}
@@ -1680,7 +1679,7 @@ namespace ZENLEREX.Client.Xs
                         if (_GridInput[e.Row, "WholeMoney"] != null)
                             _GridInput[e.Row, "BillMoney"] = CommonFunction.MoneyDeci(decimal.Parse(_GridInput[e.Row, "WholeMoney"].ToString()) / (1 + TaxRate));
                         if (_GridInput[e.Row, "BillMoney"] != null && _GridInput[e.Row, "Quantity"] != null)
-                            _GridInput[e.Row, "UnitPrice"] = CommonFunction.UnitPriceDeci(decimal.Parse(_GridInput[e.Row, "BillMoney"].ToString()) / Quantity);
+                            _GridInput[e.Row, "UnitPrice"] = Quantity == 0 ? null : (object)CommonFunction.UnitPriceDeci(decimal.Parse(_GridInput[e.Row, "BillMoney"].ToString()) / Quantity);
                         if (_GridInput[e.Row, "WholeMoney"] != null && _GridInput[e.Row, "BillMoney"] != null)
                             _GridInput[e.Row, "TaxMoney"] = CommonFunction.MoneyDeci(decimal.Parse(_GridInput[e.Row, "WholeMoney"].ToString()) - decimal.Parse(_GridInput[e.Row, "BillMoney"].ToString()));
                     }

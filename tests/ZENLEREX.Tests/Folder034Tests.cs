@@ -478,6 +478,33 @@ namespace ZENLEREX.Tests
                 Ui.Toolbar(bill, "SaveButton");
                 Assert.Equal(2, bill.OperationState);
                 Assert.Equal(new[] { "第(1)行产品的含税单价(4,400.0000)小于最低单价(4,500.0000)！" }, messages.Texts.ToArray());
+                // a total typed on a line of no quantity is split again when the tax rate changes
+                Ui.Toolbar(bill, "UpdateButton");
+                XsAct.Cell(grid, 1, "Quantity", "0");
+                XsAct.Cell(grid, 1, "WholeMoney", "113");
+                XsAct.Cell(grid, 1, "TaxRate", "0.13");
+                Assert.Equal(100m, Convert.ToDecimal(grid[1, "BillMoney"]));
+                Assert.Null(grid[1, "UnitPrice"]);
+                desktop.Close();
+            }
+        }
+
+        [Fact]
+        public void ANewNoteCancelledFromAnEmptyListLeavesNothingToChange()
+        {
+            using (TestServer server = new TestServer())
+            using (Messages messages = new Messages())
+            {
+                Ui.Login(server.Url, "001", "001");
+                Form desktop = Ui.Desktop();
+                Xs_ConsignList list = XsAct.Open<Xs_ConsignList>(desktop);
+                Ui.Toolbar(list, "AddButton");
+                Xs_Consign bill = (Xs_Consign)desktop.ActiveMdiChild;
+                Ui.Toolbar(bill, "QuitButton");
+                Ui.Toolbar(bill, "UpdateButton");
+                Assert.Equal(2, bill.OperationState);
+                Assert.False(XsAct.Enabled(bill, "SaveButton"));
+                Assert.Equal(new[] { "当前无可操作的单据！" }, messages.Texts.ToArray());
                 desktop.Close();
             }
         }
