@@ -2705,9 +2705,9 @@ namespace ZENLEREX.Client.Cg
                                         }
                                     }
                                 }
-                                // When the fallback comparison does not stop the bill, the method
-                                // returns true here, so rows after this one are not examined.
-                                return true;
+                                // When the fallback comparison does not stop the bill, the next
+                                // row is examined.
+                                continue;
                             }
                             break;
                         }
@@ -2755,7 +2755,7 @@ namespace ZENLEREX.Client.Cg
                                         }
                                     }
                                 }
-                                return true;
+                                continue;
                             }
                             break;
                         }
@@ -2803,7 +2803,7 @@ namespace ZENLEREX.Client.Cg
                                         }
                                     }
                                 }
-                                return true;
+                                continue;
                             }
                             break;
                         }
@@ -2830,7 +2830,7 @@ namespace ZENLEREX.Client.Cg
                                 }
                             }
                             else
-                                return true;
+                                continue;
 
                             break;
                         }
@@ -2857,7 +2857,7 @@ namespace ZENLEREX.Client.Cg
                                 }
                             }
                             else
-                                return true;
+                                continue;
                             break;
                         }
                         case "5":
@@ -2883,7 +2883,7 @@ namespace ZENLEREX.Client.Cg
                                 }
                             }
                             else
-                                return true;
+                                continue;
                             break;
                         }
                     }
@@ -2899,8 +2899,8 @@ namespace ZENLEREX.Client.Cg
             {
                 dsReturn.Dispose();
             }
-            // Reached only when no row returned a decision, for example when the server sends back
-            // no rows or the sequence value matches no case.
+            // Reached when no row stopped the bill, also when the server sends back no rows or the
+            // sequence value matches no case.
             return true;
         }
         #endregion
